@@ -1,0 +1,14 @@
+namespace CE.Element.BasicElement
+{
+    using System;
+
+    public interface IMideVioMenuHandler
+    {
+        /// <summary>
+        /// Signatures match EventHandler, so they can serve directly as menu handlers.
+        /// </summary>
+        void OnMenuItemNew(object sender, EventArgs evtArg);
+        void OnMenuItemDelete(object sender, EventArgs evtArg);
+        void OnMenuItemProperties(object sender, EventArgs evtArg);
+    }
+}

@@ -1,0 +1,11 @@
+namespace CE.PriroTec.Navigation
+{
+    /// <summary>
+    /// Implementers start tracking with given data and stop it again.
+    /// </summary>
+    public interface ITracking
+    {
+        void StartTracking(CTrackingData trackingData);
+        void StoppTracking();
+    }
+}
