@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
 using CE.Form.ExtendedControl;
-using CE.Form.Map;
 using CE.Element.BasicElement;
 using CE.Element.Attribute;
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CE.PriroTec.Logging;
-using CE.PriroTec.Secure;
 using CE.Form.ExtendedControl;
 
 namespace POIManager

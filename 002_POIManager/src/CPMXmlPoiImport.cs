@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using CE.PriroTec.Logging;
-using CE.PriroTec.Secure;
 using CE.Element.Attribute;
 using CE.Element.BasicElement;
 using CE.PriroTec.Geo;

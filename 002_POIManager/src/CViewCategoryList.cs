@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using CE.Form.ExtendedControl;
 using CE.Element.Attribute;
 using CE.Element.BasicElement;
-using CE.Element.Definition;
 using CE.PriroTec.Navigation;
-using CE.PriroTec.Navigation.NAVI2GO;
 using CE.PriroTec.Localization;
 
 namespace POIManager

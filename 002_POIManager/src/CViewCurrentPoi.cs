@@ -3,17 +3,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using CE.Form;
 using CE.Form.ExtendedControl;
-using CE.Image;
-using CE.Error;
 using CE.Element.Attribute;
 using CE.Element.BasicElement;
-using CE.PriroTec.Action;
 using CE.PriroTec.Logging;
 using CE.PriroTec.Navigation;
-using CE.PriroTec.Navigation.NAVI2GO;
 using CE.PriroTec.Localization;
-using CE.PriroTec.Speech;
-using CE.PriroTec.Misc;
 
 namespace POIManager
 {

@@ -6,12 +6,9 @@ using CE.Form;
 using CE.Form.ExtendedControl;
 using CE.Element.Attribute;
 using CE.Element.BasicElement;
-using CE.Toolbox.Layout;
 using CE.PriroTec.Navigation;
 using CE.PriroTec.Localization;
 using CE.PriroTec.Logging;
-using CE.PriroTec.Speech;
-using CE.PriroTec.Misc;
 
 namespace POIManager
 {

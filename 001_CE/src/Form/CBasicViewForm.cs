@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using CE.PriroTec.InfoAttribute;
 
-using DBCE = CE.PriroTec.Database.CEDatabase;
-using DBDesktop = CE.PriroTec.Database.CEDatabaseDesktop;
 using CE.PriroTec.Logging;
 using System.Drawing.Imaging;
 
@@ -81,6 +79,14 @@ public partial class CBasicViewForm : System.Windows.Forms.Panel
     m_nId      = nId;
     InitializeComponent();
     CreateImageStretched();
+  }
+  // offset of this view inside the client area of its top-level form
+  protected void SetLocToMainForm()
+  {
+    Point loc = Point.Empty;
+    for ( Control ctrl = this; ctrl != null && !( ctrl is System.Windows.Forms.Form ); ctrl = ctrl.Parent )
+      loc.Offset( ctrl.Location );
+    m_locToMainForm = loc;
   }
   public virtual void OnEnterForm( CBasicViewForm prevView ){}
   public virtual void OnLeaveForm(){}

@@ -5,7 +5,6 @@ using System.Reflection;
 using Microsoft.WindowsCE.Forms;
 using System.IO;
 using System.Threading;
-using CE.PriroTec.ThreadUtil;
 using CE.PriroTec.InfoAttribute;
 using CE.PriroTec.Logging;
 using CE.PriroTec.Environment;

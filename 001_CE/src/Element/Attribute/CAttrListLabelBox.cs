@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using CE;
 using CE.PriroTec.InfoAttribute;
 
-using DBDesktop = CE.PriroTec.Database.CEDatabaseDesktop;
-using DBCE = CE.PriroTec.Database.CEDatabase;
 using System.Xml.Serialization;
 
 using CE.PriroTec.Localization;

@@ -16,6 +16,15 @@ namespace CE.Element.Attribute
 	public class CAttrViewDescProperty
 	{
 		/// <summary>
+		/// Index of a '|'-separated Property section, as GetProperty(int) takes it.
+		/// </summary>
+		public enum EPROPERTY_TAG : short
+		{
+			PT_DESCRIPTION = 0,
+			PT_FONT = 1,
+		}
+
+		/// <summary>
 		/// Defaults mean visible, at the origin, empty size, no font name, size 0, regular style,
 		/// black on white. The view parser keeps these for any field that is missing or fails to
 		/// parse, except location and size.

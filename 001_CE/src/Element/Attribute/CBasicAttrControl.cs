@@ -7,8 +7,6 @@ using CE.Form;
 using CE.Element.BasicElement;
 using CE.Form.ExtendedControl;
 
-using DBDesktop = CE.PriroTec.Database.CEDatabaseDesktop;
-using DBCE = CE.PriroTec.Database.CEDatabase;
 using System.Xml.Serialization;
 
 namespace CE.Element.Attribute

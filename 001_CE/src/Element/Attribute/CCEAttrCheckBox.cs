@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CE.PriroTec.InfoAttribute;
 
-using DBDesktop = CE.PriroTec.Database.CEDatabaseDesktop;
-using DBCE = CE.PriroTec.Database.CEDatabase;
 using System.Xml.Serialization;
 
 using ExCS = CE.PriroTec.Exception;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using DBDesktop = CE.PriroTec.Database.CEDatabaseDesktop;
 using System.Xml.Serialization;
 using CE.PriroTec.InfoAttribute;
 using CE.PriroTec.Exception;

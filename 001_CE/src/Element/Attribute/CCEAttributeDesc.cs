@@ -1,6 +1,5 @@
 using System;
 
-using CE.PriroTec.Debug;
 using CE.PriroTec.Mathematics;
 using CE.PriroTec.InfoAttribute;
 
@@ -15,6 +14,14 @@ namespace CE.Element.Attribute
 	[aClass( "CCEAttributeDesc" )]
 	public abstract class CCEAttributeDesc
 	{
+		/// <summary>
+		/// Index of a description in an attribute's description list.
+		/// </summary>
+		public enum EATTR_DESC_INDEX
+		{
+			DI_DEFAULT_VALUE = 0,
+		}
+
 		/// <summary>
 		/// Stays null until set. The factory sets only the data type and unit, never the name.
 		/// </summary>

@@ -1,5 +1,4 @@
 using System;
-using CE.PriroTec.Debug;
 using CE.PriroTec.Mathematics;
 using CE.PriroTec.InfoAttribute;
 

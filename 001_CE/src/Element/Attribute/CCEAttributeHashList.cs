@@ -1,6 +1,5 @@
 using System;
 
-using CE.PriroTec.Debug;
 using CE.PriroTec.Mathematics;
 using CE.PriroTec.List;
 

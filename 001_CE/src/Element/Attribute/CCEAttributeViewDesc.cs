@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CE.PriroTec.Debug;
 using CE.PriroTec.FontHelper;
 using CE.PriroTec.InfoAttribute;
 

@@ -1,7 +1,5 @@
 using System;
 
-using CE.PriroTec.Debug;
-using CE.PriroTec.Globalization;
 using CE.PriroTec.InfoAttribute;
 
 namespace CE.Element.Attribute

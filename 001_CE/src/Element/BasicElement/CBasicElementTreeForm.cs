@@ -4,15 +4,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
 
-using CCECommon;
-using CE.Element.DB;
 
 namespace CE.Element.BasicElement
 {
 	/// <summary>
 	/// Main form to hold the tree and the element panel
 	/// </summary>
-    public class CBasicElementTreeForm : Form
+    public class CBasicElementTreeForm : System.Windows.Forms.Form
     {
         private CCEElementTreeView m_treeViewElem = null;
         private CMideVioPanel m_elemPanel = null;

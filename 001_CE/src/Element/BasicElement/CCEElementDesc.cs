@@ -104,7 +104,7 @@ namespace CE.Element.BasicElement
 									case CCEAttribute.EAttrDataType.ADT_DECIMAL:	
 										// Decimals that carry a unit start at 0 before the default
 										// is applied.
-										if (attrDesc.p_unitType != EUnitType.UT_NONE)
+										if (attrDesc.p_unitType != CE.PriroTec.Mathematics.ECEUnitType.UNIT_UNDEF_FIRST)
 											attr = new CCEDecimalUnitAttribute (attrDesc.p_sName, 0, attrDesc.p_unitType);	
 										else
 											attr = new CCEDecimalAttribute(attrDesc.p_sName);		

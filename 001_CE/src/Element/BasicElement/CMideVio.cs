@@ -1,12 +1,10 @@
 using System.Text;
 using CE.PriroTec.InfoAttribute;
-using CE.PriroTec.Debug;
 using CE.PriroTec.Exception;
 using CE.PriroTec.Mathematics;
 using CE.PriroTec.List;
 using CE.Element.Attribute;
 using CE.Element.BasicElement;
-using CE.Element.Element_;
 
 namespace CE.Element.BasicElement
 {

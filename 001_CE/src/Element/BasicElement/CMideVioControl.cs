@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CE.PriroTec.InfoAttribute;
-using CE.PriroTec.Debug;
 using CE.Element.BasicElement;
-using CE.Element.Element_;
 using CE.Element.Attribute;
 
 namespace CE.Element.BasicElement

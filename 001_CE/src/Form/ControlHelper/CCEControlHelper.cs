@@ -17,6 +17,14 @@ namespace CE.Form.ControlHelper
 		public const int	FORM_FRAME_VERT = 7;
 		#endregion
 
+		/// <summary>
+		/// Which side AutoSizeControl(Control, ESizeConstraint) fits to the text.
+		/// </summary>
+		public enum ESizeConstraint
+		{
+			ASC_WIDTH,
+		}
+
 		#region private Constructors
 		private CCEControlHelper()
 		{
@@ -45,6 +53,19 @@ namespace CE.Form.ControlHelper
 
             grfx.Dispose();
 
+        }
+
+        /// <summary>
+        /// ASC_WIDTH fits the width to the text and keeps the height.
+        /// </summary>
+        public static void AutoSizeControl(Control ctrl, ESizeConstraint constraint)
+        {
+            Graphics   grfx   = ctrl.CreateGraphics();
+            SizeF      sizef  = grfx.MeasureString(ctrl.Text, ctrl.Font);
+            grfx.Dispose();
+
+            if (constraint == ESizeConstraint.ASC_WIDTH)
+                ctrl.Width = (int)Math.Ceiling(sizef.Width);
         }
 
         public static void SizeControl(Control ctrl, int nNumberChar, int nTextPadding)

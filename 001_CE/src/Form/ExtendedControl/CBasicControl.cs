@@ -59,6 +59,17 @@ namespace CE.Form.ExtendedControl
 		}
 		#endregion
 
+		/// <summary>
+		/// offset of this control inside the client area of its top-level form
+		/// </summary>
+		protected void SetLocToMainForm()
+		{
+			System.Drawing.Point loc = System.Drawing.Point.Empty;
+			for(Control ctrl = this; ctrl != null && !(ctrl is System.Windows.Forms.Form); ctrl = ctrl.Parent)
+				loc.Offset(ctrl.Location);
+			m_locToMainForm = loc;
+		}
+
 		#region Controlfunctions
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{

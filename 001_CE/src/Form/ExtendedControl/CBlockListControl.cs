@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CE.PriroTec.GraphicHelper;
-using CE.Form.Helper;
 using CE.Form.ControlHelper;
 
 namespace CE.Form.ExtendedControl

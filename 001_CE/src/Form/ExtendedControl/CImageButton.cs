@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using CE.PriroTec.InfoAttribute;
-using CE.Form.Helper;
 using CE.PriroTec.ImageHelper;
 using CE.PriroTec.Localization;
 

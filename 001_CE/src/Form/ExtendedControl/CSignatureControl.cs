@@ -31,6 +31,12 @@ namespace CE.Form.ExtendedControl
 
         public event EventHandler SignatureUpdate;
 
+        public CSignatureControl()
+        {
+            _pen = new Pen(this.ForeColor);
+            _points = new ArrayList();
+        }
+
         /// <summary>
         /// Each entry is a Point[] holding one stroke. Setting the list drops the drawing surface
         /// so it is rebuilt and every stroke in the new list is redrawn. The list must be set

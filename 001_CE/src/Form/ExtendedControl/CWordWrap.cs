@@ -174,7 +174,14 @@ namespace CE.Form.ExtendedControl
             return sbTotalLines.ToString();
         }
 
-        
+
+        /// <summary>
+        /// Sets m_size to the box width and the height of nLines lines.
+        /// </summary>
+        private void CalcSizeOfText(int nLines, Size size)
+        {
+            m_size = new Size(size.Width, (int)Math.Ceiling(nLines * m_fCharHeight));
+        }
 
         /// <summary>
         /// Returns true only when the text is strictly narrower than the width. A measuring error

@@ -1,7 +1,6 @@
 using System;
 
 using CE.PriroTec;
-using CE.PriroTec.Conversions;
 using CE.PriroTec.Format;
 using CE.PriroTec.Mathematics;
 

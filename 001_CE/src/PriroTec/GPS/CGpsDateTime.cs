@@ -41,7 +41,7 @@ namespace CE.PriroTec.GPS
                 nMonth = dtNow.Month;
                 nDay = dtNow.Day;
                 dtTime = new DateTime(nYear, nMonth, nDay, nHour, nMinute, nSecond, nMillisecond);
-            }catch(Exception e){
+            }catch(System.Exception e){
                 // On any failure the error is logged and DateTime.MinValue is returned.
                 CCEGlobLogging.p_logMan.Write((object)null, e);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using CE.PriroTec.Debug;
 
 namespace CE.PriroTec.List
 {

@@ -210,7 +210,7 @@ namespace CE.PriroTec.Logging
         /// The module becomes the object's full type name. A null obj or e throws inside the try,
         /// so the entry is dropped.
         /// </summary>
-        public virtual void Write(object obj, Exception e)
+        public virtual void Write(object obj, System.Exception e)
         {
             try
             {

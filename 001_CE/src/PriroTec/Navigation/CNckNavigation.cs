@@ -156,13 +156,13 @@ namespace CE.PriroTec.Navigation
             {
                 bool bContinue = false;
                 bool bRun = false;
-                int nTickCountStart = Environment.TickCount;
+                int nTickCountStart = System.Environment.TickCount;
                 int nTanceDiff = 0;
                 while (!bContinue && !bResult)
                 {
                     NckRegisterNavigation();
                     System.Threading.Thread.Sleep(1000);
-                    nTanceDiff = Environment.TickCount - nTickCountStart;
+                    nTanceDiff = System.Environment.TickCount - nTickCountStart;
                     bResult = NckIsRegistered();
                     if (nTanceDiff >= 10000 && !bRun)
                     {
@@ -255,7 +255,7 @@ namespace CE.PriroTec.Navigation
                     bResult = true;
                 }
             }
-            catch (Exception )
+            catch (System.Exception )
             {
             }
             return bResult;
@@ -277,12 +277,12 @@ namespace CE.PriroTec.Navigation
                 if (bResult)
                 {
                     bool bDone = false;
-                    int nTickCountMax = Environment.TickCount + 30000;
+                    int nTickCountMax = System.Environment.TickCount + 30000;
                     while (!bDone)
                     {
                         System.Threading.Thread.Sleep(1000);
                         bDone = NckResultForAddressToCoord(ref x, ref y);
-                        if (nTickCountMax < Environment.TickCount)
+                        if (nTickCountMax < System.Environment.TickCount)
                         {
                             bDone = true;
                             bResult = false;
@@ -316,12 +316,12 @@ namespace CE.PriroTec.Navigation
                 if (bResult)
                 {
                     bool bDone = false;
-                    int nTickCountMax = Environment.TickCount + 30000;
+                    int nTickCountMax = System.Environment.TickCount + 30000;
                     while (!bDone)
                     {
                         System.Threading.Thread.Sleep(1000);
                         bDone = NckResultForCoordToAddress(arrCountry, arrCity, arrPostalCode, arrStreet, arrHousenumber);
-                        if (nTickCountMax < Environment.TickCount)
+                        if (nTickCountMax < System.Environment.TickCount)
                         {
                             bDone = true;
                             bResult = false;
@@ -379,7 +379,7 @@ namespace CE.PriroTec.Navigation
             switch (nc)
             {
                 // Deutschland
-                case (int)ECountryCode.DE:
+                case (int)ECountryCode.GER:
                     return "DEU";
             }
             return "";
@@ -394,7 +394,7 @@ namespace CE.PriroTec.Navigation
         {
             string sc = sCountry.ToUpper().Trim();
             if (sc == "DEU")
-                return (int)ECountryCode.DE;
+                return (int)ECountryCode.GER;
             else
                 return (int)ECountryCode.Unknown;
         }

@@ -1,4 +1,3 @@
-using CE.PriroTec.Conversions;
 using CE.PriroTec.GPS;
 using CE.PriroTec.InfoAttribute;
 

@@ -51,7 +51,7 @@ namespace CE.PriroTec.Tracking
                 m_tTracking = new Thread(ExecuteTracking);
                 m_tTracking.Start();
             }
-            catch (Exception e1)
+            catch (System.Exception e1)
             {
                 CCEGlobLogging.p_logMan.Write(this, e1);
             }
@@ -67,7 +67,7 @@ namespace CE.PriroTec.Tracking
                 m_bThreadRun = false;
                 m_tTracking = null;
             }
-            catch (Exception e1)
+            catch (System.Exception e1)
             {
                 CCEGlobLogging.p_logMan.Write(this, e1);
             }
@@ -81,7 +81,7 @@ namespace CE.PriroTec.Tracking
                 {
                     TrackData();
                 }
-                catch (Exception e1)
+                catch (System.Exception e1)
                 {
                     CCEGlobLogging.p_logMan.Write(this, e1);
                 }

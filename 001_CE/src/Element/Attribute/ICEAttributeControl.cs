@@ -1,0 +1,9 @@
+namespace CE.Element.Attribute
+{
+	/// <summary>
+	/// Marks a control that shows and edits attributes.
+	/// </summary>
+	public interface ICEAttributeControl
+	{
+	}
+}

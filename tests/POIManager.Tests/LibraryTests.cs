@@ -1,0 +1,140 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using CE.Element.Attribute;
+using CE.Element.BasicElement;
+using CE.Form.ExtendedControl;
+using CE.PriroTec.Database;
+using CE.PriroTec.Exception;
+using Xunit;
+
+namespace POIManager.Tests
+{
+	public class LibraryTests
+	{
+		// The POI and ADDRESS elements as CMainForm.OnLoadData describes them.
+		const string c_sPoiDesc = @"<?xml version=""1.0"" encoding=""utf-8""?>
+  <root>
+    <element name=""PM"" longname=""PM"" root=""true"" DBTable=""true"" >
+      <child name=""POI"" />
+    </element>
+    <element name=""POI"" longname=""POI"" DBTable=""true"" DBParent=""false"" >
+      <attr name=""ID""         type=""integer""               default=""-1"" Required=""true"" PrimaryKey=""true"" visible=""false"" />
+      <attr name=""NAME""       type=""string""  MaxChar=""50""  default="""" />
+      <attr name=""INFO""       type=""string""  MaxChar=""255"" default="""" />
+      <attr name=""COORD_TYPE"" type=""integer""               default=""0"" />
+      <attr name=""COORD_X""    type=""float""                 default=""0.0"" />
+      <attr name=""COORD_Y""    type=""float""                 default=""0.0"" />
+      <child name=""ADDRESS"" />
+    </element>
+    <element name=""ADDRESS"" longname=""Address"" DBTable=""true"" DBParent=""false"" >
+      <attr name=""ID""         type=""integer"" Required=""true"" PrimaryKey=""true"" />
+      <attr name=""COUNTRY""    type=""country""             default=""0"" />
+      <attr name=""CITY""       type=""string"" MaxChar=""50"" default="""" />
+    </element>
+  </root>";
+
+		static string NewFolder()
+		{
+			string sFolder = Path.Combine(Path.GetTempPath(), "pm_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(sFolder);
+			return sFolder;
+		}
+
+		class CTestDatabase : CMultiDatabase
+		{
+			public CTestDatabase(string sConnectionString) : base(EDbType.DBT_SQL_CE) { CreateDatabase(sConnectionString); }
+		}
+
+		[Fact]
+		public void ElementDescriptionBecomesTablesAndAnInsertedElementReadsBack()
+		{
+			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager(c_sPoiDesc);
+			CTestDatabase db = new CTestDatabase("Data Source = " + NewFolder() + "\\PMDB.sdf");
+			db.Open();
+			db.ExecuteNonQueryTrans(descManager.GetSqlCreateTable(), IsolationLevel.Serializable);
+
+			CMideVio poi;
+			Assert.True(descManager.CreateBasicElement("POI", out poi));
+			poi.SetAttribute("ID", "7");
+			poi.SetAttribute("NAME", "O'Brien");
+			poi.SetAttribute("COORD_X", "8.5");
+			Assert.Equal(1, db.ExecuteNonQueryTrans(descManager.GetSqlInsert(poi), IsolationLevel.Serializable));
+
+			IDataReader reader = db.ExecuteReader("SELECT ID, NAME, COORD_X FROM POI");
+			Assert.True(reader.Read());
+			Assert.Equal(7, Convert.ToInt32(reader.GetValue(0)));
+			Assert.Equal("O'Brien", reader.GetValue(1).ToString().Trim());
+			Assert.Equal(8.5, Convert.ToDouble(reader.GetValue(2)));
+			Assert.False(reader.Read());
+			reader.Close();
+
+			IDataReader tables = db.ExecuteReader("SELECT name FROM sqlite_master WHERE type='table' ORDER BY name");
+			ArrayList names = new ArrayList();
+			while (tables.Read())
+				names.Add(tables.GetString(0));
+			tables.Close();
+			db.Close();
+			Assert.Equal(new object[] { "ADDRESS", "PM", "POI" }, names.ToArray());
+		}
+
+		[Fact]
+		public void SqlErrorReachesCallerWithProviderMessage()
+		{
+			CTestDatabase db = new CTestDatabase("Data Source = " + NewFolder() + "\\PMDB.sdf");
+			db.Open();
+			CCEDbException ex = Assert.Throws<CCEDbException>(() => db.ExecuteReader("SELECT * FROM NOTHERE"));
+			Assert.Contains("NOTHERE", ex.DbError.Message);
+			db.Close();
+		}
+
+		[Fact]
+		public void ElementTreeSavedAndLoadedByXmlTree()
+		{
+			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager(c_sPoiDesc);
+			CMideVio poi, address;
+			descManager.CreateBasicElement("POI", out poi);
+			descManager.CreateBasicElement("ADDRESS", out address);
+			poi.SetAttribute("NAME", "Tower");
+			poi.SetAttribute("COORD_Y", "48.25");
+			address.SetAttribute("CITY", "Linz");
+			poi.AddChildElement(address);
+
+			string sFile = NewFolder() + "\\CurPOI.xml";
+			CMideVioXmlTree tree = new CMideVioXmlTree();
+			tree.p_elemDescManager = descManager;
+			tree.p_rootElement = poi;
+			Assert.True(tree.Save(sFile));
+
+			CMideVioXmlTree loaded = new CMideVioXmlTree();
+			loaded.p_elemDescManager = descManager;
+			loaded.Load(sFile);
+			Assert.Equal("POI", loaded.p_rootElement.p_sName);
+			Assert.Equal("Tower", loaded.p_rootElement.GetAttribute("NAME").p_sValue);
+			Assert.Equal(48.25, double.Parse(loaded.p_rootElement.GetAttribute("COORD_Y").ToFormal(), System.Globalization.CultureInfo.InvariantCulture));
+			Assert.Equal("Linz", loaded.p_rootElement.GetAttribute("ADDRESS>CITY").p_sValue);
+		}
+
+		[Fact]
+		public void SignatureDrawnWithMouseComesBackFromSignatureBits()
+		{
+			CSignatureControl sig = new CSignatureControl();
+			sig.Size = new System.Drawing.Size(100, 50);
+			sig.p_arrLine = new ArrayList();
+			MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+			MethodInfo move = typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic);
+			MethodInfo up = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+			down.Invoke(sig, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 20, 0) });
+			move.Invoke(sig, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 30, 25, 0) });
+			up.Invoke(sig, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 30, 25, 0) });
+
+			BinaryReader reader = new BinaryReader(new MemoryStream(sig.SignatureBits));
+			Assert.Equal(new int[] { 100, 50, 1, 2, 10, 20, 30, 25 },
+				new int[] { reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(),
+					reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32() });
+		}
+	}
+}
