@@ -53,10 +53,10 @@ namespace POIManager {
 						gpsNmeaBase = CGpsNmeaFactory.CreateGpsNmea(ref sData);
 						// Sentence types other than GGA and VTG are ignored.
 						switch (gpsNmeaBase.p_type) {
-							case EGpsNmeaType.GGA:
+							case EGpsNmeaType.GNT_GGA:
 								gga = (CGpsNmeaGGA)gpsNmeaBase;
 								break;
-							case EGpsNmeaType.VTG:
+							case EGpsNmeaType.GNT_VTG:
 								vtg = (CGpsNmeaVTG)gpsNmeaBase;
 								break;
 						}

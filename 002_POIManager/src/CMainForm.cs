@@ -47,7 +47,7 @@ namespace POIManager
 			// set before any view is created. The bitmap load throws if PMBgImage.jpg is absent
 			// from the app folder.
 			CImageButton.p_bgColor_S		= Color.FromArgb(0x78BA83FA);
-			CBasicViewForm.m_bgImage_S		= new Bitmap(p_sAppFolder_S+"\\PMBgImage.jpg");
+			CBasicViewForm.m_bgImage_S		= new Bitmap(System.IO.Path.Combine(p_sAppFolder_S, "PMBgImage.jpg"));
 
 			CPMDefinition.Update(this);
 		}
@@ -69,6 +69,7 @@ namespace POIManager
 		private void InitializeComponent()
 		{
 			this.Text = "mobilePOI";
+			this.ClientSize = new Size(240, 268);
 		}
 		#endregion
 
@@ -117,7 +118,7 @@ namespace POIManager
 		{
 			if(m_viewSplash == null)
 			{
-				string sFilename = p_sAppFolder_S+"\\PMSplash.jpg";
+				string sFilename = System.IO.Path.Combine(p_sAppFolder_S, "PMSplash.jpg");
 				m_viewSplash = new CSplashForm( sFilename, 3000, (ISplashFormAgent)this);
 				m_viewSplash.Location = new Point(0,0);
 				m_viewSplash.Size = new Size( ClientSize.Width, ClientSize.Height);

@@ -133,7 +133,7 @@ namespace POIManager
 
 					switch(m_arrBtnType[i])
 					{
-						case EButtonType.Ok:
+						case EButtonType.BT_OK:
 							// The handler is attached before the image is loaded, so a missing
 							// image still leaves the button clickable.
 							try
@@ -144,7 +144,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Close:
+						case EButtonType.BT_CLOSE:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnClose);
@@ -153,7 +153,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Exit:
+						case EButtonType.BT_EXIT:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnExit);
@@ -162,7 +162,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Cancel:
+						case EButtonType.BT_CANCEL:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnCancel);
@@ -171,7 +171,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Continue:
+						case EButtonType.BT_CONTINUE:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnContinue);
@@ -180,7 +180,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Back:
+						case EButtonType.BT_BACK:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnBack);
@@ -189,7 +189,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Detail:
+						case EButtonType.BT_DETAIL:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnDetail);
@@ -198,7 +198,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Add:
+						case EButtonType.BT_ADD:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnAdd);
@@ -207,7 +207,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.New:
+						case EButtonType.BT_NEW:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnNew);
@@ -216,7 +216,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Remove:
+						case EButtonType.BT_REMOVE:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnRemove);
@@ -225,7 +225,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Search:
+						case EButtonType.BT_SEARCH:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnSearch);
@@ -234,7 +234,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.Navigation:
+						case EButtonType.BT_NAVIGATE:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnNavigation);
@@ -243,7 +243,7 @@ namespace POIManager
 							}
 							catch{}
 							break;
-						case EButtonType.GetCoord:
+						case EButtonType.BT_GETCOORD:
 							try
 							{
 								btn.Click	+= new EventHandler(OnBtnGetCoord);
@@ -328,7 +328,7 @@ namespace POIManager
 		{
 			// The leaving state is set before the menu handler is notified, so the handler can
 			// already read it.
-			this.p_vlState = CE.Form.EViewLeavingState.OK;
+			this.p_vlState = CE.Form.EViewLeavingState.Ok;
 			if(m_menuHandler!=null)	m_menuHandler.OnMenuOk(sender, evtArg);
 		}
 		protected virtual void OnBtnClose(Object sender, EventArgs evtArg)

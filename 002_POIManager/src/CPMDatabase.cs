@@ -31,7 +31,7 @@ namespace POIManager
     /// The database file is created, with tables, when missing, before the connection is opened.
     /// </summary>
     public CPMDatabase(string sDBFilename, CCEElementDescManager elemDescManager) :
-      base(EDbType.SqlCe)
+      base(EDbType.DBT_SQL_CE)
     {
       m_sDBFilename       = sDBFilename;
       m_sConnectionString = string.Format("Data Source = {0}", m_sDBFilename);

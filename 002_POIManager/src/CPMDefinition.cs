@@ -280,14 +280,14 @@ namespace POIManager
     /// </summary>
     public static void Update(CMainForm mainForm)
     {
-      // The button panel sits on the bottom edge; for example, with a form height of 268 its top
+      // The button panel sits on the bottom edge; for example, with a client height of 268 its top
       // is 268 - 33 = 235.
-      CPMDefinition.c_nPanelButtonBgY = mainForm.Height - CPMDefinition.c_nPanelButtonBgHeight;
-      CPMDefinition.c_nPanelButtonBgWidth = mainForm.Width;
+      CPMDefinition.c_nPanelButtonBgY = mainForm.ClientSize.Height - CPMDefinition.c_nPanelButtonBgHeight;
+      CPMDefinition.c_nPanelButtonBgWidth = mainForm.ClientSize.Width;
       // The audio panel sits just above the button panel with a 1-pixel gap; continuing the
       // example, 235 - 33 - 1 = 201.
       CPMDefinition.c_nAudioPanelY = CPMDefinition.c_nPanelButtonBgY - CPMDefinition.c_nAudioPanelHeight - 1;
-      CPMDefinition.c_nAudioPanelWidth = mainForm.Width;
+      CPMDefinition.c_nAudioPanelWidth = mainForm.ClientSize.Width;
     }
 
     #endregion

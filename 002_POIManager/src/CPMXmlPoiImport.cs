@@ -193,7 +193,7 @@ namespace POIManager
             // The address takes its ID from the current POI; a POI must already have been seen at
             // this point.
             this.m_elemDescManager.CreateBasicElement(CPMXmlPoiImport.XMLTAG_ADDRESS, out this.m_elemAddress);
-            this.m_elemAddress.SetAttribute(this.m_elemPoi, "ID", "ID");
+            this.m_elemAddress.SetAttribute(this.m_elemPoi, new string[] { "ID", "ID" });
             this.m_elemPoi.AddChildElement(this.m_elemAddress);
             break;
           case EExchangeTag.DTG_ADDRESS_DATA:

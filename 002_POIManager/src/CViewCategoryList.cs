@@ -30,6 +30,12 @@ namespace POIManager
         /// </summary>
         public CMideVio p_selElement { get { return m_selElement; } set { m_selElement = value; } }
 
+        public CViewCategoryList(IMainMenuHandler menuHandler, CMideVio element, CPMDatabase pmDatabase, CCEElementDescManager elemDescManager, CCEElementViewDesc elemViewDesc)
+            : base(menuHandler, null, element, pmDatabase, new EButtonType[] { EButtonType.BT_CANCEL, EButtonType.BT_OK }, elemViewDesc, (int)EPMViewId.ViewCategoryList)
+        {
+            m_elemDescManager = elemDescManager;
+        }
+
         protected override void CreateControls()
         {
             base.CreateControls();

@@ -26,6 +26,12 @@ namespace POIManager
 
         #endregion
 
+        public CViewCurrentPoi(IMainMenuHandler menuHandler, CMideVio element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc, CNckNavigation nckNavigation)
+            : base(menuHandler, null, element, pmDatabase, new EButtonType[] { EButtonType.BT_EXIT, EButtonType.BT_SEARCH, EButtonType.BT_DETAIL, EButtonType.BT_NAVIGATE, EButtonType.BT_GETCOORD }, elemPoiViewDesc, (int)EPMViewId.ViewCurrentPoi)
+        {
+            m_nckNavigation = nckNavigation;
+        }
+
         #region InitializeData
 
         protected override void InitializeData(CBasicViewForm prevView)
@@ -47,6 +53,7 @@ namespace POIManager
                 m_labNoData = new CMultiLineLabel();
                 m_labNoData.ForeColor = Color.FromArgb(120, 255, 253, 244);
                 m_labNoData.Font = CPMDefinition.c_fntTitle;
+                m_labNoData.Size = new Size(CPMDefinition.c_nMainCtrlWidth, 50);
                 m_labNoData.Text = CCEGlobMultiLanguage.p_ml.Text("^MOBPOI_NoData");
                 Controls.Add(m_labNoData);
             }

@@ -24,7 +24,7 @@ namespace POIManager
         protected CAudioPanel m_audioPanel = null;
 
         public CViewDetailPoi(IMainMenuHandler menuHandler, IMainSetting mainSetting, CMideVio element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc)
-            : base(menuHandler, mainSetting, element, pmDatabase, new EButtonType[] { EButtonType.Back }, elemPoiViewDesc, 2)
+            : base(menuHandler, mainSetting, element, pmDatabase, new EButtonType[] { EButtonType.BT_BACK }, elemPoiViewDesc, 2)
         {
         }
 

@@ -25,6 +25,12 @@ namespace POIManager
         private CMideVio m_selElement = null;
         private CMideVio m_selCategory = null;
 
+        public CViewSelectPoi(IMainMenuHandler menuHandler, CMideVio element, CPMDatabase pmDatabase, CCEElementDescManager elemDescManager, CCEElementViewDesc elemViewDesc)
+            : base(menuHandler, null, element, pmDatabase, new EButtonType[] { EButtonType.BT_BACK, EButtonType.BT_DETAIL, EButtonType.BT_OK }, elemViewDesc, (int)EPMViewId.ViewSelectPoi)
+        {
+            m_elemDescManager = elemDescManager;
+        }
+
         protected override void CreateControls()
         {
             base.CreateControls();
@@ -72,7 +78,7 @@ namespace POIManager
                     {
                         // Returning from the category list by Cancel resets the selection to the
                         // first row, just as a confirmed choice does.
-                        if (prevView.p_vlState == CE.Form.EViewLeavingState.C_Cancel) nSel = 0;
+                        if (prevView.p_vlState == CE.Form.EViewLeavingState.Cancel) nSel = 0;
                         break;
                     }
             }

@@ -96,7 +96,7 @@ namespace CE.PriroTec.Audio
 						return;
 					if (m_bInput)
 					{
-						long nBytes = (Math.Min(nNow, hdr.m_nEndTicks) - hdr.m_nStartTicks) * m_fmt.nAvgBytesPerSec / TimeSpan.TicksPerSecond;
+						long nBytes = nNow >= hdr.m_nEndTicks ? hdr.dwBufferLength : (nNow - hdr.m_nStartTicks) * m_fmt.nAvgBytesPerSec / TimeSpan.TicksPerSecond;
 						nBytes -= nBytes % Math.Max((int)m_fmt.nBlockAlign, 1);
 						hdr.m_nBytesRecorded = (int)Math.Max(0, Math.Min(nBytes, hdr.dwBufferLength));
 					}

@@ -56,6 +56,8 @@ namespace CE.Form.ExtendedControl
 		#region Constructor
 		public CBasicControl()
 		{
+			// the device ignored the alpha of a colour; the desktop needs this style to take one
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 		}
 		#endregion
 
