@@ -479,6 +479,9 @@ namespace POIManager
 				m_viewCategoryList.Location = new Point(0,0);
 				m_viewCategoryList.Size = new Size( ClientSize.Width, ClientSize.Height);
 			}
+			// The caller's element receives the chosen category; it is made on the first call.
+			if( selCategory == null)
+				m_pmTree.p_elemDescManager.CreateBasicElement( "CATEGORY", out selCategory);
 			m_viewCategoryList.p_selElement = selCategory;
 			p_currentView = m_viewCategoryList;
 		}

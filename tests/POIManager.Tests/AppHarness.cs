@@ -62,6 +62,26 @@ namespace POIManager.Tests
 			throw new MissingMethodException(sName);
 		}
 
+		/// <summary>Clicks button nButton of the current view's button bar.</summary>
+		public void ClickBar(int nButton)
+		{
+			Control bar = Field<Control>(View, "m_panelButtonBg");
+			Call(bar.Controls[nButton], "OnClick", EventArgs.Empty);
+			Application.DoEvents();
+		}
+
+		/// <summary>The rows the view's list shows, read as the list reads them.</summary>
+		public string[] Rows()
+		{
+			CE.Form.ExtendedControl.IBasicListControlItemAgent agent = (CE.Form.ExtendedControl.IBasicListControlItemAgent)View;
+			System.Collections.Generic.List<string> rows = new System.Collections.Generic.List<string>();
+			string[] arrText;
+			object tag;
+			for (agent.GetItemText(0, out arrText, out tag); arrText != null; agent.GetItemText(rows.Count, out arrText, out tag))
+				rows.Add(arrText[0]);
+			return rows.ToArray();
+		}
+
 		public static void Pump(Func<bool> done, int nTimeoutMs)
 		{
 			DateTime end = DateTime.Now.AddMilliseconds(nTimeoutMs);

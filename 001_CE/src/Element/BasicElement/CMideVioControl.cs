@@ -53,8 +53,8 @@ namespace CE.Element.BasicElement
 			// Erstelle Controls nach basicElement
 			AddControls( out nWidth, out nHeight );
 
-			// Setze Groesse der View mit übergebenen Daten
-			ClientSize = new Size( nWidth, nHeight );
+			// Setze Groesse der View mit übergebenen Daten (Size, as the desktop ignores a ClientSize of 0 by 0)
+			Size = new Size( nWidth, nHeight );
 		}
 
 		/// <summary>

@@ -215,7 +215,7 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Nodes with a ClassName become elements, added as the root when basicElement is null and
 		/// otherwise as a child. Other nodes are set as attributes on basicElement from their
-		/// InnerXml.
+		/// text.
 		/// </summary>
 		private void LoadNodes(XmlNode xmlNode, ref CMideVio basicElement)
 		{
@@ -242,7 +242,7 @@ namespace CE.Element.BasicElement
 				else if (basicElement != null)
 				{
 					// attribute
-					basicElement.SetAttribute(xmlNode.Name, xmlNode.InnerXml);
+					basicElement.SetAttribute(xmlNode.Name, xmlNode.InnerText);
 				}
 
 				if (xmlNode.HasChildNodes)
@@ -252,8 +252,8 @@ namespace CE.Element.BasicElement
 						// curBasicElem is passed by ref, so the first child element becomes
 						// curBasicElem when this node created none.
 						LoadNodes(xmlNode.ChildNodes[i], ref curBasicElem);
-						ExistOneChild(ref curBasicElem);
 					}
+					ExistOneChild(ref curBasicElem);
 				}
 			}
 		}

@@ -25,6 +25,12 @@ namespace CE.Form.ExtendedControl
 		#endregion
 
 		#region p_Variables
+		/// <summary>
+		/// The device ignored the alpha of a colour; the desktop rejects or fades it, so it is dropped.
+		/// </summary>
+		public override Color BackColor { get { return base.BackColor; } set { base.BackColor = Color.FromArgb(255, value); } }
+		public override Color ForeColor { get { return base.ForeColor; } set { base.ForeColor = Color.FromArgb(255, value); } }
+
 		public virtual bool p_bTransparent
 		{
 			get{return m_bTransparent;}
@@ -56,8 +62,6 @@ namespace CE.Form.ExtendedControl
 		#region Constructor
 		public CBasicControl()
 		{
-			// the device ignored the alpha of a colour; the desktop needs this style to take one
-			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 		}
 		#endregion
 

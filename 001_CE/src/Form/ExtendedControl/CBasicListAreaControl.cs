@@ -80,13 +80,10 @@ namespace CE.Form.ExtendedControl
 
         #region Item-Control-Methoden
 
-        /// <summary>
-        /// Removing controls does not clear m_selItemControl, which can still point to a removed
-        /// row.
-        /// </summary>
         public void Clear()
         {
             this.Controls.Clear();
+            m_selItemControl = null;
         }
 
         public void Add( String[] arrText, object tag )

@@ -320,6 +320,7 @@ namespace CE.Form.ExtendedControl
         {
             if (m_areaControl != null)
                 m_areaControl.Clear();
+            m_nSelected = -1;
         }
 
         /// <summary>

@@ -48,6 +48,12 @@ namespace CE.Form.ExtendedControl
 		}
 		#endregion
 
+		/// <summary>
+		/// The device ignored the alpha of a colour; the desktop rejects or fades it, so it is dropped.
+		/// </summary>
+		public override System.Drawing.Color BackColor { get { return base.BackColor; } set { base.BackColor = System.Drawing.Color.FromArgb(255, value); } }
+		public override System.Drawing.Color ForeColor { get { return base.ForeColor; } set { base.ForeColor = System.Drawing.Color.FromArgb(255, value); } }
+
 		#region protected Methods
 		protected override void OnGotFocus(EventArgs e)
 		{

@@ -306,11 +306,11 @@ namespace CE.Form.ExtendedControl
 		}
 
 		/// <summary>
-		/// Repaints so the disabled image shows; the base handler isn't called, so EnabledChanged
-		/// subscribers are never raised.
+		/// Repaints so the disabled image shows; the base handler passes the state on to the window.
 		/// </summary>
 		protected override void OnEnabledChanged(EventArgs e)
 		{
+			base.OnEnabledChanged(e);
 			this.Refresh();
 		}
 		#endregion
