@@ -51,8 +51,8 @@ namespace POIManager {
 					CGpsNmeaBase gpsNmeaBase = null;
 					while ((sData = sr.ReadLine()) != null) {
 						gpsNmeaBase = CGpsNmeaFactory.CreateGpsNmea(ref sData);
-						// Sentence types other than GGA and VTG are ignored.
-						switch (gpsNmeaBase.p_type) {
+						// Sentence types other than GGA and VTG, for which the factory gives null, are ignored.
+						switch (gpsNmeaBase == null ? EGpsNmeaType.GNT_NONE : gpsNmeaBase.p_type) {
 							case EGpsNmeaType.GNT_GGA:
 								gga = (CGpsNmeaGGA)gpsNmeaBase;
 								break;

@@ -82,6 +82,28 @@ namespace POIManager.Tests
 			return rows.ToArray();
 		}
 
+		/// <summary>Runs the action and returns how many message boxes it showed, closing each.</summary>
+		public int CountMessageBoxes(Action action)
+		{
+			int nShown = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form != m_form)
+					{
+						nShown++;
+						form.Close();
+						break;
+					}
+			};
+			timer.Start();
+			action();
+			timer.Stop();
+			return nShown;
+		}
+
 		public static void Pump(Func<bool> done, int nTimeoutMs)
 		{
 			DateTime end = DateTime.Now.AddMilliseconds(nTimeoutMs);

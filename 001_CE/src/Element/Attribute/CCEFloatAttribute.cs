@@ -94,8 +94,8 @@ namespace CE.Element.Attribute
         public override string ToFormal() 
         {
             // An undefined value is not caught here, so float.MinValue is written out as a number,
-            // not as an empty string.
-            return m_fValue.ToString(CCEGlobFormat.format.p_numberFormatFormal);
+            // not as an empty string; "R" writes it so that it reads back as the undefined value.
+            return m_fValue.ToString("R", CCEGlobFormat.format.p_numberFormatFormal);
         }
 
         public override CCEAttribute Copy() 
