@@ -1,6 +1,6 @@
 // Stand-in for the Windows CE device's waveform audio (coredll's waveOut*/waveIn* calls), which this
 // machine does not have. No sound is made or heard: an output buffer is done once its playing time at
-// the format's byte rate has passed; an input buffer fills with silence at that rate.
+// the format's byte rate has passed; an input buffer fills with silence (zeros, 16-bit PCM) at that rate.
 using System;
 using System.Collections.Generic;
 
@@ -107,9 +107,6 @@ namespace CE.PriroTec.Audio
 
 			internal void Done(WAVEHDR hdr)
 			{
-				if (m_bInput && m_fmt.wBitsPerSample == 8)
-					for (int i = 0; i < hdr.m_nBytesRecorded; i++)
-						hdr.lpData[i] = 0x80;   // silence of 8-bit PCM; 16-bit silence is 0
 				hdr.m_dwFlags |= WHDR_DONE;
 				m_queue.Remove(hdr);
 			}

@@ -15,27 +15,8 @@ namespace POIManager.Tests
 {
 	public class LibraryTests
 	{
-		// The POI and ADDRESS elements as CMainForm.OnLoadData describes them.
-		const string c_sPoiDesc = @"<?xml version=""1.0"" encoding=""utf-8""?>
-  <root>
-    <element name=""PM"" longname=""PM"" root=""true"" DBTable=""true"" >
-      <child name=""POI"" />
-    </element>
-    <element name=""POI"" longname=""POI"" DBTable=""true"" DBParent=""false"" >
-      <attr name=""ID""         type=""integer""               default=""-1"" Required=""true"" PrimaryKey=""true"" visible=""false"" />
-      <attr name=""NAME""       type=""string""  MaxChar=""50""  default="""" />
-      <attr name=""INFO""       type=""string""  MaxChar=""255"" default="""" />
-      <attr name=""COORD_TYPE"" type=""integer""               default=""0"" />
-      <attr name=""COORD_X""    type=""float""                 default=""0.0"" />
-      <attr name=""COORD_Y""    type=""float""                 default=""0.0"" />
-      <child name=""ADDRESS"" />
-    </element>
-    <element name=""ADDRESS"" longname=""Address"" DBTable=""true"" DBParent=""false"" >
-      <attr name=""ID""         type=""integer"" Required=""true"" PrimaryKey=""true"" />
-      <attr name=""COUNTRY""    type=""country""             default=""0"" />
-      <attr name=""CITY""       type=""string"" MaxChar=""50"" default="""" />
-    </element>
-  </root>";
+		// The element description of the program, as CMainForm.OnLoadData gives it.
+		const string c_sPoiDesc = CPMDefinition.c_sPMDesc;
 
 		static string NewFolder()
 		{
@@ -78,7 +59,7 @@ namespace POIManager.Tests
 				names.Add(tables.GetString(0));
 			tables.Close();
 			db.Close();
-			Assert.Equal(new object[] { "ADDRESS", "PM", "POI" }, names.ToArray());
+			Assert.Equal(new object[] { "ADDRESS", "CATEGORY", "PM", "POI", "REL_POI_CATEGORY", "TRACK" }, names.ToArray());
 		}
 
 		[Fact]
