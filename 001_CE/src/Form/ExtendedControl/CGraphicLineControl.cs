@@ -23,7 +23,8 @@ namespace CE.Form.ExtendedControl
 		{
 			m_ptFrom = ptFrom;
 			m_ptTo	= ptTo;
-			m_pen	= pen;
+			// the device ignored the alpha of a colour, as CBasicControl does here
+			m_pen	= new Pen(Color.FromArgb(255, pen.Color), pen.Width);
 
 			// +1 so both end points fit. Example: (0,0) to (10,5) gives 11x6.
 			this.ClientSize = new System.Drawing.Size(System.Math.Abs(ptFrom.X-m_ptTo.X)+1, System.Math.Abs(ptFrom.Y-m_ptTo.Y)+1);
