@@ -92,7 +92,7 @@ namespace CE.PriroTec.Audio
 			{
 				lock (this)
 				{
-					if (!m_bRunning || hdr.m_nEndTicks == 0 || (hdr.m_dwFlags & WHDR_DONE) != 0)
+					if (!m_bRunning || (hdr.m_dwFlags & WHDR_DONE) != 0)
 						return;
 					if (m_bInput)
 					{
@@ -120,11 +120,7 @@ namespace CE.PriroTec.Audio
 					{
 						Update(hdr, nNow);
 						if ((hdr.m_dwFlags & WHDR_DONE) == 0)
-						{
-							if (m_bInput && !m_bRunning)
-								hdr.m_nBytesRecorded = 0;
 							Done(hdr);
-						}
 					}
 					m_nNextTicks = nNow;
 					m_bRunning = !m_bInput;
