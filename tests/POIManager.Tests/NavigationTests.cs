@@ -16,7 +16,7 @@ namespace POIManager.Tests
 			+ "$GPRMC,184510.000,A,5006.9600,N,00840.3500,E,5.5,54.7,141226,,*1A\n";
 
 		/// <summary>The current POI (in the database too), a GPS output file and tracking as given.</summary>
-		static AppHarness Start(bool bTracking)
+		static AppHarness Start(bool bTracking, string sNckExe = "")
 		{
 			return new AppHarness(sFolder =>
 			{
@@ -25,7 +25,8 @@ namespace POIManager.Tests
 				File.WriteAllText(Path.Combine(sFolder, "gps.txt"), c_sGps);
 				string sSettings = Path.Combine(sFolder, "mobilePOI.xml");
 				File.WriteAllText(sSettings, File.ReadAllText(sSettings).Replace("/tmp/NckGpsOutput.txt", Path.Combine(sFolder, "gps.txt"))
-					.Replace("<FOLDER>/tmp<", "<FOLDER>" + sFolder + "<").Replace("<ENABLE>False<", "<ENABLE>" + bTracking + "<"));
+					.Replace("<FOLDER>/tmp<", "<FOLDER>" + sFolder + "<").Replace("<ENABLE>False<", "<ENABLE>" + bTracking + "<")
+					.Replace("<NCK_EXE><", "<NCK_EXE>" + sNckExe + "<"));
 			});
 		}
 
@@ -53,6 +54,19 @@ namespace POIManager.Tests
 				view.p_element.GetAttribute("ADDRESS>CITY").p_sValue = "Atlantis";
 				view.p_element.GetAttribute("ADDRESS>POSTALCODE").p_sValue = "00000";
 				Assert.Equal(1, app.CountMessageBoxes(() => app.ClickBar(3)));
+			}
+		}
+
+		[Fact]
+		public void NavigateStartsTheNavigatorNamedByNckExe()
+		{
+			string sScript = Path.Combine(Path.GetTempPath(), "pm_" + Guid.NewGuid().ToString("N"));
+			File.WriteAllText(sScript, "#!/bin/sh\necho started > " + sScript + ".out\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + sScript).WaitForExit();
+			using (AppHarness app = Start(false, sScript))
+			{
+				Assert.Equal(0, app.CountMessageBoxes(() => app.ClickBar(3)));
+				AppHarness.Pump(() => File.Exists(sScript + ".out"), 5000);
 			}
 		}
 
