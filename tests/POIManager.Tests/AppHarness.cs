@@ -40,7 +40,7 @@ namespace POIManager.Tests
 
 		public Control View { get { return m_form.Controls[0]; } }
 
-		public T Field<T>(object obj, string sName)
+		public static T Field<T>(object obj, string sName)
 		{
 			for (Type t = obj.GetType(); t != null; t = t.BaseType)
 			{
@@ -51,7 +51,7 @@ namespace POIManager.Tests
 			throw new MissingFieldException(sName);
 		}
 
-		public object Call(object obj, string sName, params object[] args)
+		public static object Call(object obj, string sName, params object[] args)
 		{
 			for (Type t = obj.GetType(); t != null; t = t.BaseType)
 			{

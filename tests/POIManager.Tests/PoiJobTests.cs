@@ -83,10 +83,10 @@ namespace POIManager.Tests
 				Assert.Equal(new[] { "Alte Oper", "Brandenburger Tor" }, app.Rows());
 
 				// the category button opens the category list; a tap on a row selects it, a tap on the selected row sets the filter
-				app.Call(FindControl<CImageButton>(search), "OnClick", EventArgs.Empty);
+				AppHarness.Call(FindControl<CImageButton>(search), "OnClick", EventArgs.Empty);
 				Assert.IsType<CViewCategoryList>(app.View);
 				Assert.Equal(new[] { "Kultur", "Tiere" }, app.Rows());
-				CPMListDbControl catList = app.Field<CPMListDbControl>(app.View, "m_lstCat");
+				CPMListDbControl catList = AppHarness.Field<CPMListDbControl>(app.View, "m_lstCat");
 				catList.p_nSelected = 1;
 				catList.OnClickListControlItem(catList.p_selItem);
 				Assert.Same(search, app.View);
@@ -95,7 +95,7 @@ namespace POIManager.Tests
 
 				// Cancel on the category list leaves the filter
 				nameBox.Text = "";
-				app.Call(FindControl<CImageButton>(search), "OnClick", EventArgs.Empty);
+				AppHarness.Call(FindControl<CImageButton>(search), "OnClick", EventArgs.Empty);
 				app.ClickBar(0);
 				Assert.Equal(new[] { "Zoo" }, app.Rows());
 
@@ -136,19 +136,19 @@ namespace POIManager.Tests
 				Assert.Contains("Concert hall|", sShown);
 				Assert.Contains("Opernplatz 1\\n60313 Frankfurt\\nDeutschland", sShown.Replace("\n", "\\n"));
 
-				CAudioPanel audio = app.Field<CAudioPanel>(detail, "m_audioPanel");
+				CAudioPanel audio = AppHarness.Field<CAudioPanel>(detail, "m_audioPanel");
 				string sWave = Path.Combine(app.m_sFolder, "Data", "Audio", "3", "info.wav");
-				Assert.False(app.Field<Control>(audio, "m_btnPlay").Enabled);
-				app.Call(app.Field<Control>(audio, "m_btnRecord"), "OnClick", EventArgs.Empty);
-				AppHarness.Pump(() => File.Exists(sWave) && app.Field<object>(audio, "m_waveIn") == null, 10000);
+				Assert.False(AppHarness.Field<Control>(audio, "m_btnPlay").Enabled);
+				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnRecord"), "OnClick", EventArgs.Empty);
+				AppHarness.Pump(() => File.Exists(sWave) && AppHarness.Field<object>(audio, "m_waveIn") == null, 10000);
 				Assert.Equal(44 + 22050, new FileInfo(sWave).Length);
 
-				Assert.True(app.Field<Control>(audio, "m_btnPlay").Enabled);
-				app.Call(app.Field<Control>(audio, "m_btnPlay"), "OnClick", EventArgs.Empty);
-				AppHarness.Pump(() => app.Field<object>(audio, "m_waveOut") != null, 5000);
-				Assert.True(app.Field<ProgressBar>(audio, "m_progressBar").Visible);
-				app.Call(app.Field<Control>(audio, "m_btnStop"), "OnClick", EventArgs.Empty);
-				AppHarness.Pump(() => app.Field<object>(audio, "m_waveOut") == null, 2000);
+				Assert.True(AppHarness.Field<Control>(audio, "m_btnPlay").Enabled);
+				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnPlay"), "OnClick", EventArgs.Empty);
+				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveOut") != null, 5000);
+				Assert.True(AppHarness.Field<ProgressBar>(audio, "m_progressBar").Visible);
+				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnStop"), "OnClick", EventArgs.Empty);
+				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveOut") == null, 2000);
 			}
 		}
 

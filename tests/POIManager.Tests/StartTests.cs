@@ -18,10 +18,10 @@ namespace POIManager.Tests
 			using (AppHarness app = new AppHarness())
 			{
 				CViewCurrentPoi view = Assert.IsType<CViewCurrentPoi>(app.View);
-				CPanelButtonBg bar = app.Field<CPanelButtonBg>(view, "m_panelButtonBg");
+				CPanelButtonBg bar = AppHarness.Field<CPanelButtonBg>(view, "m_panelButtonBg");
 				Assert.Equal(5, bar.Controls.Count);
 				Assert.True(bar.Bottom <= app.m_form.ClientSize.Height && bar.Right <= app.m_form.ClientSize.Width);
-				CMultiLineLabel noData = app.Field<CMultiLineLabel>(view, "m_labNoData");
+				CMultiLineLabel noData = AppHarness.Field<CMultiLineLabel>(view, "m_labNoData");
 				Assert.Equal("Kein aktueller POI ausgewählt", noData.Text);
 				Assert.True(noData.Height > 0);
 

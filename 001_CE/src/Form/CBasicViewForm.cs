@@ -122,12 +122,12 @@ public partial class CBasicViewForm : System.Windows.Forms.Panel
   ///////////////////////////////////////////////////////////////////
   protected override void OnPaintBackground(PaintEventArgs e)
   {
-    if ( p_bPaintBg )
+    // Without a background image the view paints its BackColor.
+    if ( p_bPaintBg && m_bgImageStretched_S != null )
     {
       try
       {
-        if ( m_bgImageStretched_S != null )
-          e.Graphics.DrawImage( m_bgImageStretched_S, 0, 0 );
+        e.Graphics.DrawImage( m_bgImageStretched_S, 0, 0 );
       }
       catch ( System.Exception ev)
       {

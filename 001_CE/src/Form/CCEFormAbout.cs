@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CE.PriroTec.Localization;
 using CE.Form.ExtendedControl;
@@ -22,17 +24,25 @@ namespace CE.Form
 
 		private System.Windows.Forms.Button m_btnOk = null;
 		private System.Windows.Forms.PictureBox m_picLogo = null;
+		/// <summary>
+		/// The calling program's assembly, for version and copyright.
+		/// </summary>
+		private Assembly m_assembly = null;
 		#endregion
 
 		#region public Constructor
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CCEFormAbout()
 		{
+			m_assembly = Assembly.GetCallingAssembly();
 			InitializeComponent();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CCEFormAbout(System.Windows.Forms.Form parentForm)
 		{
 			m_parentForm = parentForm;
+			m_assembly = Assembly.GetCallingAssembly();
 			InitializeComponent();
 		}
 		#endregion
@@ -75,22 +85,46 @@ namespace CE.Form
 			this.Controls.Add(m_btnOk);
 			this.Controls.Add(m_labProduct);
 
-			this.Text = "About " ;
+			this.Text = "About " + GetProduct();
 		}
 
+		/// <summary>
+		/// The parent form's caption names the product.
+		/// </summary>
+		private string GetProduct()
+		{
+			return m_parentForm != null ? m_parentForm.Text : "";
+		}
+
+		/// <summary>
+		/// The parent form's icon, at the top left.
+		/// </summary>
 		private void InitializeLogo()
 		{
+			if (m_parentForm != null)
+				this.m_picLogo.Image = m_parentForm.Icon.ToBitmap();
+			this.m_picLogo.Location = new Point(10, 10);
+			this.m_picLogo.Size = new Size(32, 32);
+			this.m_picLogo.SizeMode = PictureBoxSizeMode.StretchImage;
 		}
 
 		private string GetCopyright()
 		{
 			string sCopyright = "";
-
+			object[] arrAttr = m_assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false);
+			if (arrAttr.Length > 0)
+				sCopyright = ((AssemblyCopyrightAttribute)arrAttr[0]).Copyright;
 			return sCopyright;
 		}
 
+		/// <summary>
+		/// Product, version and copyright, right of the logo and above the button.
+		/// </summary>
 		private void InitializeProduct()
 		{
+			this.m_labProduct.Text = GetProduct() + "\r\nVersion " + m_assembly.GetName().Version + "\r\n" + GetCopyright();
+			this.m_labProduct.Location = new Point(52, 10);
+			this.m_labProduct.Size = new Size(this.ClientSize.Width - 62, this.ClientSize.Height - this.m_btnOk.Height - 30);
 		}
 
 		private void InitializeButton()

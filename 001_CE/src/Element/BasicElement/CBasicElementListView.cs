@@ -106,7 +106,16 @@ namespace CE.Element.BasicElement
             }
         }
 
-        public CMideVio p_selectedElement {get{return null;} set{;}}
+        public CMideVio p_selectedElement
+        {
+            get
+            {
+                if(SelectedItems.Count == 0)
+                    return null;
+                return ((CBasicElementListViewItem)SelectedItems[0]).p_basicElement;
+            }
+            set{;}
+        }
         
         #endregion
 
@@ -114,10 +123,17 @@ namespace CE.Element.BasicElement
 
         public void UpdateSelected() 
         {
+            foreach(CBasicElementListViewItem item in SelectedItems)
+                item.UpdateData();
         }
         
+        /// <summary>
+        /// Removes the rows only; the parent element keeps its children, as AddElement adds none.
+        /// </summary>
         public void RemoveSelected() 
         {
+            while(SelectedItems.Count > 0)
+                Items.Remove(SelectedItems[0]);
         }
         
         /// <summary>

@@ -30,10 +30,6 @@ namespace CE.Element.BasicElement
             AddAttributes();
         }
 
-        /// <summary>
-        /// Because p_basicElement always returns null, this returns at once and the item stays
-        /// empty.
-        /// </summary>
         private void AddAttributes()
         {
             if(p_basicElement == null) 
@@ -80,9 +76,9 @@ namespace CE.Element.BasicElement
         }
 
         /// <summary>
-        /// The getter always returns null and the setter stores nothing.
+        /// Kept in Tag, as the tree node keeps its element.
         /// </summary>
-        public CMideVio p_basicElement {get{return null;} set{;}}
+        public CMideVio p_basicElement {get{return (CMideVio)this.Tag;} set{this.Tag = value;}}
         
 	}
 }

@@ -53,6 +53,7 @@ namespace CE.Element.BasicElement
             this.m_treeViewElem.Location = new System.Drawing.Point(0, 0);
             this.m_treeViewElem.SelectedImageIndex = -1;
             this.m_treeViewElem.Size = new System.Drawing.Size(300, 288);
+            this.m_treeViewElem.DoubleClick += new EventHandler(treeViewElem_DoubleClick);
         }
 
 		#region Windows Form Designer generated code

@@ -149,13 +149,23 @@ namespace CE.Element.BasicElement
 			}
 		}
 
+		/// <summary>
+		/// New, Delete and Properties go straight to the menu handler; without one the menu stays
+		/// empty.
+		/// </summary>
 		protected void OnPopupContextMenu(Object sender, System.EventArgs evtArg)
 		{
+			this.ContextMenu.MenuItems.Clear();
+			if (m_contextMenuHandler != null)
+			{
+				this.ContextMenu.MenuItems.Add(new MenuItem("New", new EventHandler(m_contextMenuHandler.OnMenuItemNew)));
+				this.ContextMenu.MenuItems.Add(new MenuItem("Delete", new EventHandler(m_contextMenuHandler.OnMenuItemDelete)));
+				this.ContextMenu.MenuItems.Add(new MenuItem("Properties", new EventHandler(m_contextMenuHandler.OnMenuItemProperties)));
+			}
 		}
 
 		/// <summary>
-		/// Uses m_clickedNode, which nothing in this class assigns, so the overload below sees a
-		/// null parent and adds nothing.
+		/// Adds below the node last clicked; with none, nothing is added.
 		/// </summary>
 		public virtual void AddElementToNode(CMideVio childElement)
 		{
@@ -170,13 +180,14 @@ namespace CE.Element.BasicElement
 		}
 
 		/// <summary>
-		/// Removes only top-level nodes from this.Nodes; exceptions are logged rather than thrown.
+		/// Removes the node last clicked from wherever it sits; exceptions are logged rather than
+		/// thrown.
 		/// </summary>
 		public virtual void RemoveSelectedNode()
 		{
 			try
 			{
-				this.Nodes.Remove(this.m_clickedNode);
+				this.m_clickedNode.Remove();
 				m_clickedNode = (CCEElementTreeNode)this.SelectedNode;
 			}
 			catch(Exception e)
@@ -187,6 +198,7 @@ namespace CE.Element.BasicElement
 
 		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs evtArg)
 		{
+			m_clickedNode = (CCEElementTreeNode)this.GetNodeAt(evtArg.X, evtArg.Y);
 			base.OnMouseDown(evtArg);
 		}
 

@@ -15,8 +15,7 @@ namespace CE.Element.BasicElement
 	public class CMideVioControl : CBasicElementControl
 	{
 		/// <summary>
-		/// Column count for the width array. The layout below still stacks every control in one
-		/// column at x=0.
+		/// Columns for the name label, the data control and the unit label of each attribute control.
 		/// </summary>
 		private const int			NUMBER_CTRL_COLUMN		= 3;
 		private CBasicAttrControlList	m_attrCtrlList			= null;
@@ -140,6 +139,8 @@ namespace CE.Element.BasicElement
 			m_attrCtrlList.GetFirst( out ctrl );
 			while( ctrl != null )
 			{
+				for( int i = 0; i < arrNewCol.Length && i < ctrl.p_ctrlList.Count; i++ )
+					arrNewCol[i] = ((Control)ctrl.p_ctrlList[i]).Width;
 				for( int i = 0; i < arrCol.Length; i++ )
 					arrCol[i] = Math.Max( arrCol[i], arrNewCol[i] );
 				m_attrCtrlList.GetNext( out ctrl );
@@ -147,8 +148,9 @@ namespace CE.Element.BasicElement
 		}
 		
 		/// <summary>
-		/// Stacks controls top to bottom with a 5-pixel gap between them. For example, heights 20
-		/// and 30 give Y positions 0 and 25 and a total height of 55. Width is that of the widest
+		/// Lays each attribute control's name, data and unit into the columns, 5 pixels apart, then
+		/// stacks the controls top to bottom with a 5-pixel gap between them. For example, heights
+		/// 20 and 30 give Y positions 0 and 25 and a total height of 55. Width is that of the widest
 		/// control.
 		/// </summary>
 		protected void AlignAttrCtrl( out int nWidth, out int nHeight )
@@ -171,6 +173,17 @@ namespace CE.Element.BasicElement
 				if( bTop == true ) bTop = false;
 				else nHeight += 5;
 				ctrl.Location = new Point( 0, nHeight );
+
+				int nX = 0, nCtrlHeight = 0;
+				for( int i = 0; i < arrCol.Length && i < ctrl.p_ctrlList.Count; i++ )
+				{
+					Control c = (Control)ctrl.p_ctrlList[i];
+					c.Location = new Point( nX, 0 );
+					ctrl.Controls.Add( c );
+					nX += arrCol[i] + 5;
+					nCtrlHeight = Math.Max( nCtrlHeight, c.Height );
+				}
+				ctrl.Size = new Size( nX, nCtrlHeight );
 
 				nWidth = Math.Max( nWidth, ctrl.Width );
 				nHeight = nHeight + ctrl.Height;

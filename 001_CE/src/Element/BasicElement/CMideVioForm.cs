@@ -14,6 +14,8 @@ namespace CE.Element.BasicElement
 
 	public class CMideVioForm : System.Windows.Forms.Form, ICEFormEvent
 	{
+		private CMideVioControl m_elemCtrl = null;
+
 		public CMideVioForm( CMideVio basicElement )
 		{
 			Initialize( basicElement );
@@ -31,12 +33,34 @@ namespace CE.Element.BasicElement
 			InitializeButtons( ref nWidth, ref nHeight );
 			InitializeForm( ref nWidth, ref nHeight );
 		}
+		/// <summary>
+		/// The element's control sits 7 pixels in from the edges, the margin InitializeForm adds.
+		/// </summary>
 		private void InitializeElementControl( CMideVio basicElement, ref int nWidth, ref int nHeight )
 		{
+			m_elemCtrl = new CMideVioControl( basicElement );
+			m_elemCtrl.Location = new Point( 7, 7 );
+			Controls.Add( m_elemCtrl );
+			nWidth = Math.Max( nWidth, m_elemCtrl.Width );
+			nHeight += m_elemCtrl.Height;
 		}
 
+		/// <summary>
+		/// OK and Cancel side by side, 7 pixels under the element control.
+		/// </summary>
 		private void InitializeButtons( ref int nWidth, ref int nHeight )
 		{
+			int nX = 7, nBtnHeight = 0;
+			foreach( CCEButton btn in new CCEButton[] { new CCEButton( EButtonType.BT_OK ), new CCEButton( EButtonType.BT_CANCEL ) } )
+			{
+				btn.Location = new Point( nX, nHeight + 14 );
+				btn.Click += delegate( object sender, EventArgs e ) { OnClickButton( (CCEButton)sender, e ); };
+				Controls.Add( btn );
+				nX += btn.Width + 7;
+				nBtnHeight = btn.Height;
+			}
+			nWidth = Math.Max( nWidth, nX - 14 );
+			nHeight += 7 + nBtnHeight;
 		}
 		private void InitializeForm( ref int nWidth, ref int nHeight )
 		{
@@ -54,6 +78,8 @@ namespace CE.Element.BasicElement
 			switch( bt )
 			{
 				case EButtonType.BT_OK:
+					// The button itself closes the dialog with DialogResult.OK.
+					m_elemCtrl.SaveData();
 					break;
 			}
 		}

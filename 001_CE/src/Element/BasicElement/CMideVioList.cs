@@ -39,17 +39,12 @@ namespace CE.Element.BasicElement
 			m_nFilterId = -1;
 			bOk = base.GetFirst(out searchElement);
 			element = (CMideVio)searchElement;
-			// When the filter name is null, the first element is skipped rather than returned, so
-			// iteration starts at the second element.
+			// When the filter name is null, the walk starts at the first element.
 			if (element != null)
 				if (m_sFilterName != null)
 				{
 					if (element.p_sName != m_sFilterName)
 						bOk = GetNext(out element, m_sFilterName);
-				}
-				else
-				{
-					bOk = GetNext(out element);
 				}
 
 			return bOk;

@@ -20,7 +20,7 @@ namespace CE.Form.ExtendedControl
         public CBlockListItemControl(int nItemWidth, int nItemHeight, IItemControlHandler controlHandler)
         {
             m_nItemWidth = nItemWidth;
-            m_nItemHeight = nItemHeight;
+            p_nItemHeight = nItemHeight;
 
             m_controlHandler = controlHandler;
         }

@@ -9,23 +9,19 @@ namespace CE.Form.Menu
 		public CCEMenuItemList() : base("System.Windows.Forms.MenuItem")
 		{
 		}
-		/// <summary>
-		/// The list is built for MenuItem, but MenuItem isn't a Control, so this cast throws on any
-		/// stored entry that isn't null.
-		/// </summary>
-		public bool GetFirst(out Control ctrl)
+		public bool GetFirst(out MenuItem item)
 		{
 			object obj = null;
 			bool bRun = base.GetFirst(out obj);
-			ctrl = (Control)obj;
+			item = (MenuItem)obj;
 			return bRun;
 		}
 		
-		public bool GetNext(out Control ctrl)
+		public bool GetNext(out MenuItem item)
 		{
 			object obj = null;
 			bool bRun = base.GetNext(out obj);
-			ctrl = (Control)obj;
+			item = (MenuItem)obj;
 			return bRun;
 		}
 	}
