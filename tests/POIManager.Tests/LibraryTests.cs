@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using CE.Element.Attribute;
 using CE.Element.BasicElement;
 using CE.Form.ExtendedControl;
+using CE.PriroTec.Country;
 using CE.PriroTec.Database;
 using CE.PriroTec.Exception;
 using Xunit;
@@ -116,6 +117,54 @@ namespace POIManager.Tests
 			Assert.Equal(new int[] { 100, 50, 1, 2, 10, 20, 30, 25 },
 				new int[] { reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(),
 					reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32() });
+		}
+
+		[Fact]
+		public void CountryNamesItselfFromTheTextTable()
+		{
+			Assert.Equal("Deutschland", new CCountry(ECountryCode.GER).ToString());
+		}
+
+		[Fact]
+		public void DateTimeAttributeExistsAndGoesToItsOwnColumn()
+		{
+			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"VISIT\" root=\"true\" DBTable=\"true\" DBParent=\"false\">"
+				+ "<attr name=\"ID\" type=\"integer\" PrimaryKey=\"true\" /><attr name=\"VISITED\" type=\"datetime\" />"
+				+ "<attr name=\"NOTE\" type=\"string\" MaxChar=\"50\" /></element></root>");
+			CMideVio visit;
+			descManager.CreateBasicElement("VISIT", out visit);
+			Assert.True(visit.SetAttribute("VISITED", new DateTime(2026, 12, 14, 10, 30, 0).ToString()));
+			visit.SetAttribute("ID", "1");
+			visit.SetAttribute("NOTE", "rain");
+
+			CTestDatabase db = new CTestDatabase("Data Source = " + NewFolder() + "\\V.sdf");
+			db.Open();
+			db.ExecuteNonQueryTrans(descManager.GetSqlCreateTable(), IsolationLevel.Serializable);
+			db.ExecuteNonQueryTrans(descManager.GetSqlInsert(visit), IsolationLevel.Serializable);
+			IDataReader reader = db.ExecuteReader("SELECT VISITED, NOTE FROM VISIT");
+			Assert.True(reader.Read());
+			Assert.StartsWith("2026-12-14 10:30:00", reader.GetValue(0).ToString());
+			Assert.Equal("rain", reader.GetValue(1).ToString().Trim());
+			reader.Close();
+			db.Close();
+		}
+
+		[Fact]
+		public void AttributeHashListWalksAndCopiesItsAttributes()
+		{
+			CCEAttributeHashList list = new CCEAttributeHashList();
+			list.Append("NAME", new CCEStringAttribute("NAME"));
+			list.Append("ID", new CCEIntAttribute("ID"));
+			list.Set("NAME", "Prater");
+
+			int nCount = 0;
+			CCEAttribute attr;
+			for (bool bOk = list.GetFirst(out attr); bOk; bOk = list.GetNext(out attr))
+				nCount++;
+			Assert.Equal(2, nCount);
+			CCEAttributeList copy = list.Copy();
+			Assert.Equal(2, copy.Count);
+			Assert.Equal("Prater", copy.GetAt("NAME").p_sValue);
 		}
 	}
 }

@@ -113,6 +113,7 @@ namespace CE.Element.BasicElement
 									case CCEAttribute.EAttrDataType.ADT_STRING:		attr = new CCEStringAttribute(attrDesc.p_sName);		break;
 									case CCEAttribute.EAttrDataType.ADT_BOOL:		attr = new CCEBoolAttribute(attrDesc.p_sName);			break;
 									case CCEAttribute.EAttrDataType.ADT_COUNTRY:	attr = new CCountryAttribute(attrDesc.p_sName);			break;
+									case CCEAttribute.EAttrDataType.ADT_DATETIME:	attr = new CCEDateTimeAttribute(attrDesc.p_sName);		break;
 								}
 								if (attr != null)
 								{

@@ -37,7 +37,7 @@ namespace CE.PriroTec.Country
         /// <returns>Land als Text</returns>
         public override string ToString()
         {
-            return CCEGlobMultiLanguage.p_ml.Text(string.Format("^Country_{0}", (int)m_code));
+            return CCEGlobMultiLanguage.p_ml.Text(string.Format("^ATTR_COUNTRY_{0}", (int)m_code));
         }
     }
 }

@@ -52,11 +52,12 @@ namespace CE.PriroTec.List
 		}
 
 		/// <summary>
-		/// Restarts the single shared cursor, so only one walk per list can be active at a time.
+		/// Walks the values. Restarts the single shared cursor, so only one walk per list can be
+		/// active at a time.
 		/// </summary>
 		public bool GetFirst( out object value )
 		{
-			m_enumElement = this.GetEnumerator();
+			m_enumElement = this.Values.GetEnumerator();
 			return GetNext( out value );
 		}
 
