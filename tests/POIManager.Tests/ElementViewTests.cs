@@ -124,6 +124,18 @@ namespace POIManager.Tests
 		}
 
 		[Fact]
+		public void CheckBoxOfBoolAttributeHoldsItsBoxAndWholeText()
+		{
+			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"SIGN\" root=\"true\">"
+				+ "<attr name=\"VISIBLE\" type=\"bool\" /></element></root>");
+			CMideVio sign;
+			descManager.CreateBasicElement("SIGN", out sign);
+			CheckBox box = (CheckBox)new CMideVioControl(sign).Controls[0].Controls[0];
+			using (Graphics grfx = box.CreateGraphics())
+				Assert.True(box.Width >= grfx.MeasureString("VISIBLE", box.Font).Width + 13);
+		}
+
+		[Fact]
 		public void ListViewShowsEveryChildAndUpdatesOrRemovesTheSelectedRow()
 		{
 			CMideVio root = NewPoiTree();

@@ -17,6 +17,10 @@ namespace CE.Form.ControlHelper
 		public const int	FORM_FRAME_VERT = 7;
 		#endregion
 
+		// A check box's text starts after its 13 px glyph and the gap and padding it is drawn in.
+		private const int	CHECKBOX_GLYPH_WIDTH = 13;
+		private const int	CHECKBOX_TEXT_GAP = 11;
+
 		/// <summary>
 		/// Which side AutoSizeControl(Control, ESizeConstraint) fits to the text.
 		/// </summary>
@@ -56,7 +60,8 @@ namespace CE.Form.ControlHelper
         }
 
         /// <summary>
-        /// ASC_WIDTH fits the width to the text and keeps the height.
+        /// ASC_WIDTH fits the width to the text and keeps the height; a check box also keeps room
+        /// for its box.
         /// </summary>
         public static void AutoSizeControl(Control ctrl, ESizeConstraint constraint)
         {
@@ -65,7 +70,8 @@ namespace CE.Form.ControlHelper
             grfx.Dispose();
 
             if (constraint == ESizeConstraint.ASC_WIDTH)
-                ctrl.Width = (int)Math.Ceiling(sizef.Width);
+                ctrl.Width = (int)Math.Ceiling(sizef.Width)
+                    + (ctrl is CheckBox ? CHECKBOX_GLYPH_WIDTH + CHECKBOX_TEXT_GAP : 0);
         }
 
         public static void SizeControl(Control ctrl, int nNumberChar, int nTextPadding)
