@@ -1,10 +1,11 @@
 /*
- * Stand-in for coredll.dll and User32.dll, the Windows CE system libraries that these machines lack.
- * CE.csproj builds it into libcoredll.so beside CE.dll; CE.dll.config maps coredll.dll, Coredll.dll
- * and User32.dll to it. Only the functions that the CE library calls, with the types it declares:
+ * Stand-in for coredll.dll, the Windows CE system library that these machines lack.
+ * CE.csproj builds it into libcoredll.so beside CE.dll; CE.dll.config maps coredll.dll and
+ * Coredll.dll to it. Only the functions that the CE library calls, with the types it declares:
  * - LocalAlloc / LocalFree: heap memory;
  * - KernelIoControl(IOCTL_HAL_GET_DEVICEID): the DEVICE_ID layout, its id bytes from /etc/machine-id;
  * - CreateProcess: starts the image with the arguments of its command line, without waiting;
+ *   CloseHandle: its handles are process ids, which hold nothing to release;
  * - the CryptoAPI calls: MD5 hashes, RC2 keys derived from them, CBC with padding on Final,
  *   all handed to OpenSSL's libcrypto;
  * - MsgWaitForMultipleObjects: no message queue and no waitable handles exist here.
@@ -129,6 +130,8 @@ int CreateProcess(const char *image, const char *cmdLine, void *saProcess, void 
 	return 1;
 }
 
+int CloseHandle(void *handle) { return 1; }
+
 int CryptAcquireContext(void **phProv, const char *container, const char *provider, uint32_t provType, uint32_t flags)
 {
 	static int s_loaded, s_context;
@@ -236,7 +239,7 @@ uint32_t FormatMessage(uint32_t flags, const char *source, uint32_t id, uint32_t
 	return (uint32_t)strlen(buffer);
 }
 
-/* User32: with no handles it waits dwMilliseconds; no handle is known here */
+/* with no handles it waits dwMilliseconds; no handle is known here */
 uint32_t MsgWaitForMultipleObjects(uint32_t nCount, const uint32_t *handles, int waitAll, uint32_t ms, uint32_t wakeMask)
 {
 	struct timespec t = { ms / 1000, (long)(ms % 1000) * 1000000 };

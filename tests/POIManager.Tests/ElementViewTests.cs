@@ -124,6 +124,49 @@ namespace POIManager.Tests
 		}
 
 		[Fact]
+		public void NumberOutsideItsRangeIsNotSavedAndViewColoursAreOpaque()
+		{
+			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"HOTEL\" root=\"true\">"
+				+ "<attr name=\"STARS\" type=\"integer\" MinInclusive=\"1\" MaxInclusive=\"5\" /></element></root>");
+			CMideVio hotel;
+			descManager.CreateBasicElement("HOTEL", out hotel);
+			hotel.SetAttribute("STARS", "3");
+			CMideVioPanel panel = new CMideVioPanel(hotel);
+			DataControl(panel.p_elemCtrl, "STARS").Text = "9";
+			panel.SaveData();
+			Assert.Equal("3", hotel.GetAttribute("STARS").p_sValue);
+			DataControl(panel.p_elemCtrl, "STARS").Text = "4";
+			panel.SaveData();
+			Assert.Equal("4", hotel.GetAttribute("STARS").p_sValue);
+
+			CCEAttributeViewDesc viewDesc = new CCEAttributeViewDesc();
+			viewDesc.p_sProperty = "true;0;0;100;16;Tahoma;9;Regular;FF0000;FFFFFF";
+			Assert.Equal(Color.Red.ToArgb(), viewDesc.GetProperty(0).p_colorFG.ToArgb());
+			Assert.Equal(Color.White.ToArgb(), viewDesc.GetProperty(0).p_colorBG.ToArgb());
+		}
+
+		class CTestMainForm : CCEMainForm
+		{
+			public CBasicViewForm View { get { return p_currentView; } set { p_currentView = value; } }
+			public void Back() { SwitchToPrevView(); }
+		}
+
+		[Fact]
+		public void MainFormGoesBackToThePreviousViewAndStaysOnTheFirst()
+		{
+			using (CTestMainForm form = new CTestMainForm())
+			{
+				CBasicViewForm first = new CBasicViewForm(), second = new CBasicViewForm();
+				form.View = first;
+				form.View = second;
+				form.Back();
+				Assert.Same(first, form.View);
+				form.Back();
+				Assert.Same(first, form.View);
+			}
+		}
+
+		[Fact]
 		public void CheckBoxOfBoolAttributeHoldsItsBoxAndWholeText()
 		{
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"SIGN\" root=\"true\">"
@@ -205,6 +248,13 @@ namespace POIManager.Tests
 				Assert.Equal("two", list.p_selItem.Text);
 				Assert.True(list.p_selItem.Visible);
 				Assert.Equal(18, list.p_selItem.Height);
+
+				// rows shown around an earlier selection go away when a distant row is selected
+				for (int i = 0; i < 20; i++)
+					list.Add("more " + i);
+				list.p_nSelected = 20;
+				Assert.True(list.p_selItem.Visible);
+				Assert.False(list.p_selItem.Parent.Controls[1].Visible);
 			}
 		}
 

@@ -70,6 +70,17 @@ namespace POIManager.Tests
 			db.Open();
 			CCEDbException ex = Assert.Throws<CCEDbException>(() => db.ExecuteReader("SELECT * FROM NOTHERE"));
 			Assert.Contains("NOTHERE", ex.DbError.Message);
+
+			// a failing statement rolls its batch back and reaches the caller
+			db.ExecuteNonQueryTrans("CREATE TABLE T (ID int)", IsolationLevel.Serializable);
+			CSqlCollection batch = new CSqlCollection();
+			batch.Add("INSERT INTO T VALUES ('1')");
+			batch.Add("INSERT INTO NOTHERE VALUES ('2')");
+			Assert.Throws<CCEDbException>(() => db.ExecuteNonQueryTrans(batch, IsolationLevel.Serializable));
+			IDataReader reader = db.ExecuteReader("SELECT COUNT(*) FROM T");
+			reader.Read();
+			Assert.Equal(0, Convert.ToInt32(reader.GetValue(0)));
+			reader.Close();
 			db.Close();
 		}
 
@@ -93,7 +104,7 @@ namespace POIManager.Tests
 
 			CMideVioXmlTree loaded = new CMideVioXmlTree();
 			loaded.p_elemDescManager = descManager;
-			loaded.Load(sFile);
+			Assert.True(loaded.Load(sFile));
 			Assert.Equal("POI", loaded.p_rootElement.p_sName);
 			Assert.Equal("Tower", loaded.p_rootElement.GetAttribute("NAME").p_sValue);
 			Assert.Equal(48.25, double.Parse(loaded.p_rootElement.GetAttribute("COORD_Y").ToFormal(), System.Globalization.CultureInfo.InvariantCulture));
@@ -147,6 +158,49 @@ namespace POIManager.Tests
 			Assert.Equal("rain", reader.GetValue(1).ToString().Trim());
 			reader.Close();
 			db.Close();
+		}
+
+		[Fact]
+		public void InsertGivesTheParentColumnOfADefaultDescription()
+		{
+			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"ROOM\" root=\"true\" DBTable=\"true\">"
+				+ "<attr name=\"ID\" type=\"integer\" PrimaryKey=\"true\" /><attr name=\"NAME\" type=\"string\" MaxChar=\"20\" /></element></root>");
+			CMideVio room;
+			descManager.CreateBasicElement("ROOM", out room);
+			room.SetAttribute("ID", "4");
+			room.SetAttribute("NAME", "Hall");
+			CTestDatabase db = new CTestDatabase("Data Source = " + NewFolder() + "\\R.sdf");
+			db.Open();
+			db.ExecuteNonQueryTrans(descManager.GetSqlCreateTable(), IsolationLevel.Serializable);
+			Assert.Equal(1, db.ExecuteNonQueryTrans(descManager.GetSqlInsert(room), IsolationLevel.Serializable));
+			db.Close();
+		}
+
+		[Fact]
+		public void DescriptionListReportsLoadAndKeepsItsElementsOnAParseError()
+		{
+			CCEElementDescXmlList list = new CCEElementDescXmlList();
+			Assert.True(list.LoadXml(c_sPoiDesc));
+			int nCount = list.Count;
+			Assert.False(list.LoadXml("<root><element"));
+			Assert.Equal(nCount, list.Count);
+			string sFile = NewFolder() + "/desc.xml";
+			File.WriteAllText(sFile, c_sPoiDesc);
+			Assert.True(new CCEElementDescXmlList().Load(sFile));
+		}
+
+		[Fact]
+		public void FloatShowsInTheUiFormatWhateverTheCulture()
+		{
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				CCEFloatAttribute attr = new CCEFloatAttribute("COORD_X");
+				attr.p_sValue = "8.5";
+				Assert.Equal("8.5", attr.p_sValue);
+			}
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 		}
 
 		[Fact]

@@ -88,6 +88,11 @@ namespace POIManager.Tests
 				Assert.Equal(new[] { "Kultur", "Tiere" }, app.Rows());
 				CPMListDbControl catList = AppHarness.Field<CPMListDbControl>(app.View, "m_lstCat");
 				catList.p_nSelected = 1;
+				// a resize keeps the selected row centred; the rows it replaces are disposed
+				CBasicListItemControl oldRow = catList.p_selItem;
+				catList.Height -= 20;
+				Assert.Equal(1, catList.p_selItem.p_nIndex);
+				Assert.True(oldRow.IsDisposed);
 				catList.OnClickListControlItem(catList.p_selItem);
 				Assert.Same(search, app.View);
 				Assert.Equal("Tiere", search.p_element.GetAttribute("CATEGORY").p_sValue);

@@ -168,11 +168,11 @@ namespace CE.Form
 		}
 		
 		/// <summary>
-		/// Throws on Controls.Add with a null view when the current view has no p_prevView.
+		/// Does nothing when the current view has no p_prevView.
 		/// </summary>
 		protected virtual void SwitchToPrevView()
 		{
-			if (p_currentView != null)
+			if (p_currentView != null && p_currentView.p_prevView != null)
 			{
 				p_currentView.OnLeaveForm();
 				

@@ -132,6 +132,10 @@ public class CCEAttrTextBox : CBasicAttrLabelControl
         {
           CE.PriroTec.Logging.CCEGlobLogging.p_logMan.Write( null, cEx );
         }
+        catch ( CE.PriroTec.Exception.CEValidateException )
+        {
+          throw;
+        }
         catch ( Exception ex )
         {
           CE.PriroTec.Logging.CCEGlobLogging.p_logMan.Write( null, ex );

@@ -102,10 +102,10 @@ namespace CE.Element.Attribute
 								case 5: property.p_sFontName = arrStrings[i]; break;
 								case 6: property.p_fFontSize = Convert.ToSingle( arrStrings[i] ); break;
 								case 7: property.p_fontStyle = CFontHelper.GetFontStyleFromString( arrStrings[i] ); break;
-								// Colours are read as hexadecimal, so "FF0000" is 16711680, and
-								// the mask is applied before the value reaches Color.FromArgb.
-								case 8: property.p_colorFG = Color.FromArgb( Convert.ToInt32( arrStrings[i], 16 ) & 0x78FFFFFF ); break;
-								case 9: property.p_colorBG = Color.FromArgb( Convert.ToInt32( arrStrings[i], 16 ) & 0x78FFFFFF ); break;
+								// Colours are read as hexadecimal RGB, so "FF0000" is 16711680, and
+								// they are made opaque before the value reaches Color.FromArgb.
+								case 8: property.p_colorFG = Color.FromArgb( Convert.ToInt32( arrStrings[i], 16 ) | unchecked((int)0xFF000000) ); break;
+								case 9: property.p_colorBG = Color.FromArgb( Convert.ToInt32( arrStrings[i], 16 ) | unchecked((int)0xFF000000) ); break;
 							}
 						}
 						catch

@@ -61,9 +61,7 @@ namespace CE.Element.Attribute
             get 
             {
                 if(m_fValue == NaN) return "";
-                // Uses the current culture, unlike the UI number format used for parsing in the
-                // setter.
-                return m_fValue.ToString();
+                return m_fValue.ToString(CCEGlobFormat.format.p_numberFormatUI);
             }
             set 
             {

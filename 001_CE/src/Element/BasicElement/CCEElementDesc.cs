@@ -275,7 +275,8 @@ namespace CE.Element.BasicElement
 
 		/// <summary>
 		/// Quotes every value and doubles single quotes, matching attributes to descriptions by
-		/// position. Any error, such as a null element, gives an empty string.
+		/// position; a _PARENT_ID column gets NULL. Any error, such as a null element, gives an
+		/// empty string.
 		/// </summary>
 		public string GetSqlInsert(CMideVio element)
 		{
@@ -304,6 +305,8 @@ namespace CE.Element.BasicElement
 					sqlBuilder.Append("'");
 
 				}
+				if (p_bDbParent)
+					sqlBuilder.Append(",NULL");
 				sqlBuilder.Append(")");
 			}
 			catch

@@ -124,10 +124,11 @@ namespace CE.Element.BasicElement
 				// The first Read moves past the XML declaration before the document loads the
 				// rest.
 				xmlTextReader.Read();
-				// On an XML or IO error the document keeps whatever it held before, and LoadNodes
-				// still runs over it.
+				// On an XML or IO error the document keeps whatever it held before, and is not
+				// walked again.
 				m_doc.Load(xmlTextReader);
 				xmlTextReader.Close();
+				bSuccess = true;
 			}
 			catch( XmlException e)
 			{
@@ -140,10 +141,9 @@ namespace CE.Element.BasicElement
 
 			// go recursive throw the document
 			CCEElementDesc elemDesc = null;
-			LoadNodes(m_doc.DocumentElement, ref elemDesc);
+			if (bSuccess)
+				LoadNodes(m_doc.DocumentElement, ref elemDesc);
 
-			// Always false, whatever happened while loading; callers cannot tell success from this
-			// value.
 			return bSuccess;
 		}
 
@@ -160,8 +160,9 @@ namespace CE.Element.BasicElement
 			string sError = "";
 			try
 			{
-				// A parse error leaves the previous document, which is still walked below.
+				// A parse error leaves the previous document, which is not walked again.
 				m_doc.LoadXml(sXmlData);
+				bSuccess = true;
 			}
 			catch( XmlException e)
 			{
@@ -174,7 +175,8 @@ namespace CE.Element.BasicElement
 
 			// go recursive throw the document
 			CCEElementDesc elemDesc = null;
-			LoadNodes(m_doc.DocumentElement, ref elemDesc);
+			if (bSuccess)
+				LoadNodes(m_doc.DocumentElement, ref elemDesc);
 
 			return bSuccess;
 		}

@@ -153,8 +153,8 @@ namespace CE.Element.BasicElement
 		}
 		
 		/// <summary>
-		/// Parse errors are logged, yet the tree is still rebuilt from whatever m_doc holds, so the
-		/// method always returns false.
+		/// Parse errors are logged and give false, yet the tree is still rebuilt from whatever m_doc
+		/// holds.
 		/// </summary>
 		public bool Load(string sXmlFilename)
 		{
@@ -172,6 +172,7 @@ namespace CE.Element.BasicElement
 				// current position.
 				textReader.Read();
 				m_doc.Load(textReader);
+				bOk = true;
 			}
 			catch(XmlException e)
 			{

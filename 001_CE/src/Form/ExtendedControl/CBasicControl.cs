@@ -136,6 +136,7 @@ namespace CE.Form.ExtendedControl
 									ClientSize.Width, ClientSize.Height,
 									GraphicsUnit.Pixel,
 									imageAttr);
+					imageAttr.Dispose();
 				}
 			}
 			catch(Exception )
@@ -144,6 +145,8 @@ namespace CE.Form.ExtendedControl
 
 			// copy it to this control
 			g.DrawImage(bmpMain, 0, 0);
+			gMain.Dispose();
+			bmpMain.Dispose();
 		}
 		#endregion
 	}

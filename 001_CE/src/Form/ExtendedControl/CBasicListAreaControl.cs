@@ -151,9 +151,10 @@ namespace CE.Form.ExtendedControl
             // returns a null text array.
             int nIndexTo = nMiddle + nVisibleCount + 1;
 
-            // All rows are rebuilt on every move; old row controls are dropped and new ones
+            // All rows are rebuilt on every move; old row controls are disposed and new ones
             // created.
-            this.Controls.Clear();
+            while (this.Controls.Count > 0)
+                this.Controls[0].Dispose();
             for (int nIndex = nIndexFrom; nIndex < nIndexTo; nIndex++)
             {
                 CBasicListItemControl itemControl = null;
@@ -227,8 +228,8 @@ namespace CE.Form.ExtendedControl
         protected override void OnResize(EventArgs e)
         {
             UpdateSize();
-            // Every resize recentres on index 0, not on the current selection.
-            MoveItemControls( 0 );
+            // Every resize recentres on the selected row, or on index 0 before any selection.
+            MoveItemControls( m_selItemControl != null ? m_selItemControl.p_nIndex : 0 );
 
             base.OnResize( e );
         }

@@ -109,9 +109,11 @@ namespace CE.Form.ExtendedControl
             int nVisibleCount = this.ClientSize.Height / this.p_nItemHeight / 2 + 1;
             
             int nIndexFrom = Math.Max( nMiddle - nVisibleCount, 0 ); 
-            // Rows outside this range keep their old visibility; hidden ones stay hidden from
-            // creation.
+            // Rows outside this range are hidden, so rows shown for an earlier middle go away.
             int nIndexTo = Math.Min( nMiddle + nVisibleCount + 1, Controls.Count );
+            for (int i = 0; i < Controls.Count; i++)
+                if (i < nIndexFrom || i >= nIndexTo)
+                    Controls[i].Visible = false;
             
             for (int i = nIndexFrom; i < nIndexTo; i++)
             {

@@ -272,6 +272,7 @@ namespace CE.Form.ExtendedControl
 
 			// Everything is drawn off-screen first and copied once to avoid flicker.
 			e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
+			grfx.Dispose();
 
 			base.OnPaint(e);
 		}
@@ -301,8 +302,7 @@ namespace CE.Form.ExtendedControl
 		private Color BackgroundImageColor(Image image)
 		{
 			// get the bg color for the image
-			Bitmap bmp = new Bitmap(image);
-			return bmp.GetPixel(0, 0);
+			return ((Bitmap)image).GetPixel(0, 0);
 		}
 
 		/// <summary>

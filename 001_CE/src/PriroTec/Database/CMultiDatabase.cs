@@ -250,7 +250,8 @@ namespace CE.PriroTec.Database
 		public virtual int ExecuteNonQueryTrans(CSqlCollection cmdCollection, IsolationLevel il)
 		{
 			// Each statement in the collection runs on one shared command inside one transaction,
-			// so they commit together or are rolled back together. The connection must already be
+			// so they commit together or are rolled back together, and a failure is passed on to
+			// the caller after the rollback. The connection must already be
 			// open, because a transaction can only begin on an open connection.
 			int			iAffectedRows = 0;
 
@@ -288,6 +289,7 @@ namespace CE.PriroTec.Database
 					{
 						throw new CCEDbException(ex2);
 					}
+					throw;
 				}
 			}
 			return iAffectedRows;

@@ -48,8 +48,8 @@ namespace CE.PriroTec.Mathematics
                                       new TUnitType("kg", 1.0, "lb", 0.45351473922902494), // UNIT_WEIGHT
                                       new TUnitType("g", 0.001, "lb", 0.45351473922902494), // UNIT_WEIGHT
                                       new TUnitType("°", 1.0, "°", 1.0), // UNIT_ANGLE_DEGREE
-                                      new TUnitType("°", 1.0, "°", 1.0), // UNIT_GPS_DEGREE
-                                      new TUnitType("F", 1.0, "F", 1.0), // UNIT_TEMPERATURE_CELSIUS
+                                      new TUnitType("°", 1.0, "°", 1.0), // UNIT_DEGREE_CELSIUS
+                                      new TUnitType("F", 1.0, "F", 1.0), // UNIT_DEGREE_FAHRENHEIT
                                       new TUnitType("K", 1.0, "K", 1.0), // UNIT_TEMPERATURE_KELVIN
                                       new TUnitType("V", 1.0, "V", 1.0), // UNIT_ELECTRIC_VOLTAGE
                                       new TUnitType("A", 1.0, "A", 1.0), // UNIT_ELECTRIC_CURRENT/UNIT_ELECTRIC_AMPERE

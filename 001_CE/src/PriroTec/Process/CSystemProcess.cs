@@ -22,6 +22,9 @@ namespace CE.PriroTec.Process
                                             IntPtr lpsiStartInfo, 
                                             ref PROCESS_INFORMATION lppiProcInfo);
 
+        [DllImport("Coredll.dll")]
+        internal extern static bool CloseHandle(IntPtr hObject);
+
         /// <summary>
         /// Filled by the native call through ref, so the field order and the 32-bit sizes must stay
         /// as they are.
@@ -41,7 +44,7 @@ namespace CE.PriroTec.Process
 
         /// <summary>
         /// Starts sFilename with flags 0 and no security attributes, working directory or start
-        /// info. Only success is returned, and the process and thread values stay local. On failure
+        /// info. Only success is returned, and the process and thread handles are closed. On failure
         /// the Win32 error is logged and false is returned.
         /// </summary>
         public static bool CreateProcess(string sFilename, string sCmdLine)
@@ -64,6 +67,11 @@ namespace CE.PriroTec.Process
             {
                 int nErr = Marshal.GetLastWin32Error();
                 CCEGlobLogging.p_logMan.Write(null, 100, "CreateProcess failed - Error:{0}", nErr);
+            }
+            else
+            {
+                CloseHandle((IntPtr)pi.hProcess);
+                CloseHandle((IntPtr)pi.hThread);
             }
             return bOk;
         }

@@ -56,7 +56,7 @@ namespace CE.PriroTec.Sync
         /// <summary>
         /// Synchronization 
         /// </summary>
-        [DllImport("User32.dll")]
+        [DllImport("coredll.dll")]
         public extern static uint MsgWaitForMultipleObjects(
                                                             uint    nCount,
                                                             uint[]  pHandles,
