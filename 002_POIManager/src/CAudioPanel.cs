@@ -254,7 +254,9 @@ namespace POIManager {
 
 		private void PlayWaveFile() {
 			try {
-				p_audioMode = EAudioMode.play;
+				// The buttons, the bar and its timer belong to the UI thread, so this thread hands
+				// every change of them to it.
+				Invoke((MethodInvoker)delegate { p_audioMode = EAudioMode.play; });
 				if (File.Exists(m_sFilename)) {
 					m_waveOut = new CWaveOut();
 					if (m_waveOut.Play(m_sFilename, p_nPlayBufferSize, m_nVolLeft, m_nVolRight) != CWave.MMSYSERR.NOERROR)
@@ -262,11 +264,13 @@ namespace POIManager {
 					UInt32 nMilliseconds = m_waveOut.Milliseconds();
 					// nTimer is computed but never read.
 					Int32 nTimer = (Int32)((float)nMilliseconds / 3.0f);
-					InitializeTimer(100);
-					// The bar counts in units of 10 ms. For example, a 3000 ms sound gives a
-					// maximum of 300, and the 100 ms timer adds 10 per tick, so it fills in about
-					// 3 s.
-					m_progressBar.Maximum = (int)(nMilliseconds / 10);
+					Invoke((MethodInvoker)delegate {
+						InitializeTimer(100);
+						// The bar counts in units of 10 ms. For example, a 3000 ms sound gives a
+						// maximum of 300, and the 100 ms timer adds 10 per tick, so it fills in
+						// about 3 s.
+						m_progressBar.Maximum = (int)(nMilliseconds / 10);
+					});
 					Int32 nSleep = 5;
 					Int32 nSchlaufe = 0;
 					// Upper bound on poll iterations at 5 ms each, e.g. 3000 ms / 5 = 600. The
@@ -291,14 +295,16 @@ namespace POIManager {
 					m_waveOut.Dispose();
 					m_waveOut = null;
 				}
-				m_progressBar.Visible = false;
-				p_audioMode = EAudioMode.none;
+				Invoke((MethodInvoker)delegate {
+					m_progressBar.Visible = false;
+					p_audioMode = EAudioMode.none;
+				});
 			}
 		}
 
 		private void RecordWaveFile() {
 			try {
-				p_audioMode = EAudioMode.record;
+				Invoke((MethodInvoker)delegate { p_audioMode = EAudioMode.record; });
 
 				m_waveIn = new CWaveIn();
 				// Record time is in seconds and is passed in milliseconds. The second argument is
@@ -309,10 +315,12 @@ namespace POIManager {
 				if (m_waveIn.Start() != CWave.MMSYSERR.NOERROR)
 					CCEGlobLogging.p_logMan.Write(this, (int)ELogFile.logFileDefault, "FAILURE: Failed to start recording");
 
-				InitializeTimer(100);
-				// Also in 10 ms units: p_nRecordTime seconds * 100, matching the 10-per-100 ms
-				// timer step.
-				m_progressBar.Maximum = (int)p_nRecordTime * 100;
+				Invoke((MethodInvoker)delegate {
+					InitializeTimer(100);
+					// Also in 10 ms units: p_nRecordTime seconds * 100, matching the 10-per-100 ms
+					// timer step.
+					m_progressBar.Maximum = (int)p_nRecordTime * 100;
+				});
 
 				Int32 nSleep = 5;
 				Boolean bDone = false;
@@ -334,8 +342,10 @@ namespace POIManager {
 					m_waveIn.Dispose();
 					m_waveIn = null;
 				}
-				m_progressBar.Visible = false;
-				p_audioMode = EAudioMode.none;
+				Invoke((MethodInvoker)delegate {
+					m_progressBar.Visible = false;
+					p_audioMode = EAudioMode.none;
+				});
 			}
 		}
 

@@ -100,7 +100,8 @@ namespace POIManager {
 					sw.WriteLine(sOut);
 				}
 			}
-			catch (Exception) {
+			catch (Exception e) {
+				CCEGlobLogging.p_logMan.Write(this, e);
 			}
 		}
 	}

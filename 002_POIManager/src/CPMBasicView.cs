@@ -97,6 +97,8 @@ namespace POIManager
 		{
 			int x = 5;
 
+			// This also runs again from InitializeData, so the old bar is disposed first.
+			if(m_panelButtonBg!=null) m_panelButtonBg.Dispose();
 			// Create new background panel
 			m_panelButtonBg = new CPanelButtonBg();
 			// The 0x78 alpha byte gives a semi-transparent light grey; the buttons use the same
@@ -272,10 +274,12 @@ namespace POIManager
 		//! Create element controls
 		protected void CreateElementControl()
 		{
-      // This also runs again from InitializeData, so the old title and panel are removed first.
-      // Remove does nothing for controls that were never added.
+      // This also runs again from InitializeData, so the old title and panel are removed and
+      // disposed first. Remove does nothing for controls that were never added.
       this.Controls.Remove(m_labTitle);
       this.Controls.Remove(m_panelElement);
+      if(m_labTitle != null) m_labTitle.Dispose();
+      if(m_panelElement != null) m_panelElement.Dispose();
 
       // Create panel with element controls
       m_panelElement = new CE.Element.BasicElement.CMideVioPanel(m_element, m_elemViewDesc, this);

@@ -326,6 +326,10 @@ namespace POIManager
               sqlQry.Append(" NAME LIKE '%"+EscapeSql(attrName.p_sValue)+"%' ");
             }
           }
+          dataReader.Close();
+          // A category without POIs matches none.
+          if(bWhere)
+            sqlQry.Append(" WHERE 1=0 ");
         }
         else
         {

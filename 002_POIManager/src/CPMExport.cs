@@ -98,7 +98,8 @@ namespace POIManager
           if ((this.m_dataReader != null) && (this.m_dataReader.Read()))
             elemCat.SetAttribute("ID", this.m_dataReader.GetValue(1).ToString().Trim());
 
-          this.m_dataReader.Close();
+          if (this.m_dataReader != null)
+            this.m_dataReader.Close();
 
           this.m_elemPoiRoot.p_childElementList.GetNext(out poiElem);
         }
@@ -129,7 +130,8 @@ namespace POIManager
               elemAddr.SetAttribute(this.m_dataReader.GetName(i).ToString(), this.m_dataReader.GetValue(i).ToString().Trim());
           }
 
-          this.m_dataReader.Close();
+          if (this.m_dataReader != null)
+            this.m_dataReader.Close();
 
           this.m_elemPoiRoot.p_childElementList.GetNext(out poiElem);
         }

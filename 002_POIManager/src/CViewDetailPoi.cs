@@ -36,6 +36,8 @@ namespace POIManager
 
         private void CreateAudioControl()
         {
+            // This also runs again when the view gets another element, so the old panel goes first.
+            if (m_audioPanel != null) m_audioPanel.Dispose();
             m_audioPanel = new CAudioPanel();
             m_audioPanel.BackColor = Color.FromArgb(120, 211, 211, 211);
             m_audioPanel.p_pointOrigin = new Point(0, CPMDefinition.c_nAudioPanelY);

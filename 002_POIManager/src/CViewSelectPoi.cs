@@ -78,7 +78,7 @@ namespace POIManager
                     {
                         // Returning from the category list by Cancel resets the selection to the
                         // first row, just as a confirmed choice does.
-                        if (prevView.p_vlState == CE.Form.EViewLeavingState.Cancel) nSel = 0;
+                        if (prevView.p_vlState == CE.Form.EViewLeavingState.Cancel || prevView.p_vlState == CE.Form.EViewLeavingState.Ok) nSel = 0;
                         break;
                     }
             }
@@ -273,11 +273,11 @@ namespace POIManager
                 {
                     int nFieldCount = dr.FieldCount;
                     for (int i = 0; i < nFieldCount; i++) elemAddress.SetAttribute(dr.GetName(i).ToString(), dr.GetValue(i).ToString().Trim());
-                    // The reader is closed only when a row was read; a reader with no rows is left
-                    // open.
                     dr.Close();
                     bFound = true;
                 }
+                else if (dr != null)
+                    dr.Close();
             }
 
             if (bFound == false)

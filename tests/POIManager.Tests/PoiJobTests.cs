@@ -127,6 +127,35 @@ namespace POIManager.Tests
 		}
 
 		[Fact]
+		public void ChosenCategoryListsFromItsFirstRowAndOneWithoutPoisListsNone()
+		{
+			using (AppHarness app = StartWithImport(null, null))
+			{
+				using (SqliteConnection conn = new SqliteConnection("Data Source=" + app.Data("PMDB.sdf")))
+				{
+					conn.Open();
+					new SqliteCommand("INSERT INTO CATEGORY VALUES ('3','Leer','Empty')", conn).ExecuteNonQuery();
+				}
+				app.ClickBar(1);
+				CViewSelectPoi search = (CViewSelectPoi)app.View;
+				CPMListDbControl poiList = AppHarness.Field<CPMListDbControl>(search, "m_lstPoi");
+				poiList.p_nSelected = 2;
+				Action<int> choose = nCategory =>
+				{
+					AppHarness.Call(FindControl<CImageButton>(search), "OnClick", EventArgs.Empty);
+					CPMListDbControl catList = AppHarness.Field<CPMListDbControl>(app.View, "m_lstCat");
+					catList.p_nSelected = nCategory;
+					catList.OnClickListControlItem(catList.p_selItem);
+				};
+				choose(0);
+				Assert.Equal(new[] { "Alte Oper", "Brandenburger Tor" }, app.Rows());
+				Assert.Equal(0, poiList.p_nSelected);
+				choose(2);
+				Assert.Empty(app.Rows());
+			}
+		}
+
+		[Fact]
 		public void DetailScreenShowsPoiAndRecordsAndPlaysAudioNote()
 		{
 			using (AppHarness app = StartWithImport("<RECORD_TIME>10<", "<RECORD_TIME>1<"))
@@ -142,10 +171,11 @@ namespace POIManager.Tests
 				Assert.Contains("Opernplatz 1\\n60313 Frankfurt\\nDeutschland", sShown.Replace("\n", "\\n"));
 
 				CAudioPanel audio = AppHarness.Field<CAudioPanel>(detail, "m_audioPanel");
+				Control.CheckForIllegalCrossThreadCalls = true;
 				string sWave = Path.Combine(app.m_sFolder, "Data", "Audio", "3", "info.wav");
 				Assert.False(AppHarness.Field<Control>(audio, "m_btnPlay").Enabled);
 				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnRecord"), "OnClick", EventArgs.Empty);
-				AppHarness.Pump(() => File.Exists(sWave) && AppHarness.Field<object>(audio, "m_waveIn") == null, 10000);
+				AppHarness.Pump(() => File.Exists(sWave) && AppHarness.Field<object>(audio, "m_waveIn") == null && AppHarness.Field<Control>(audio, "m_btnPlay").Enabled, 10000);
 				Assert.Equal(44 + 22050, new FileInfo(sWave).Length);
 
 				Assert.True(AppHarness.Field<Control>(audio, "m_btnPlay").Enabled);
@@ -153,7 +183,21 @@ namespace POIManager.Tests
 				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveOut") != null, 5000);
 				Assert.True(AppHarness.Field<ProgressBar>(audio, "m_progressBar").Visible);
 				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnStop"), "OnClick", EventArgs.Empty);
-				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveOut") == null, 2000);
+				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveOut") == null && !AppHarness.Field<ProgressBar>(audio, "m_progressBar").Visible, 2000);
+				Control.CheckForIllegalCrossThreadCalls = false;
+
+				// the detail screen of another POI has one button bar and one audio panel
+				app.ClickBar(0);
+				app.ClickBar(2);
+				app.ClickBar(2);
+				Assert.Same(detail, app.View);
+				int nBars = 0, nAudio = 0;
+				foreach (Control ctrl in detail.Controls)
+				{
+					nBars += ctrl is CPanelButtonBg ? 1 : 0;
+					nAudio += ctrl is CAudioPanel ? 1 : 0;
+				}
+				Assert.Equal(new[] { 1, 1 }, new[] { nBars, nAudio });
 			}
 		}
 
