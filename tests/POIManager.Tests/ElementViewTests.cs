@@ -255,6 +255,44 @@ namespace POIManager.Tests
 				list.p_nSelected = 20;
 				Assert.True(list.p_selItem.Visible);
 				Assert.False(list.p_selItem.Parent.Controls[1].Visible);
+
+				// a cleared list selects nothing among its new rows
+				list.p_nSelected = 1;
+				list.Clear();
+				foreach (string sText in new string[] { "one", "two", "three" })
+					list.Add(sText);
+				Assert.Null(list.p_selItem);
+			}
+		}
+
+		[Fact]
+		public void UserDefinedButtonIsNoOkButtonAndImageButtonPaintsItsNewSize()
+		{
+			CCEButton button = new CCEButton();
+			Assert.Equal(DialogResult.None, button.DialogResult);
+			Assert.Equal("", button.Text);
+
+			CImageButton imageButton = new CImageButton();
+			using (Show(imageButton))
+			{
+				imageButton.Size = new Size(60, 40);
+				imageButton.Refresh();
+				Assert.Equal(imageButton.ClientSize, AppHarness.Field<Bitmap>(imageButton, "m_bmpOffscreen").Size);
+			}
+		}
+
+		[Fact]
+		public void WrapBreaksBeforeALastWordThatDoesNotFitAndEmptyTextKeepsItsBox()
+		{
+			using (Bitmap bmp = new Bitmap(10, 10))
+			using (Graphics grfx = Graphics.FromImage(bmp))
+			{
+				Font font = new Font(FontFamily.GenericSansSerif, 10);
+				int nWidth = (int)grfx.MeasureString("Stephansdom ", font).Width + 2;
+				CWordWrap wrap = new CWordWrap(grfx, font);
+				Assert.Equal(2, wrap.WrapText("Stephansdom Prater", new Size(nWidth, 100)).Split('\n').Length);
+				wrap.WrapText("", new Size(200, 40));
+				Assert.Equal(new Size(200, 40), wrap.p_size);
 			}
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CE.Element.Attribute;
@@ -105,10 +106,20 @@ namespace POIManager.Tests
 			CMideVioXmlTree loaded = new CMideVioXmlTree();
 			loaded.p_elemDescManager = descManager;
 			Assert.True(loaded.Load(sFile));
+			Assert.False(loaded.Load(sFile + ".missing"));
 			Assert.Equal("POI", loaded.p_rootElement.p_sName);
 			Assert.Equal("Tower", loaded.p_rootElement.GetAttribute("NAME").p_sValue);
 			Assert.Equal(48.25, double.Parse(loaded.p_rootElement.GetAttribute("COORD_Y").ToFormal(), System.Globalization.CultureInfo.InvariantCulture));
 			Assert.Equal("Linz", loaded.p_rootElement.GetAttribute("ADDRESS>CITY").p_sValue);
+
+			// the root handed out is not the prototype of later copies
+			CCEElementDescXmlManager cityDesc = new CCEElementDescXmlManager("<root><element name=\"CITY\" root=\"true\">"
+				+ "<attr name=\"NAME\" type=\"string\" MaxChar=\"50\" /></element></root>");
+			CMideVio city;
+			cityDesc.CreateBasicElement("CITY", out city);
+			cityDesc.p_rootElement.SetAttribute("NAME", "Wien");
+			cityDesc.CreateBasicElement("CITY", out city);
+			Assert.Equal("", city.GetAttribute("NAME").p_sValue);
 		}
 
 		[Fact]
@@ -128,6 +139,17 @@ namespace POIManager.Tests
 			Assert.Equal(new int[] { 100, 50, 1, 2, 10, 20, 30, 25 },
 				new int[] { reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(),
 					reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32(), reader.ReadInt32() });
+
+			// drawn into a bitmap, the strokes go away with Clear
+			System.Drawing.Bitmap image = new System.Drawing.Bitmap(100, 50);
+			sig.p_image = image;
+			sig.p_arrLine = new ArrayList();
+			down.Invoke(sig, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 20, 0) });
+			move.Invoke(sig, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 30, 20, 0) });
+			up.Invoke(sig, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 30, 20, 0) });
+			Assert.NotEqual(sig.BackColor.ToArgb(), image.GetPixel(20, 20).ToArgb());
+			sig.Clear();
+			Assert.Equal(sig.BackColor.ToArgb(), image.GetPixel(20, 20).ToArgb());
 		}
 
 		[Fact]
@@ -161,10 +183,10 @@ namespace POIManager.Tests
 		}
 
 		[Fact]
-		public void InsertGivesTheParentColumnOfADefaultDescription()
+		public void TableOfADefaultDescriptionTakesTextDefaultsAndInserts()
 		{
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"ROOM\" root=\"true\" DBTable=\"true\">"
-				+ "<attr name=\"ID\" type=\"integer\" PrimaryKey=\"true\" /><attr name=\"NAME\" type=\"string\" MaxChar=\"20\" /></element></root>");
+				+ "<attr name=\"ID\" type=\"integer\" PrimaryKey=\"true\" /><attr name=\"NAME\" type=\"string\" MaxChar=\"20\" Default=\"Main hall\" /></element></root>");
 			CMideVio room;
 			descManager.CreateBasicElement("ROOM", out room);
 			room.SetAttribute("ID", "4");
@@ -201,6 +223,13 @@ namespace POIManager.Tests
 				Assert.Equal("8.5", attr.p_sValue);
 			}
 			finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+		}
+
+		[Fact]
+		public void BooleanTextInEnglishOrGermanConverts()
+		{
+			Assert.Equal(new[] { true, true, false, false, false },
+				new[] { "yes", "Ja", "no", "nein", "Falsch" }.Select(CE.PriroTec.ConvertHelper.CConvertHelper.ToBoolean).ToArray());
 		}
 
 		[Fact]

@@ -110,7 +110,7 @@ public partial class CBasicViewForm : System.Windows.Forms.Panel
         // example, a view at (0, 40) shows the background from pixel row 40 downward, so adjacent
         // views line up into one continuous picture.
         gViewBg.DrawImage( m_bgImage_S, new Rectangle( 0, 0, ClientSize.Width, ClientSize.Height )
-                         , p_locToMainForm.X, p_locToMainForm.Y, m_bgImage_S.Width, m_bgImage_S.Height, GraphicsUnit.Pixel, imAtt
+                         , p_locToMainForm.X, p_locToMainForm.Y, m_bgImage_S.Width - p_locToMainForm.X, m_bgImage_S.Height - p_locToMainForm.Y, GraphicsUnit.Pixel, imAtt
                          );
       }
     }

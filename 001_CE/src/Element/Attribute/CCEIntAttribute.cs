@@ -55,11 +55,15 @@ namespace CE.Element.Attribute
             {
                 try 
                 {
-                    // Overflow is not caught, so text out of the int range throws out of the
-                    // setter. An empty string is a FormatException and gives NaN.
+                    // An empty string is a FormatException and gives NaN, as does text out of the
+                    // int range.
                     m_nValue = Convert.ToInt32(value);
                 }
                 catch(FormatException)
+                {
+                    m_nValue = NaN;
+                }
+                catch(OverflowException)
                 {
                     m_nValue = NaN;
                 }

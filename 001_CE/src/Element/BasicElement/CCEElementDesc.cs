@@ -200,9 +200,10 @@ namespace CE.Element.BasicElement
 							if (elemAttrDesc.p_bRequired)
 								sField += " NOT NULL";
 							
-							// The default value goes into the SQL text as is, with no quoting.
+							// A number default goes into the SQL text as is; a text default is quoted,
+							// with its single quotes doubled.
 							if (elemAttrDesc.p_sDefault.Length > 0)
-								sField += string.Format(" DEFAULT {0}", elemAttrDesc.p_sDefault);
+								sField += string.Format(elemAttrDesc is CCENumberAttributeDesc ? " DEFAULT {0}" : " DEFAULT '{0}'", elemAttrDesc.p_sDefault.Replace("'", "''"));
 							
 							if (elemAttrDesc.p_bPrimaryKey)
 								primaryKSList.Add(elemAttrDesc.p_sName);

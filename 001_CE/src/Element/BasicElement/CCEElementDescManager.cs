@@ -112,10 +112,10 @@ namespace CE.Element.BasicElement
 					if( elemDesc != null )
 					{
 						be = elemDesc.CreateBasicElement();
-						// A root prototype made here replaces the root built by CreateRootElement,
-						// so both paths hand out the same root instance.
+						// A root made here replaces the root built by CreateRootElement; it is a
+						// copy, so edits to the root do not reach the prototype.
 						if( elemDesc.p_bRoot )
-							m_rootElement = be;
+							m_rootElement = be.Copy();
 
 						// remember this prototype
 					}

@@ -153,8 +153,7 @@ namespace CE.Element.BasicElement
 		}
 		
 		/// <summary>
-		/// Parse errors are logged and give false, yet the tree is still rebuilt from whatever m_doc
-		/// holds.
+		/// Parse errors are logged and give false, and the tree then keeps its root.
 		/// </summary>
 		public bool Load(string sXmlFilename)
 		{
@@ -200,13 +199,16 @@ namespace CE.Element.BasicElement
 				}
 			}
 
-			CMideVio			rootElement = null;
-			LoadNodes(m_doc.DocumentElement, ref rootElement);
+			if (bOk)
+			{
+				CMideVio			rootElement = null;
+				LoadNodes(m_doc.DocumentElement, ref rootElement);
 
-			// Adds any required children missing from the root.
-			ExistOneChild(ref rootElement);
+				// Adds any required children missing from the root.
+				ExistOneChild(ref rootElement);
 
-			p_rootElement = rootElement;
+				p_rootElement = rootElement;
+			}
 
 			m_doc = null;
 

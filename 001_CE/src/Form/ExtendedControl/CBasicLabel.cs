@@ -174,7 +174,8 @@ namespace CE.Form.ExtendedControl
             this.m_bReCalcMeasure = true;
             // Resizing here raises OnResize, which sets the measure flag again; both paths leave
             // the flag true for the next paint.
-            this.SetClientSize(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics())
+                this.SetClientSize(g);
             base.OnTextChanged(e);
         }
 

@@ -121,6 +121,7 @@ namespace CE.Form.ExtendedControl
                     fLineY += (size.Height + c_nHorzSpaceText);
                 }
             }
+            colorBrush.Dispose();
         }
 
         protected override void OnClick(EventArgs e)

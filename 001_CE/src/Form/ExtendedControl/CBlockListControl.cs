@@ -37,6 +37,7 @@ namespace CE.Form.ExtendedControl
 					// the width from the stored image, so a null value throws here.
 					m_nScrollbarWidth = System.Math.Max(m_nScrollbarWidth, m_btnUp.p_image.Width);
 					m_nScrollbarHeight = System.Math.Max(m_nScrollbarHeight, m_btnUp.p_image.Height);
+					UpdatePosition();
 				}
 			}
 		}
@@ -58,6 +59,7 @@ namespace CE.Form.ExtendedControl
 					m_btnDown.p_image = value;
 					m_nScrollbarWidth = System.Math.Max(m_nScrollbarWidth, m_btnDown.p_image.Width);
 					m_nScrollbarHeight = System.Math.Max(m_nScrollbarHeight, m_btnDown.p_image.Height);
+					UpdatePosition();
 				}
 			}
 		}
@@ -148,6 +150,7 @@ namespace CE.Form.ExtendedControl
 			{
 				m_itemControl.Clear();
 			}
+			m_nSelected = -1;
 		}
 		
 		public void Add(string sText)

@@ -49,7 +49,8 @@ namespace CE.Form.ExtendedControl
 
         public void Clear() 
         { 
-            Controls.Clear(); 
+            while (Controls.Count > 0)
+                Controls[0].Dispose();
         }
 
         public void Add(String sText)

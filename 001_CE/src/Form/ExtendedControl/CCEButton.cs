@@ -17,8 +17,7 @@ namespace CE.Form.ExtendedControl
 		#region public Constructor
 		public CCEButton()
 		{
-			// The parameterless constructor falls to the default case, so it gets the OK caption
-			// and DialogResult.OK too.
+			// A user-defined button gets no caption and no DialogResult.
 			m_btnType = EButtonType.BT_USERDEFINED;
 			Initialize();
 		}
@@ -132,7 +131,11 @@ namespace CE.Form.ExtendedControl
 					this.Text = CCEGlobMultiLanguage.p_ml.Text("^BTN_Remove");
 					break;
 				}
-				// Covers BT_OK, BT_USERDEFINED and any unlisted type.
+				case EButtonType.BT_USERDEFINED:
+				{
+					break;
+				}
+				// Covers BT_OK and any unlisted type.
 				default:
 				{
 					this.Text = CCEGlobMultiLanguage.p_ml.Text("^BTN_Ok");

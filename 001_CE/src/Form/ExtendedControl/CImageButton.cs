@@ -179,9 +179,10 @@ namespace CE.Form.ExtendedControl
 		{
 			Graphics	grfx = null;
 			
-            if (m_bmpOffscreen == null)
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.ClientSize)
             {
-                // Created once at the first client size; a later resize keeps the old bitmap size.
+                // Made at the first client size and again after each resize.
+                if (m_bmpOffscreen != null) m_bmpOffscreen.Dispose();
                 m_bmpOffscreen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
             }
             grfx = Graphics.FromImage(m_bmpOffscreen);
@@ -196,6 +197,9 @@ namespace CE.Form.ExtendedControl
 
 			if (p_fTransKoeff > 0.0f)
 			{
+				// The bitmap made for the last paint is released; the button's own images stay.
+				if (m_imgButton != null && m_imgButton != m_image && m_imgButton != m_imageDisabled)
+					m_imgButton.Dispose();
 				if (m_image != null)
 				{
 					// The transparent path ignores Enabled and the disabled image.

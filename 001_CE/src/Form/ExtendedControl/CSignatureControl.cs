@@ -218,10 +218,8 @@ namespace CE.Form.ExtendedControl
             if (m_image != null)
                 m_graphics = Graphics.FromImage(m_image);
             else
-            {
                 m_graphics = CreateGraphics();
-                m_graphics.Clear(this.BackColor);
-            }
+            m_graphics.Clear(this.BackColor);
         }
 
         private void RaiseSignatureUpdateEvent()

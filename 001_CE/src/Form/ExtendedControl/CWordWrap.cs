@@ -63,12 +63,15 @@ namespace CE.Form.ExtendedControl
         /// <summary>
         /// Breaks the text at whitespace into lines narrower than size.Width, joined with '\n'.
         /// With p_bDots set, it stops at the line that would overflow size.Height and ends that
-        /// line with dots. sText must not be null; empty text returns "" without updating p_size.
+        /// line with dots. sText must not be null; empty text returns "" and keeps size as p_size.
         /// </summary>
         public string WrapText(string sText, Size size)
         {
             if (sText.Length == 0)
+            {
+                m_size = size;
                 return "";
+            }
 
             //replaces an escaped "\n" with a line break
             sText = sText.Replace("\\n", "\n");
@@ -142,9 +145,9 @@ namespace CE.Form.ExtendedControl
                         // The final word is measured again because no following character
                         // triggered the check above.
                         bLineLongEnough = !CkeckLineLength(sbNextLine.ToString() + sbNextWord.ToString(), size);
-                        if (bLineLongEnough
-                            && m_bDots)
-                            if (CheckForDots(nLineCounter + 1, size))
+                        if (bLineLongEnough)
+                            if (m_bDots
+                                && CheckForDots(nLineCounter + 1, size))
                             {
                                 AddDots(ref sbNextLine, sbNextWord.ToString(), size.Width);
                                 bDotsWritten = true;

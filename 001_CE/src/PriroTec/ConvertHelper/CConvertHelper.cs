@@ -17,8 +17,10 @@ namespace CE.PriroTec.ConvertHelper
                 bResult = true;
             else if (sLower == "yes")
                 bResult = true;
+            else if (sLower == "no")
+                bResult = false;
             else
-                bResult = Convert.ToBoolean(s);
+                bResult = Convert.ToBoolean(sLower);
             return bResult;
         }
     }

@@ -39,6 +39,8 @@ namespace CE.PriroTec.ImageHelper
                             imgOriginal.Height, // Source rectangle height
                             GraphicsUnit.Pixel, // Source units
                             imageAttributes);
+                g.Dispose();
+                imageAttributes.Dispose();
             }
             catch (System.Exception)
             {

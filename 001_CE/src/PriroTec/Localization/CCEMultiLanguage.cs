@@ -109,6 +109,14 @@ namespace CE.PriroTec.Localization
             {
                 sResult = "yes";
             }
+            else if (sText == "falsch")
+            {
+                sResult = "false";
+            }
+            else if (sText == "nein")
+            {
+                sResult = "no";
+            }
             else
             {
                 sResult = sText;
