@@ -112,6 +112,8 @@ public partial class CBasicViewForm : System.Windows.Forms.Panel
         gViewBg.DrawImage( m_bgImage_S, new Rectangle( 0, 0, ClientSize.Width, ClientSize.Height )
                          , p_locToMainForm.X, p_locToMainForm.Y, m_bgImage_S.Width - p_locToMainForm.X, m_bgImage_S.Height - p_locToMainForm.Y, GraphicsUnit.Pixel, imAtt
                          );
+        gViewBg.Dispose();
+        imAtt.Dispose();
       }
     }
     catch{}

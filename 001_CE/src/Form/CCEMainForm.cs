@@ -213,6 +213,12 @@ namespace CE.Form
 			// coordinate through the lock on this form.
 			m_tLoadData = new Thread(new ThreadStart(ExecuteLoadData));
 			m_tLoadData.Start();
+			// The splash shows once the load holds the lock, so the start view always waits for it.
+			while (m_tLoadData.IsAlive && Monitor.TryEnter(this))
+			{
+				Monitor.Exit(this);
+				Thread.Sleep(1);
+			}
 			ShowViewSplash();
 		}
 		

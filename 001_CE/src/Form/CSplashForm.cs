@@ -25,6 +25,11 @@ namespace CE.Form
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (m_timer != null) m_timer.Dispose();
+                if (m_image != null) m_image.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -131,7 +131,7 @@ public abstract class CBasicAttrLabelControl : CBasicAttrControl
       labName.Text              = m_attrViewDesc.p_sLongname;
     }
     else
-      labName.Text              = p_attr.p_sName;
+      labName.Text              = p_attr != null ? p_attr.p_sName : "";
 
     // unit label
     ICEAttrUnit attrUnit        = null;
@@ -206,7 +206,7 @@ public abstract class CBasicAttrListLabelControl : CBasicAttrControl
       labName.Text              = m_attrViewDesc.p_sLongname;
     }
     else
-      labName.Text              = p_attr.p_sName;
+      labName.Text              = p_attr != null ? p_attr.p_sName : "";
 
     // unit label
     ICEAttrUnit attrUnit        = null;

@@ -112,7 +112,7 @@ namespace CE.Element.BasicElement
 
 			// open a stream reader
 			string sError = "";
-			XmlTextReader xmlTextReader;
+			XmlTextReader xmlTextReader = null;
 			try
 			{
 				xmlTextReader = new XmlTextReader(sXmlFilename);
@@ -133,6 +133,7 @@ namespace CE.Element.BasicElement
 			catch( XmlException e)
 			{
 				sError = e.Message;
+				xmlTextReader.Close();
 			}
 			catch( System.IO.IOException e)
 			{

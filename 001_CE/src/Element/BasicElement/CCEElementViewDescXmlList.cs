@@ -89,7 +89,7 @@ namespace CE.Element.BasicElement
 
 			// open a stream reader
 			string sError = "";
-			XmlTextReader xmlTextReader;
+			XmlTextReader xmlTextReader = null;
 			try
 			{
 				xmlTextReader = new XmlTextReader(sXmlFilename);
@@ -103,21 +103,23 @@ namespace CE.Element.BasicElement
 				xmlTextReader.Read();
 				m_doc.Load(xmlTextReader);
 				xmlTextReader.Close();
+				bSuccess = true;
 			}
 			catch( XmlException e)
 			{
 				sError = e.Message;
+				xmlTextReader.Close();
 			}
 			catch( System.IO.IOException e)
 			{
 				sError = e.Message;
 			}
 
-			// go recursive throw the document
+			// go recursive throw the document; after an error the previous document is not walked again
 			CCEElementViewDesc elementViewDesc = null;
-			LoadNodes(m_doc.DocumentElement, ref elementViewDesc);
+			if (bSuccess)
+				LoadNodes(m_doc.DocumentElement, ref elementViewDesc);
 
-			// Always false; errors are caught and the previous document content is walked instead.
 			return bSuccess;
 		}
 
@@ -135,6 +137,7 @@ namespace CE.Element.BasicElement
 			try
 			{
 				m_doc.LoadXml(sXmlData);
+				bSuccess = true;
 			}
 			catch( XmlException e)
 			{
@@ -147,7 +150,8 @@ namespace CE.Element.BasicElement
 
 			// go recursive throw the document
 			CCEElementViewDesc elementViewDesc = null;
-			LoadNodes(m_doc.DocumentElement, ref elementViewDesc);
+			if (bSuccess)
+				LoadNodes(m_doc.DocumentElement, ref elementViewDesc);
 
 			return bSuccess;
 		}

@@ -39,6 +39,7 @@ namespace CE.Element.BasicElement
 		public bool Save(string sXmlFilename)
 		{
 			bool										bOk = false;
+			XmlTextWriter								xmltw = null;
 
 			try
 			{
@@ -62,11 +63,10 @@ namespace CE.Element.BasicElement
 				}
 
 				// A null encoding makes the writer use UTF-8.
-				XmlTextWriter			xmltw = new XmlTextWriter(sXmlFilename, null);
+				xmltw = new XmlTextWriter(sXmlFilename, null);
 				
 				xmltw.Formatting = Formatting.Indented;
 				m_doc.Save(xmltw);
-				// Close is skipped if Save throws, so the file can stay open.
 				xmltw.Close();
 				m_doc = null;
 
@@ -99,6 +99,12 @@ namespace CE.Element.BasicElement
 			catch (Exception e)
 			{
 				CCEGlobLogging.p_logMan.Write(this, e);
+			}
+			finally
+			{
+				// Also closes the file when Save threw.
+				if (xmltw != null)
+					xmltw.Close();
 			}
 
 			return bOk;

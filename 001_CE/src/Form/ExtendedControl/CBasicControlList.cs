@@ -16,9 +16,7 @@ namespace CE.Form.ExtendedControl
 		{
 			object obj = null;
 			bool bRun = base.GetFirst(out obj);
-			// Casts to CBasicControl, so entries that are plain Controls throw here although the
-			// list accepts any Control.
-			ctrl = (CBasicControl)obj;
+			ctrl = (Control)obj;
 			return bRun;
 		}
 		
@@ -26,7 +24,7 @@ namespace CE.Form.ExtendedControl
 		{
 			object obj = null;
 			bool bRun = base.GetNext(out obj);
-			ctrl = (CBasicControl)obj;
+			ctrl = (Control)obj;
 			return bRun;
 		}
 		#endregion

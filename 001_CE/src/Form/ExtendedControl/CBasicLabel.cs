@@ -167,6 +167,7 @@ namespace CE.Form.ExtendedControl
             rect = new RectangleF(x, y, m_textSize.Width, m_textSize.Height);
 
             e.Graphics.DrawString(this.Text, this.Font, brush, rect);
+            brush.Dispose();
         }
 
         protected override void OnTextChanged(EventArgs e)

@@ -46,6 +46,7 @@ namespace CE.Form.ExtendedControl
                 else m_nItemHeight = 20;
 
                 UpdateSize();
+                MoveItemControls( m_selItemControl != null ? m_selItemControl.p_nIndex : 0 );
             }
         }
 
@@ -82,7 +83,8 @@ namespace CE.Form.ExtendedControl
 
         public void Clear()
         {
-            this.Controls.Clear();
+            while (this.Controls.Count > 0)
+                this.Controls[0].Dispose();
             m_selItemControl = null;
         }
 

@@ -59,10 +59,12 @@ namespace CE.Form.ExtendedControl
                 if (m_btnUp != null)
                 {
                     m_btnUp.p_image = value;
-                    // The bar only grows to the larger image and never shrinks; a null value
-                    // throws here because p_image is read after assigning it.
+                    // The bar only grows to the larger image and never shrinks; no image leaves
+                    // it as it is.
+                    if (value == null) return;
                     m_nScrollbarWidth = Math.Max( m_nScrollbarWidth, m_btnUp.p_image.Width );
                     m_nScrollbarHeight = Math.Max( m_nScrollbarHeight, m_btnUp.p_image.Height );
+                    UpdatePosition();
                 }
             }
         }
@@ -82,10 +84,10 @@ namespace CE.Form.ExtendedControl
                     // Both down buttons always share the same image.
                     m_btnDownAbove.p_image = value;
 
-                    // The new bar size is not applied to the layout until the next resize or item
-                    // height change.
+                    if (value == null) return;
                     m_nScrollbarWidth = Math.Max( m_nScrollbarWidth, m_btnDown.p_image.Width );
                     m_nScrollbarHeight = Math.Max( m_nScrollbarHeight, m_btnDown.p_image.Height );
+                    UpdatePosition();
                 }
             }
         }

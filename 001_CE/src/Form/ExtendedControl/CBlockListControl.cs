@@ -33,8 +33,9 @@ namespace CE.Form.ExtendedControl
 				if (m_btnUp != null)
 				{
 					m_btnUp.p_image = value;
-					// Only grows the scroll area: a smaller image later never shrinks it. Reads
-					// the width from the stored image, so a null value throws here.
+					// Only grows the scroll area: a smaller image later never shrinks it, and no
+					// image leaves it as it is.
+					if (value == null) return;
 					m_nScrollbarWidth = System.Math.Max(m_nScrollbarWidth, m_btnUp.p_image.Width);
 					m_nScrollbarHeight = System.Math.Max(m_nScrollbarHeight, m_btnUp.p_image.Height);
 					UpdatePosition();
@@ -57,6 +58,7 @@ namespace CE.Form.ExtendedControl
 				if (m_btnDown != null)
 				{
 					m_btnDown.p_image = value;
+					if (value == null) return;
 					m_nScrollbarWidth = System.Math.Max(m_nScrollbarWidth, m_btnDown.p_image.Width);
 					m_nScrollbarHeight = System.Math.Max(m_nScrollbarHeight, m_btnDown.p_image.Height);
 					UpdatePosition();

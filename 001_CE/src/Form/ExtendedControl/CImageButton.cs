@@ -243,6 +243,7 @@ namespace CE.Form.ExtendedControl
 				// The top-left pixel is taken as the image's transparent colour.
 				attr.SetColorKey(this.BackgroundImageColor(m_imgButton), this.BackgroundImageColor(m_imgButton));
 				grfx.DrawImage(m_imgButton, r, 0, 0, m_imgButton.Width, m_imgButton.Height, GraphicsUnit.Pixel, attr);
+				attr.Dispose();
 			}
 
 			if (this.Text.Length > 0)
@@ -263,6 +264,7 @@ namespace CE.Form.ExtendedControl
 				// = 3.5.
 				RectangleF	 rectFLine = new RectangleF(c - w, l - h , sizef.Width, sizef.Height);
 				grfx.DrawString(this.Text, this.Font, sb, rectFLine);
+				sb.Dispose();
 			}
 			
 			if (m_bPushed)
@@ -271,7 +273,8 @@ namespace CE.Form.ExtendedControl
 				// Shrinks by 1 so the right and bottom edges of the frame stay inside the control.
 				clientRect.Width -= 1;
 				clientRect.Height -= 1;
-				grfx.DrawRectangle(new Pen(Color.Black), clientRect);
+				using (Pen pen = new Pen(Color.Black))
+					grfx.DrawRectangle(pen, clientRect);
 			}
 
 			// Everything is drawn off-screen first and copied once to avoid flicker.

@@ -96,9 +96,8 @@ namespace CE.PriroTec.Database
 		{
 			// SqlCeEngine.CreateDatabase fails if the file already exists. The new connection is
 			// left closed.
-			SqlCeEngine			engine = new SqlCeEngine(sConnectionString); 
-			engine.CreateDatabase();
-			engine.Dispose();
+			using (SqlCeEngine	engine = new SqlCeEngine(sConnectionString))
+				engine.CreateDatabase();
 
 			CreateConnection(sConnectionString);
 		}

@@ -35,9 +35,10 @@ namespace CE.PriroTec.StringHelper
         public static string WideCharToString(byte[] arrWideChar)
         {
             StringBuilder str = new StringBuilder();
-            for (int i = 0; i < arrWideChar.Length && arrWideChar[i] > 0; i += 2)
+            // Each character is two bytes, low byte first; a zero character ends the string.
+            for (int i = 0; i + 1 < arrWideChar.Length && (arrWideChar[i] | arrWideChar[i + 1]) > 0; i += 2)
             {
-                str.Append((char)arrWideChar[i]);
+                str.Append((char)(arrWideChar[i] | arrWideChar[i + 1] << 8));
             }
             return str.ToString();
         }
