@@ -138,6 +138,13 @@ namespace POIManager.Tests
 			DataControl(panel.p_elemCtrl, "STARS").Text = "4";
 			panel.SaveData();
 			Assert.Equal("4", hotel.GetAttribute("STARS").p_sValue);
+			// text that is no number is not saved either; an empty box makes the value undefined
+			DataControl(panel.p_elemCtrl, "STARS").Text = "four";
+			panel.SaveData();
+			Assert.Equal("4", hotel.GetAttribute("STARS").p_sValue);
+			DataControl(panel.p_elemCtrl, "STARS").Text = "";
+			panel.SaveData();
+			Assert.Equal("", hotel.GetAttribute("STARS").p_sValue);
 
 			CCEAttributeViewDesc viewDesc = new CCEAttributeViewDesc();
 			viewDesc.p_sProperty = "true;0;0;100;16;Tahoma;9;Regular;FF0000;FFFFFF";

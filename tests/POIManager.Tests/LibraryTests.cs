@@ -102,6 +102,14 @@ namespace POIManager.Tests
 			tree.p_elemDescManager = descManager;
 			tree.p_rootElement = poi;
 			Assert.True(tree.Save(sFile));
+			// a save that fails while writing leaves no file
+			CMideVio broken;
+			descManager.CreateBasicElement("POI", out broken);
+			broken.SetAttribute("NAME", "Tower \uD800");
+			CMideVioXmlTree brokenTree = new CMideVioXmlTree();
+			brokenTree.p_rootElement = broken;
+			Assert.False(brokenTree.Save(sFile + ".broken"));
+			Assert.False(File.Exists(sFile + ".broken"));
 
 			CMideVioXmlTree loaded = new CMideVioXmlTree();
 			loaded.p_elemDescManager = descManager;

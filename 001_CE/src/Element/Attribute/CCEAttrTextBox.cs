@@ -139,6 +139,9 @@ public class CCEAttrTextBox : CBasicAttrLabelControl
         catch ( Exception ex )
         {
           CE.PriroTec.Logging.CCEGlobLogging.p_logMan.Write( null, ex );
+          // Text that is no number breaks the rule too; an empty box leaves the value undefined.
+          if ( m_textBox.Text.Length > 0 )
+            throw new CE.PriroTec.Exception.CEValidateException( CE.PriroTec.Exception.CEValidateException.EValidateError.EVE_FORMAT, CE.PriroTec.Localization.CCEGlobMultiLanguage.p_ml.Text( "^EVE_FORMAT" ) );
         }
       }
     }

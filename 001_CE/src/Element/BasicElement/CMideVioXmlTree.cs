@@ -102,9 +102,13 @@ namespace CE.Element.BasicElement
 			}
 			finally
 			{
-				// Also closes the file when Save threw.
+				// Also closes the file when Save threw, and removes what a failed save left.
 				if (xmltw != null)
+				{
 					xmltw.Close();
+					if (!bOk)
+						File.Delete(sXmlFilename);
+				}
 			}
 
 			return bOk;

@@ -29,6 +29,7 @@ namespace CE.PriroTec.Exception
 			EVE_MAX_EXCLUSIVE	= 3,
 			EVE_MIN_INCLUSIVE	= 4,
 			EVE_MAX_INCLUSIVE	= 5,
+			EVE_FORMAT			= 6,
 		}
 
 		/// <summary>
