@@ -100,13 +100,13 @@ namespace POIManager
             }
         }
 
-        protected override void OnBtnClose(object sender, EventArgs evtArg)
+        protected override void OnBtnBack(object sender, EventArgs evtArg)
         {
-            // Stops playback or recording before the view closes, so the audio does not keep
+            // Stops playback or recording before the view is left, so the audio does not keep
             // running afterwards.
             m_audioPanel.StopAudio();
 
-            base.OnBtnClose(sender, evtArg);
+            base.OnBtnBack(sender, evtArg);
         }
 
         #endregion

@@ -184,10 +184,17 @@ namespace POIManager.Tests
 				Assert.True(AppHarness.Field<ProgressBar>(audio, "m_progressBar").Visible);
 				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnStop"), "OnClick", EventArgs.Empty);
 				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveOut") == null && !AppHarness.Field<ProgressBar>(audio, "m_progressBar").Visible, 2000);
+
+				// leaving the screen ends a recording, which lies under the POI it was made for
+				File.Delete(sWave);
+				AppHarness.Call(AppHarness.Field<Control>(audio, "m_btnRecord"), "OnClick", EventArgs.Empty);
+				AppHarness.Pump(() => AppHarness.Field<object>(audio, "m_waveIn") != null, 5000);
+				app.ClickBar(0);
+				Assert.Null(AppHarness.Field<object>(audio, "m_waveIn"));
+				Assert.True(File.Exists(sWave));
 				Control.CheckForIllegalCrossThreadCalls = false;
 
 				// the detail screen of another POI has one button bar and one audio panel
-				app.ClickBar(0);
 				app.ClickBar(2);
 				app.ClickBar(2);
 				Assert.Same(detail, app.View);
