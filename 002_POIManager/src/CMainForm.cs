@@ -28,8 +28,8 @@ namespace POIManager
 		private CViewDetailPoi	m_viewDetailPoi		= null;
 		private CViewCategoryList m_viewCategoryList = null;
 
-		private CMideVio	m_elemCurrentPoi	= null;
-		private CMideVio	m_elemSetting		= null;
+		private CCEBasicElement	m_elemCurrentPoi	= null;
+		private CCEBasicElement	m_elemSetting		= null;
 		public  CNckNavigation	m_nckNavigation		= null;
 
 		private CGpsTracking	m_gpsTracking		= null;
@@ -439,7 +439,7 @@ namespace POIManager
 		{
 			if( m_viewSelectPoi == null)
 			{
-				CMideVio selElement = null;
+				CCEBasicElement selElement = null;
 				m_pmTree.p_elemDescManager.CreateBasicElement( "POI_SELECT", out selElement);
 				m_viewSelectPoi = new CViewSelectPoi( this, selElement, m_pmDatabase, m_pmTree.p_elemDescManager, m_pmViewTree.p_elemPoiSelectViewDesc);
 				m_viewSelectPoi.Location = new Point(0,0);
@@ -454,7 +454,7 @@ namespace POIManager
 		/// The element passed on first creation also seeds the view's constructor. Later calls only
 		/// rebind p_element.
 		/// </summary>
-		public void OnMenuShowDetailPoi( object sender, System.EventArgs evtArg, CMideVio element)
+		public void OnMenuShowDetailPoi( object sender, System.EventArgs evtArg, CCEBasicElement element)
 		{
 			if( m_viewDetailPoi == null)
 			{
@@ -469,11 +469,11 @@ namespace POIManager
 		/// <summary>
 		/// attrCatId is accepted but not used here. Only selCategory is handed to the view.
 		/// </summary>
-		public void OnMenuShowCategoryList( object sender, System.EventArgs evtArg, ref CCEAttribute attrCatId, ref CMideVio selCategory)
+		public void OnMenuShowCategoryList( object sender, System.EventArgs evtArg, ref CCEAttribute attrCatId, ref CCEBasicElement selCategory)
 		{
 			if( m_viewCategoryList == null)
 			{
-				CMideVio selListElement = null;
+				CCEBasicElement selListElement = null;
 				m_pmTree.p_elemDescManager.CreateBasicElement( "CATEGORY_LIST", out selListElement);
 				m_viewCategoryList = new CViewCategoryList( this, selListElement, m_pmDatabase, m_pmTree.p_elemDescManager, m_pmViewTree.p_elemCatSelectViewDesc);
 				m_viewCategoryList.Location = new Point(0,0);
@@ -494,7 +494,7 @@ namespace POIManager
 		{
 			try
 			{
-				CMideVioXmlTree settingXmlTree = new CMideVioXmlTree();
+				CCEBasicElementXmlTree settingXmlTree = new CCEBasicElementXmlTree();
 				settingXmlTree.p_elemDescManager = m_pmSettingTree.p_elemDescManager;
 				settingXmlTree.Load(p_sAppFolder_S+"\\mobilePOI.xml");
 				m_elemSetting = settingXmlTree.p_rootElement;
@@ -513,7 +513,7 @@ namespace POIManager
 		{
 			try
 			{
-				CMideVioXmlTree basicElementXmlTree = new CMideVioXmlTree();
+				CCEBasicElementXmlTree basicElementXmlTree = new CCEBasicElementXmlTree();
 				basicElementXmlTree.p_elemDescManager = m_pmTree.p_elemDescManager;
 				basicElementXmlTree.Load( p_sAppFolder_S+@"\Data\CurPOI.xml");
 				m_elemCurrentPoi = basicElementXmlTree.p_rootElement;
@@ -525,7 +525,7 @@ namespace POIManager
 			if( m_elemCurrentPoi == null)
 			{
 				m_pmTree.p_elemDescManager.CreateBasicElement( "POI", out m_elemCurrentPoi);
-				CMideVio addrElement = null;
+				CCEBasicElement addrElement = null;
 				m_pmTree.p_elemDescManager.CreateBasicElement( "ADDRESS", out addrElement);
 				m_elemCurrentPoi.AddChildElement( addrElement);
 			}
@@ -537,7 +537,7 @@ namespace POIManager
 		/// </summary>
 		private void SaveCurrentPoi()
 		{
-			CMideVioXmlTree basicElementXmlTree = new CMideVioXmlTree();
+			CCEBasicElementXmlTree basicElementXmlTree = new CCEBasicElementXmlTree();
 			basicElementXmlTree.p_elemDescManager = m_pmTree.p_elemDescManager;
 			basicElementXmlTree.p_rootElement = m_elemCurrentPoi;
 			basicElementXmlTree.Save( p_sAppFolder_S+@"\Data\CurPOI.xml");

@@ -21,8 +21,8 @@ namespace POIManager
 		
 		protected CE.Form.ExtendedControl.CBasicLabel m_labTitle = null;
 
-		protected CMideVioPanel		m_panelElement		= null;
-		protected CMideVio			m_element			= null;
+		protected CCEBasicElementPanel		m_panelElement		= null;
+		protected CCEBasicElement			m_element			= null;
 		protected CCEElementViewDesc		m_elemViewDesc		= null;
 
 		protected CPanelButtonBg m_panelButtonBg = null;
@@ -32,7 +32,7 @@ namespace POIManager
 		protected CE.Form.ExtendedControl.EButtonType[] m_arrBtnType = null;
 
 		#endregion
-		public CMideVio p_element
+		public CCEBasicElement p_element
 		{
 			get
 			{
@@ -48,7 +48,7 @@ namespace POIManager
 		/// Controls are built here, but nothing is positioned until UpdateControlPosition runs from
 		/// OnResize or from InitializeData.
 		/// </summary>
-		public CPMBasicView(IMainMenuHandler menuHandler, IMainSetting mainSetting, CMideVio element, CPMDatabase pmDatabase, EButtonType[] arrBtnType, int nId) : base(true, nId)
+		public CPMBasicView(IMainMenuHandler menuHandler, IMainSetting mainSetting, CCEBasicElement element, CPMDatabase pmDatabase, EButtonType[] arrBtnType, int nId) : base(true, nId)
 		{
 			m_menuHandler	= menuHandler;
 			m_mainSetting	= mainSetting;
@@ -58,7 +58,7 @@ namespace POIManager
 
 			CreateControls();
 		}
-		public CPMBasicView(IMainMenuHandler menuHandler, IMainSetting mainSetting, CMideVio element, CPMDatabase pmDatabase, EButtonType[] arrBtnType, CCEElementViewDesc elemViewDesc, int nId) : base(true, nId)
+		public CPMBasicView(IMainMenuHandler menuHandler, IMainSetting mainSetting, CCEBasicElement element, CPMDatabase pmDatabase, EButtonType[] arrBtnType, CCEElementViewDesc elemViewDesc, int nId) : base(true, nId)
 		{
 			m_menuHandler	= menuHandler;
 			m_mainSetting	= mainSetting;
@@ -282,7 +282,7 @@ namespace POIManager
       if(m_panelElement != null) m_panelElement.Dispose();
 
       // Create panel with element controls
-      m_panelElement = new CE.Element.BasicElement.CMideVioPanel(m_element, m_elemViewDesc, this);
+      m_panelElement = new CE.Element.BasicElement.CCEBasicElementPanel(m_element, m_elemViewDesc, this);
       if(m_panelElement != null)
       {
         // Create label with title

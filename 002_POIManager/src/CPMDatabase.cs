@@ -116,7 +116,7 @@ namespace POIManager
       return sValue==null ? null : sValue.Replace("'", "''");
     }
 
-    public void InsertPoi(CMideVio elemPoi)
+    public void InsertPoi(CCEBasicElement elemPoi)
     {
       if(elemPoi==null)
         return;
@@ -130,7 +130,7 @@ namespace POIManager
         Open();
         ExecuteNonQueryTrans(sSql, IsolationLevel.Serializable);
 
-        CMideVio childElement = null;
+        CCEBasicElement childElement = null;
         elemPoi.p_childElementList.GetFirst(out childElement);
         while(childElement!=null)
         {
@@ -158,7 +158,7 @@ namespace POIManager
     /// This uses the same pattern as InsertPoi: each insert is logged on failure, and the
     /// connection is always closed.
     /// </summary>
-    public void InsertRelPoiCat(CMideVio elemRelPoiCat)
+    public void InsertRelPoiCat(CCEBasicElement elemRelPoiCat)
     {
       if(elemRelPoiCat==null)
         return;
@@ -182,7 +182,7 @@ namespace POIManager
         Close();
       }
     }
-    public void InsertCategory(CMideVio m_elemCategory)
+    public void InsertCategory(CCEBasicElement m_elemCategory)
     {
       if(m_elemCategory==null)
         return;

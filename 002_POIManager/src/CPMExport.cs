@@ -19,7 +19,7 @@ namespace POIManager
     /// <summary>
     /// Root of the exported tree; CreatePoiTree rebuilds it each time.
     /// </summary>
-    private CMideVio m_elemPoiRoot = null;
+    private CCEBasicElement m_elemPoiRoot = null;
     private CPMDatabase m_pmDatabase = null;
     private CCEElementDescManager m_elemDescManager = null;
     /// <summary>
@@ -59,7 +59,7 @@ namespace POIManager
         {
           while (this.m_dataReader.Read())
           {
-            CMideVio poiElem = null;
+            CCEBasicElement poiElem = null;
             this.m_elemDescManager.CreateBasicElement("POI", out poiElem);
             if (poiElem != null)
             {
@@ -85,11 +85,11 @@ namespace POIManager
     {
       if ((this.m_elemPoiRoot != null) && (this.m_pmDatabase != null))
       {
-        CMideVio poiElem = null;
+        CCEBasicElement poiElem = null;
         this.m_elemPoiRoot.p_childElementList.GetFirst(out poiElem);
         while (poiElem != null)
         {
-          CMideVio elemCat = null;
+          CCEBasicElement elemCat = null;
           CCEIntAttribute attrId = (CCEIntAttribute)poiElem.GetAttribute("ID");
           this.m_elemDescManager.CreateBasicElement("CATEGORY_ID", out elemCat);
           poiElem.AddChildElement(elemCat);
@@ -114,11 +114,11 @@ namespace POIManager
     {
       if ((this.m_elemPoiRoot != null) && (this.m_pmDatabase != null))
       {
-        CMideVio poiElem = null;
+        CCEBasicElement poiElem = null;
         this.m_elemPoiRoot.p_childElementList.GetFirst(out poiElem);
         while (poiElem != null)
         {
-          CMideVio elemAddr = null;
+          CCEBasicElement elemAddr = null;
           CCEIntAttribute attrId = (CCEIntAttribute)poiElem.GetAttribute("ID");
           this.m_elemDescManager.CreateBasicElement("ADDRESS", out elemAddr);
           poiElem.AddChildElement(elemAddr);
@@ -146,7 +146,7 @@ namespace POIManager
       this.CreatePoiTree();
       if (this.m_elemPoiRoot != null)
       {
-        CMideVioXmlTree element = new CMideVioXmlTree();
+        CCEBasicElementXmlTree element = new CCEBasicElementXmlTree();
         element.p_elemDescManager = this.m_elemDescManager;
         element.p_rootElement = this.m_elemPoiRoot;
         element.Save(sPoiFilename);

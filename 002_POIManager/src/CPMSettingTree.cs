@@ -6,7 +6,7 @@ namespace POIManager
 {
   [aAuthor("Jan Muster")]
   [aClass("CPMSettingTree")]
-  public class CPMSettingTree : CMideVioTree
+  public class CPMSettingTree : CCEBasicElementTree
   {
     #region CONSTRUCTORS
 

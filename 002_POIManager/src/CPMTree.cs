@@ -8,7 +8,7 @@ namespace POIManager
 {
   [aClass("CPMTree")]
   [aAuthor("Jan Muster")]
-  public class CPMTree : CMideVioTree
+  public class CPMTree : CCEBasicElementTree
   {
     #region CONSTRUCTORS
 

@@ -9,7 +9,7 @@ namespace POIManager
 {
   [aClass("CPMTree")]
   [aAuthor("Jan Muster")]
-  public class CPMViewTree : CMideVioTree
+  public class CPMViewTree : CCEBasicElementTree
   {
     CCEElementViewDesc m_elemPoiViewDesc = null;
     CCEElementViewDesc m_elemPoiSelectViewDesc = null;

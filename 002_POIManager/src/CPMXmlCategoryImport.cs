@@ -17,7 +17,7 @@ namespace POIManager
         #region Member Variables
 
         private XmlDocument m_doc = null;
-        CMideVio m_elemCategory = null;
+        CCEBasicElement m_elemCategory = null;
         CCEElementDescManager m_elemDescManager = null;
         CPMDatabase m_pmDatabase = null;
 

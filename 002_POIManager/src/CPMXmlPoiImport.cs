@@ -41,9 +41,9 @@ namespace POIManager
 
     private XmlDocument m_doc = null;
 
-    CMideVio m_elemPoi = null;
-    CMideVio m_elemAddress = null;
-    CMideVio m_elemRelPoiCat = null;
+    CCEBasicElement m_elemPoi = null;
+    CCEBasicElement m_elemAddress = null;
+    CCEBasicElement m_elemRelPoiCat = null;
     CCEElementDescManager m_elemDescManager = null;
     CPMDatabase m_pmDatabase = null;
 

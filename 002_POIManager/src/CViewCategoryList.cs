@@ -20,17 +20,17 @@ namespace POIManager
         #region CPMBasicView - Overrides
 
         private CPMListDbControl m_lstCat = null;
-        private CMideVio m_elemRoot = null;
+        private CCEBasicElement m_elemRoot = null;
         private CCEElementDescManager m_elemDescManager = null;
 
-        private CMideVio m_selElement = null;
+        private CCEBasicElement m_selElement = null;
         /// <summary>
         /// Element that receives the chosen category's attributes on OK; if it is null, nothing is
         /// copied.
         /// </summary>
-        public CMideVio p_selElement { get { return m_selElement; } set { m_selElement = value; } }
+        public CCEBasicElement p_selElement { get { return m_selElement; } set { m_selElement = value; } }
 
-        public CViewCategoryList(IMainMenuHandler menuHandler, CMideVio element, CPMDatabase pmDatabase, CCEElementDescManager elemDescManager, CCEElementViewDesc elemViewDesc)
+        public CViewCategoryList(IMainMenuHandler menuHandler, CCEBasicElement element, CPMDatabase pmDatabase, CCEElementDescManager elemDescManager, CCEElementViewDesc elemViewDesc)
             : base(menuHandler, null, element, pmDatabase, new EButtonType[] { EButtonType.BT_CANCEL, EButtonType.BT_OK }, elemViewDesc, (int)EPMViewId.ViewCategoryList)
         {
             m_elemDescManager = elemDescManager;
@@ -117,7 +117,7 @@ namespace POIManager
                 //Wenn weitere Items nötig sind (maximal nur die, die angezeigt werden müssen)
                 while ((nIndex >= m_elemRoot.p_childElementList.Count) && (m_dataReader.Read() == true))
                 {
-                    CMideVio elemItem = null;
+                    CCEBasicElement elemItem = null;
                     m_elemDescManager.CreateBasicElement("CATEGORY", out elemItem);
                     if (elemItem != null)
                     {
@@ -140,7 +140,7 @@ namespace POIManager
 
             if (ExistItem(nIndex) == false) return;
 
-            CMideVio elemItem = (CMideVio)m_elemRoot.p_childElementList[nIndex];
+            CCEBasicElement elemItem = (CCEBasicElement)m_elemRoot.p_childElementList[nIndex];
             if (elemItem != null)
             {
                 this.FillArrText(elemItem, out arrText);
@@ -150,7 +150,7 @@ namespace POIManager
             return;
         }
 
-        private void FillArrText(CMideVio elemCat, out string[] arrText)
+        private void FillArrText(CCEBasicElement elemCat, out string[] arrText)
         {
             arrText = null;
             if (elemCat == null) return;
@@ -189,7 +189,7 @@ namespace POIManager
         {
             if ((m_lstCat.p_selItem != null) && (m_selElement != null))
             {
-                CMideVio elem = (CMideVio)m_lstCat.p_selItem.p_tag;
+                CCEBasicElement elem = (CCEBasicElement)m_lstCat.p_selItem.p_tag;
                 if (elem != null) m_selElement.SetAttribute(elem);
             }
 

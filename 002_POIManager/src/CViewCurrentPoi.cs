@@ -26,7 +26,7 @@ namespace POIManager
 
         #endregion
 
-        public CViewCurrentPoi(IMainMenuHandler menuHandler, CMideVio element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc, CNckNavigation nckNavigation)
+        public CViewCurrentPoi(IMainMenuHandler menuHandler, CCEBasicElement element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc, CNckNavigation nckNavigation)
             : base(menuHandler, null, element, pmDatabase, new EButtonType[] { EButtonType.BT_EXIT, EButtonType.BT_SEARCH, EButtonType.BT_DETAIL, EButtonType.BT_NAVIGATE, EButtonType.BT_GETCOORD }, elemPoiViewDesc, (int)EPMViewId.ViewCurrentPoi)
         {
             m_nckNavigation = nckNavigation;

@@ -23,7 +23,7 @@ namespace POIManager
 
         protected CAudioPanel m_audioPanel = null;
 
-        public CViewDetailPoi(IMainMenuHandler menuHandler, IMainSetting mainSetting, CMideVio element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc)
+        public CViewDetailPoi(IMainMenuHandler menuHandler, IMainSetting mainSetting, CCEBasicElement element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc)
             : base(menuHandler, mainSetting, element, pmDatabase, new EButtonType[] { EButtonType.BT_BACK }, elemPoiViewDesc, 2)
         {
         }

@@ -21,11 +21,11 @@ namespace POIManager
 
         private CPMListDbControl m_lstPoi = null;
         private CCEElementDescManager m_elemDescManager = null;
-        private CMideVio m_elemRoot = null;
-        private CMideVio m_selElement = null;
-        private CMideVio m_selCategory = null;
+        private CCEBasicElement m_elemRoot = null;
+        private CCEBasicElement m_selElement = null;
+        private CCEBasicElement m_selCategory = null;
 
-        public CViewSelectPoi(IMainMenuHandler menuHandler, CMideVio element, CPMDatabase pmDatabase, CCEElementDescManager elemDescManager, CCEElementViewDesc elemViewDesc)
+        public CViewSelectPoi(IMainMenuHandler menuHandler, CCEBasicElement element, CPMDatabase pmDatabase, CCEElementDescManager elemDescManager, CCEElementViewDesc elemViewDesc)
             : base(menuHandler, null, element, pmDatabase, new EButtonType[] { EButtonType.BT_BACK, EButtonType.BT_DETAIL, EButtonType.BT_OK }, elemViewDesc, (int)EPMViewId.ViewSelectPoi)
         {
             m_elemDescManager = elemDescManager;
@@ -56,7 +56,7 @@ namespace POIManager
         protected override void InitializeData(CE.Form.CBasicViewForm prevView)
         {
             //Übernahme der neuen Kategorie in das Element
-            CMideVio elemInfo = this.p_element;
+            CCEBasicElement elemInfo = this.p_element;
             if (m_selCategory != null)
                 elemInfo.SetAttribute(m_selCategory, new string[] {
                     "CATEGORY_ID",
@@ -157,7 +157,7 @@ namespace POIManager
                 //Wenn weitere Items nötig sind (maximal nur die, die angezeigt werden müssen)
                 while ((nIndex >= m_elemRoot.p_childElementList.Count) && (m_dataReader.Read() == true))
                 {
-                    CMideVio elemItem = null;
+                    CCEBasicElement elemItem = null;
                     m_elemDescManager.CreateBasicElement("POI", out elemItem);
                     if (elemItem != null)
                     {
@@ -179,7 +179,7 @@ namespace POIManager
 
             if (ExistItem(nIndex) == false) return;
 
-            CMideVio elemItem = (CMideVio)m_elemRoot.p_childElementList[nIndex];
+            CCEBasicElement elemItem = (CCEBasicElement)m_elemRoot.p_childElementList[nIndex];
             if (elemItem != null)
             {
                 this.FillArrText(elemItem, out arrText);
@@ -189,7 +189,7 @@ namespace POIManager
             return;
         }
 
-        private void FillArrText(CMideVio elemPoi, out string[] arrText)
+        private void FillArrText(CCEBasicElement elemPoi, out string[] arrText)
         {
             arrText = null;
             if (elemPoi == null) return;
@@ -212,7 +212,7 @@ namespace POIManager
             try
             {
                 //Übernahme des aktuell ausgewählten Elements
-                m_selElement.SetAttribute((CMideVio)m_lstPoi.p_selItem.p_tag);
+                m_selElement.SetAttribute((CCEBasicElement)m_lstPoi.p_selItem.p_tag);
 
                 //Übernahme des aktuell ausgewählten Address
                 this.SetAddressData(m_selElement);
@@ -237,7 +237,7 @@ namespace POIManager
 
         #region SelElement
 
-        public void SetSelElement(ref CMideVio selElement)
+        public void SetSelElement(ref CCEBasicElement selElement)
         {
             m_selElement = selElement;
         }
@@ -250,12 +250,12 @@ namespace POIManager
         /// Ensures the element has an ADDRESS child. It fills the child from the first matching
         /// address row, or resets it to defaults when there is no row.
         /// </summary>
-        private void SetAddressData(CMideVio element)
+        private void SetAddressData(CCEBasicElement element)
         {
             if (element == null) return;
 
             //Address-Subelement auslesen/erstellen
-            CMideVio elemAddress = null;
+            CCEBasicElement elemAddress = null;
             element.p_childElementList.GetFirst(out elemAddress, "ADDRESS");
             if (elemAddress == null)
             {
@@ -298,7 +298,7 @@ namespace POIManager
         {
             try
             {
-                CMideVio elem = (CMideVio)m_lstPoi.p_selItem.p_tag;
+                CCEBasicElement elem = (CCEBasicElement)m_lstPoi.p_selItem.p_tag;
 
                 //Address-Daten auslesen
                 this.SetAddressData(elem);

@@ -44,12 +44,12 @@ namespace POIManager
         void OnMenuBack(object sender, System.EventArgs evtArg);
         void OnMenuShowCurrentPoi(object sender, System.EventArgs evtArg);
         void OnMenuShowSelectPoi(object sender, System.EventArgs evtArg);
-        void OnMenuShowDetailPoi(object sender, System.EventArgs evtArg, CE.Element.BasicElement.CMideVio element);
+        void OnMenuShowDetailPoi(object sender, System.EventArgs evtArg, CE.Element.BasicElement.CCEBasicElement element);
         /// <summary>
         /// Both arguments are ref so the handler can give back the category ID attribute and the
         /// chosen category element.
         /// </summary>
-        void OnMenuShowCategoryList(object sender, System.EventArgs evtArg, ref CE.Element.Attribute.CCEAttribute attrCatId, ref CE.Element.BasicElement.CMideVio selCategory);
+        void OnMenuShowCategoryList(object sender, System.EventArgs evtArg, ref CE.Element.Attribute.CCEAttribute attrCatId, ref CE.Element.BasicElement.CCEBasicElement selCategory);
     }
 
     #endregion

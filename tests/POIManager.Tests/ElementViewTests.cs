@@ -19,9 +19,9 @@ namespace POIManager.Tests
 		static readonly CCEElementDescXmlManager s_descManager = new CCEElementDescXmlManager(CPMDefinition.c_sPMDesc);
 
 		/// <summary>A PM root with three POIs, built from the program's element description.</summary>
-		static CMideVio NewPoiTree()
+		static CCEBasicElement NewPoiTree()
 		{
-			CMideVio root, poi;
+			CCEBasicElement root, poi;
 			s_descManager.CreateBasicElement("PM", out root);
 			foreach (string sName in new string[] { "Stephansdom", "Prater", "Hofburg" })
 			{
@@ -33,9 +33,9 @@ namespace POIManager.Tests
 			return root;
 		}
 
-		static CMideVio Child(CMideVio root, int nIndex)
+		static CCEBasicElement Child(CCEBasicElement root, int nIndex)
 		{
-			return (CMideVio)root.p_childElementList[nIndex];
+			return (CCEBasicElement)root.p_childElementList[nIndex];
 		}
 
 		static Form Show(Control ctrl)
@@ -56,7 +56,7 @@ namespace POIManager.Tests
 			throw new ArgumentException(sAttr);
 		}
 
-		class CMenuHandler : IMideVioMenuHandler
+		class CMenuHandler : ICEBasicElementMenuHandler
 		{
 			public CCEElementTreeView m_view;
 			public void OnMenuItemNew(object sender, EventArgs evtArg) { }
@@ -67,16 +67,16 @@ namespace POIManager.Tests
 		[Fact]
 		public void TreeViewAddsBelowAndDeletesTheClickedNodeThroughItsContextMenu()
 		{
-			CMideVio root = NewPoiTree();
+			CCEBasicElement root = NewPoiTree();
 			CMenuHandler handler = new CMenuHandler();
-			CCEElementTreeView view = handler.m_view = new CCEElementTreeView(new CMideVioTree(root), handler);
+			CCEElementTreeView view = handler.m_view = new CCEElementTreeView(new CCEBasicElementTree(root), handler);
 			view.Dock = DockStyle.Fill;
 			using (Show(view))
 			{
 				view.ExpandAll();
 				TreeNode poiNode = view.Nodes[0].Nodes[1];
 				AppHarness.Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, poiNode.Bounds.X + 2, poiNode.Bounds.Y + 2, 0));
-				CMideVio address;
+				CCEBasicElement address;
 				s_descManager.CreateBasicElement("ADDRESS", out address);
 				view.AddElementToNode(address);
 				Assert.Same(address, ((CCEElementTreeNode)poiNode.Nodes[0]).p_basicElement);
@@ -93,14 +93,14 @@ namespace POIManager.Tests
 		[Fact]
 		public void TreeFormShowsPanelOfDoubleClickedElement()
 		{
-			CMideVio root = NewPoiTree();
-			using (CBasicElementTreeForm form = new CBasicElementTreeForm(new CMideVioTree(root)))
+			CCEBasicElement root = NewPoiTree();
+			using (CBasicElementTreeForm form = new CBasicElementTreeForm(new CCEBasicElementTree(root)))
 			{
 				form.Show();
 				CCEElementTreeView view = AppHarness.Field<CCEElementTreeView>(form, "m_treeViewElem");
 				view.SelectedNode = view.Nodes[0].Nodes[2];
 				AppHarness.Call(view, "OnDoubleClick", EventArgs.Empty);
-				CMideVioPanel panel = AppHarness.Field<CMideVioPanel>(form, "m_elemPanel");
+				CCEBasicElementPanel panel = AppHarness.Field<CCEBasicElementPanel>(form, "m_elemPanel");
 				Assert.Same(Child(root, 2), panel.p_basicElement);
 				Assert.Same(form, panel.Parent);
 			}
@@ -109,8 +109,8 @@ namespace POIManager.Tests
 		[Fact]
 		public void PanelWithoutViewDescriptionLaysOutNameValueUnitAndSavesEdits()
 		{
-			CMideVio poi = Child(NewPoiTree(), 0);
-			CMideVioPanel panel = new CMideVioPanel(poi);
+			CCEBasicElement poi = Child(NewPoiTree(), 0);
+			CCEBasicElementPanel panel = new CCEBasicElementPanel(poi);
 			Control name = DataControl(panel.p_elemCtrl, "NAME"), coord = DataControl(panel.p_elemCtrl, "COORD_X");
 			Assert.Equal("Stephansdom", name.Text);
 			Assert.Equal(name.Left, coord.Left);
@@ -128,10 +128,10 @@ namespace POIManager.Tests
 		{
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"HOTEL\" root=\"true\">"
 				+ "<attr name=\"STARS\" type=\"integer\" MinInclusive=\"1\" MaxInclusive=\"5\" /></element></root>");
-			CMideVio hotel;
+			CCEBasicElement hotel;
 			descManager.CreateBasicElement("HOTEL", out hotel);
 			hotel.SetAttribute("STARS", "3");
-			CMideVioPanel panel = new CMideVioPanel(hotel);
+			CCEBasicElementPanel panel = new CCEBasicElementPanel(hotel);
 			DataControl(panel.p_elemCtrl, "STARS").Text = "9";
 			panel.SaveData();
 			Assert.Equal("3", hotel.GetAttribute("STARS").p_sValue);
@@ -178,9 +178,9 @@ namespace POIManager.Tests
 		{
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"SIGN\" root=\"true\">"
 				+ "<attr name=\"VISIBLE\" type=\"bool\" /></element></root>");
-			CMideVio sign;
+			CCEBasicElement sign;
 			descManager.CreateBasicElement("SIGN", out sign);
-			CheckBox box = (CheckBox)new CMideVioControl(sign).Controls[0].Controls[0];
+			CheckBox box = (CheckBox)new CCEBasicElementControl(sign).Controls[0].Controls[0];
 			using (Graphics grfx = box.CreateGraphics())
 				Assert.True(box.Width >= grfx.MeasureString("VISIBLE", box.Font).Width + 13);
 		}
@@ -188,7 +188,7 @@ namespace POIManager.Tests
 		[Fact]
 		public void ListViewShowsEveryChildAndUpdatesOrRemovesTheSelectedRow()
 		{
-			CMideVio root = NewPoiTree();
+			CCEBasicElement root = NewPoiTree();
 			CBasicElementListView list = new CBasicElementListView(root);
 			using (Show(list))
 			{
@@ -209,8 +209,8 @@ namespace POIManager.Tests
 		[Fact]
 		public void ElementDialogSavesOnOkAndClosesWithOk()
 		{
-			CMideVio poi = Child(NewPoiTree(), 0);
-			CMideVioForm dialog = new CMideVioForm(poi);
+			CCEBasicElement poi = Child(NewPoiTree(), 0);
+			CCEBasicElementForm dialog = new CCEBasicElementForm(poi);
 			Timer timer = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate

@@ -40,7 +40,7 @@ namespace POIManager.Tests
 			db.Open();
 			db.ExecuteNonQueryTrans(descManager.GetSqlCreateTable(), IsolationLevel.Serializable);
 
-			CMideVio poi;
+			CCEBasicElement poi;
 			Assert.True(descManager.CreateBasicElement("POI", out poi));
 			poi.SetAttribute("ID", "7");
 			poi.SetAttribute("NAME", "O'Brien");
@@ -89,7 +89,7 @@ namespace POIManager.Tests
 		public void ElementTreeSavedAndLoadedByXmlTree()
 		{
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager(c_sPoiDesc);
-			CMideVio poi, address;
+			CCEBasicElement poi, address;
 			descManager.CreateBasicElement("POI", out poi);
 			descManager.CreateBasicElement("ADDRESS", out address);
 			poi.SetAttribute("NAME", "Tower");
@@ -98,20 +98,20 @@ namespace POIManager.Tests
 			poi.AddChildElement(address);
 
 			string sFile = NewFolder() + "\\CurPOI.xml";
-			CMideVioXmlTree tree = new CMideVioXmlTree();
+			CCEBasicElementXmlTree tree = new CCEBasicElementXmlTree();
 			tree.p_elemDescManager = descManager;
 			tree.p_rootElement = poi;
 			Assert.True(tree.Save(sFile));
 			// a save that fails while writing leaves no file
-			CMideVio broken;
+			CCEBasicElement broken;
 			descManager.CreateBasicElement("POI", out broken);
 			broken.SetAttribute("NAME", "Tower \uD800");
-			CMideVioXmlTree brokenTree = new CMideVioXmlTree();
+			CCEBasicElementXmlTree brokenTree = new CCEBasicElementXmlTree();
 			brokenTree.p_rootElement = broken;
 			Assert.False(brokenTree.Save(sFile + ".broken"));
 			Assert.False(File.Exists(sFile + ".broken"));
 
-			CMideVioXmlTree loaded = new CMideVioXmlTree();
+			CCEBasicElementXmlTree loaded = new CCEBasicElementXmlTree();
 			loaded.p_elemDescManager = descManager;
 			Assert.True(loaded.Load(sFile));
 			Assert.False(loaded.Load(sFile + ".missing"));
@@ -123,7 +123,7 @@ namespace POIManager.Tests
 			// the root handed out is not the prototype of later copies
 			CCEElementDescXmlManager cityDesc = new CCEElementDescXmlManager("<root><element name=\"CITY\" root=\"true\">"
 				+ "<attr name=\"NAME\" type=\"string\" MaxChar=\"50\" /></element></root>");
-			CMideVio city;
+			CCEBasicElement city;
 			cityDesc.CreateBasicElement("CITY", out city);
 			cityDesc.p_rootElement.SetAttribute("NAME", "Wien");
 			cityDesc.CreateBasicElement("CITY", out city);
@@ -172,7 +172,7 @@ namespace POIManager.Tests
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"VISIT\" root=\"true\" DBTable=\"true\" DBParent=\"false\">"
 				+ "<attr name=\"ID\" type=\"integer\" PrimaryKey=\"true\" /><attr name=\"VISITED\" type=\"datetime\" />"
 				+ "<attr name=\"NOTE\" type=\"string\" MaxChar=\"50\" /></element></root>");
-			CMideVio visit;
+			CCEBasicElement visit;
 			descManager.CreateBasicElement("VISIT", out visit);
 			Assert.True(visit.SetAttribute("VISITED", new DateTime(2026, 12, 14, 10, 30, 0).ToString()));
 			visit.SetAttribute("ID", "1");
@@ -195,7 +195,7 @@ namespace POIManager.Tests
 		{
 			CCEElementDescXmlManager descManager = new CCEElementDescXmlManager("<root><element name=\"ROOM\" root=\"true\" DBTable=\"true\">"
 				+ "<attr name=\"ID\" type=\"integer\" PrimaryKey=\"true\" /><attr name=\"NAME\" type=\"string\" MaxChar=\"20\" Default=\"Main hall\" /></element></root>");
-			CMideVio room;
+			CCEBasicElement room;
 			descManager.CreateBasicElement("ROOM", out room);
 			room.SetAttribute("ID", "4");
 			room.SetAttribute("NAME", "Hall");

@@ -13,12 +13,12 @@ namespace CE.Element.BasicElement
     {
         #region Properties
 
-        public CMideVio p_basicElement 
+        public CCEBasicElement p_basicElement 
 		{
 			get{return m_basicElement;}
         }
 
-        protected CMideVio m_basicElement = null; 
+        protected CCEBasicElement m_basicElement = null; 
         protected IBasicElementControlHandler m_controlHandler = null;
 		protected CCEElementViewDesc m_elemViewDesc = null;
 
@@ -26,18 +26,18 @@ namespace CE.Element.BasicElement
         
         #region Constructors and Deconstructors
 
-        public CBasicElementControl(CMideVio basicElement) 
+        public CBasicElementControl(CCEBasicElement basicElement) 
         {
             m_basicElement = basicElement;
         }
         
-        public CBasicElementControl(CMideVio basicElement, IBasicElementControlHandler controlHandler)
+        public CBasicElementControl(CCEBasicElement basicElement, IBasicElementControlHandler controlHandler)
         {
             m_basicElement = basicElement;
             m_controlHandler = controlHandler;
         }
 
-        public CBasicElementControl(CMideVio basicElement, IBasicElementControlHandler controlHandler, CCEElementViewDesc elemViewDesc)
+        public CBasicElementControl(CCEBasicElement basicElement, IBasicElementControlHandler controlHandler, CCEElementViewDesc elemViewDesc)
         {
             m_basicElement = basicElement;
             m_controlHandler = controlHandler;

@@ -15,21 +15,21 @@ namespace CE.Element.BasicElement
     {
         #region Class Members
 
-        private CMideVio m_parentElement = null;
+        private CCEBasicElement m_parentElement = null;
         private string m_sFilterName = null;
         
         #endregion
         
         #region Constructors and Destructors
 
-        public CBasicElementListView(CMideVio parentElement)
+        public CBasicElementListView(CCEBasicElement parentElement)
         {
             m_parentElement = parentElement;
             // Reload runs in the constructor, so the list is filled as soon as it is created.
             Reload();
         }
 
-        public CBasicElementListView(CMideVio parentElement, string sFilterName)
+        public CBasicElementListView(CCEBasicElement parentElement, string sFilterName)
         {
 			m_parentElement = parentElement;
 			m_sFilterName = sFilterName;
@@ -71,7 +71,7 @@ namespace CE.Element.BasicElement
         protected virtual void AddItems() 
         {
             // Get first element of child element list:
-            CMideVio basicElem = null;
+            CCEBasicElement basicElem = null;
             // The filter name is passed only to the first call, and the GetNext calls below rely
             // on the state of this walk.
             m_parentElement.p_childElementList.GetFirst(out basicElem, m_sFilterName);
@@ -106,7 +106,7 @@ namespace CE.Element.BasicElement
             }
         }
 
-        public CMideVio p_selectedElement
+        public CCEBasicElement p_selectedElement
         {
             get
             {
@@ -140,7 +140,7 @@ namespace CE.Element.BasicElement
         /// The new item is not checked against the column layout, and it is selected right after it
         /// is added.
         /// </summary>
-        public void AddElement(CMideVio newElement)
+        public void AddElement(CCEBasicElement newElement)
         {
             // Versuchen ein CBasicElementListViewItem zu erzeugen:
             CBasicElementListViewItem newItem = new CBasicElementListViewItem(newElement);

@@ -24,7 +24,7 @@ namespace CE.Element.BasicElement
         /// Column 0 gets the first attribute and each later attribute becomes a further subitem, in
         /// list order.
         /// </summary>
-        public CBasicElementListViewItem(CMideVio basicElement) : base()
+        public CBasicElementListViewItem(CCEBasicElement basicElement) : base()
         {
             p_basicElement = basicElement;
             AddAttributes();
@@ -78,7 +78,7 @@ namespace CE.Element.BasicElement
         /// <summary>
         /// Kept in Tag, as the tree node keeps its element.
         /// </summary>
-        public CMideVio p_basicElement {get{return (CMideVio)this.Tag;} set{this.Tag = value;}}
+        public CCEBasicElement p_basicElement {get{return (CCEBasicElement)this.Tag;} set{this.Tag = value;}}
         
 	}
 }

@@ -13,13 +13,13 @@ namespace CE.Element.BasicElement
     public class CBasicElementTreeForm : System.Windows.Forms.Form
     {
         private CCEElementTreeView m_treeViewElem = null;
-        private CMideVioPanel m_elemPanel = null;
+        private CCEBasicElementPanel m_elemPanel = null;
         /// <summary>
         /// Required designer variable
         /// </summary>
         private System.ComponentModel.Container components = null;
 
-        public CBasicElementTreeForm(CMideVioTree baseElemTree) 
+        public CBasicElementTreeForm(CCEBasicElementTree baseElemTree) 
         {
             // Must run before InitializeComponent, which adds m_treeViewElem to Controls;
             // reversing the order would add a null control.
@@ -45,7 +45,7 @@ namespace CE.Element.BasicElement
             base.Dispose( disposing );
         }
 
-        private void InitializeTreeView(CMideVioTree baseElemTree)
+        private void InitializeTreeView(CCEBasicElementTree baseElemTree)
         {
             this.m_treeViewElem = new CCEElementTreeView(baseElemTree, 
                                                          null);
@@ -84,7 +84,7 @@ namespace CE.Element.BasicElement
                 this.Controls.Remove(this.m_elemPanel);
                 this.m_elemPanel = null;
             }
-            this.m_elemPanel = new CMideVioPanel(m_treeViewElem.p_selectedElement);
+            this.m_elemPanel = new CCEBasicElementPanel(m_treeViewElem.p_selectedElement);
             if (null != this.m_elemPanel)
             {
                 SetPanelSize();

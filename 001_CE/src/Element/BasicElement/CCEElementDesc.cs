@@ -75,9 +75,9 @@ namespace CE.Element.BasicElement
 		/// Builds an element with one attribute per description, each holding the description's
 		/// default value. Data types with no case here get no attribute.
 		/// </summary>
-		public CMideVio CreateBasicElement()
+		public CCEBasicElement CreateBasicElement()
 		{
-			CMideVio			basicElement = new CMideVio(p_sName);
+			CCEBasicElement			basicElement = new CCEBasicElement(p_sName);
 
 			if (basicElement != null)
 			{
@@ -279,7 +279,7 @@ namespace CE.Element.BasicElement
 		/// position; a _PARENT_ID column gets NULL. Any error, such as a null element, gives an
 		/// empty string.
 		/// </summary>
-		public string GetSqlInsert(CMideVio element)
+		public string GetSqlInsert(CCEBasicElement element)
 		{
 			System.Text.StringBuilder	sqlBuilder = new System.Text.StringBuilder();
             bool						b_first = true;

@@ -19,9 +19,9 @@ namespace CE.Element.BasicElement
 		/// Prototypes by class name; each is built once from its description and later requests get
 		/// a copy of it.
 		/// </summary>
-		private CMideVioSortedList m_elemList = new CMideVioSortedList();
+		private CCEBasicElementSortedList m_elemList = new CCEBasicElementSortedList();
 
-		private CMideVio		m_rootElement = null;
+		private CCEBasicElement		m_rootElement = null;
 
 		/// <summary>
 		/// Constructor
@@ -36,7 +36,7 @@ namespace CE.Element.BasicElement
 			set{m_elemDescList = value;}
 		}
 
-		public CMideVio p_rootElement
+		public CCEBasicElement p_rootElement
 		{
 			get
 			{
@@ -92,9 +92,9 @@ namespace CE.Element.BasicElement
 		/// <param name="sClassName">class name of the basic element</param>
 		/// <param name="basicElement">out: element</param>
 		/// <returns>is true if successfull created </returns>
-		public bool CreateBasicElement(string sClassName, out CMideVio basicElement)
+		public bool CreateBasicElement(string sClassName, out CCEBasicElement basicElement)
 		{
-			CMideVio be = null;
+			CCEBasicElement be = null;
 			basicElement = null;
 
 			if( sClassName.Length == 0 )
@@ -104,7 +104,7 @@ namespace CE.Element.BasicElement
 			{
 				// A cached prototype wins, so a description changed after the first request is not
 				// seen for that class name.
-				be = (CMideVio)m_elemList[sClassName];
+				be = (CCEBasicElement)m_elemList[sClassName];
 				if( p_elemDescList != null &&
 					be == null )
 				{
@@ -181,7 +181,7 @@ namespace CE.Element.BasicElement
 		/// </summary>
 		/// <param name="element">element</param>
 		/// <returns>sql insert statement</returns>
-		public string GetSqlInsert(CMideVio element)
+		public string GetSqlInsert(CCEBasicElement element)
 		{
 			CCEElementDesc ed = element.p_elemDesc;
 			// The element must carry its own description; a null element or description throws

@@ -12,7 +12,7 @@ namespace CE.Element.BasicElement
 	/// </summary>
 	public class CCEElementListBox: System.Windows.Forms.ListBox
 	{
-		private CMideVio						m_rootElement = null;
+		private CCEBasicElement						m_rootElement = null;
 
 		public CCEElementListBox()
 		{
@@ -21,7 +21,7 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Fills the list box at once with the tree under rootElement, starting at depth zero.
 		/// </summary>
-		public CCEElementListBox(CMideVio rootElement)
+		public CCEElementListBox(CCEBasicElement rootElement)
 		{
 			m_rootElement = rootElement;
 
@@ -35,25 +35,25 @@ namespace CE.Element.BasicElement
 		/// a grandchild of the root shows as "-- name". rnLevel is raised before each child and
 		/// lowered after it, so on return it equals its value on entry.
 		/// </summary>
-		public void Initialize(CMideVio rootElement, ref int rnLevel)
+		public void Initialize(CCEBasicElement rootElement, ref int rnLevel)
 		{
 			if (rootElement != null)
 			{
 				string						sSpace = "";
-				CMideVio				childElement = null;
+				CCEBasicElement				childElement = null;
 				object							childElementO = null;
 
 				CCEStringHelper.Fill(out sSpace, '-', rnLevel);
 				this.Items.Add(sSpace + " " + rootElement.p_sName);
 
 				rootElement.p_childElementList.GetFirst(out childElementO);
-				childElement = (CMideVio)childElementO;
+				childElement = (CCEBasicElement)childElementO;
 				while (childElement != null)
 				{
 					rnLevel++;
 					Initialize(childElement, ref rnLevel);
 					rootElement.p_childElementList.GetNext(out childElementO);
-					childElement = (CMideVio)childElementO;
+					childElement = (CCEBasicElement)childElementO;
 					rnLevel--;
 				}
 			}

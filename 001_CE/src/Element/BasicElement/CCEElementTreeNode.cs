@@ -20,7 +20,7 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Shows the element name and keeps the element in Tag. A null element throws here.
 		/// </summary>
-		public CCEElementTreeNode(CMideVio basicElement)
+		public CCEElementTreeNode(CCEBasicElement basicElement)
 		{
 			this.Text = basicElement.p_sName;
 			this.p_basicElement = basicElement;
@@ -29,11 +29,11 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Reads Tag back as an element, so a Tag set to any other type makes this cast throw.
 		/// </summary>
-		public CMideVio p_basicElement
+		public CCEBasicElement p_basicElement
 		{
 			get
 			{
-				return (CMideVio)this.Tag;
+				return (CCEBasicElement)this.Tag;
 			}
 			set
 			{

@@ -17,16 +17,16 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Setting p_baseElemTree rebuilds every node from the root.
 		/// </summary>
-		private CMideVioTree					m_baseElemTree = null;
+		private CCEBasicElementTree					m_baseElemTree = null;
 		private CCEElementTreeNode					m_clickedNode = null;
-		private IMideVioMenuHandler			m_contextMenuHandler = null;
+		private ICEBasicElementMenuHandler			m_contextMenuHandler = null;
 
 		public CCEElementTreeView()
 		{
 			CreateContextMenu();
 		}
 
-		public CCEElementTreeView(CMideVioTree baseElemTree, IMideVioMenuHandler contextMenuHandler)
+		public CCEElementTreeView(CCEBasicElementTree baseElemTree, ICEBasicElementMenuHandler contextMenuHandler)
 		{
 			m_baseElemTree = baseElemTree;
 			m_contextMenuHandler = contextMenuHandler;
@@ -35,7 +35,7 @@ namespace CE.Element.BasicElement
 			CreateContextMenu();
 		}
 
-		public CMideVioTree p_baseElemTree
+		public CCEBasicElementTree p_baseElemTree
 		{
 			get{return m_baseElemTree;}
 			set
@@ -64,7 +64,7 @@ namespace CE.Element.BasicElement
 		/// Adds parentElement and its whole subtree below parentNode, or as a top-level node when
 		/// parentNode is null.
 		/// </summary>
-		public void InitializeNodes(CCEElementTreeNode parentNode, CMideVio parentElement)
+		public void InitializeNodes(CCEElementTreeNode parentNode, CCEBasicElement parentElement)
 		{
 			if (parentElement != null)
 			{
@@ -76,7 +76,7 @@ namespace CE.Element.BasicElement
 				else
 					nIndex = parentNode.Nodes.Add(node);
 
-				CMideVio				childElement = null;
+				CCEBasicElement				childElement = null;
 				parentElement.p_childElementList.GetFirst(out childElement);
 				while (childElement != null)
 				{
@@ -90,7 +90,7 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Adds only the node; the element tree itself is left unchanged.
 		/// </summary>
-		public void AddElementToCurrentSelected(CMideVio childElement)
+		public void AddElementToCurrentSelected(CCEBasicElement childElement)
 		{
 			if (childElement != null)
 			{
@@ -109,7 +109,7 @@ namespace CE.Element.BasicElement
 			}
 		}
 
-		public void AddElementToNode(CCEElementTreeNode parentNode, CMideVio childElement)
+		public void AddElementToNode(CCEElementTreeNode parentNode, CCEBasicElement childElement)
 		{
 			if (parentNode != null && childElement != null)
 			{
@@ -122,7 +122,7 @@ namespace CE.Element.BasicElement
 			}
 		}
 
-		public CMideVio p_selectedElement
+		public CCEBasicElement p_selectedElement
 		{
 			get
 			{
@@ -167,7 +167,7 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Adds below the node last clicked; with none, nothing is added.
 		/// </summary>
-		public virtual void AddElementToNode(CMideVio childElement)
+		public virtual void AddElementToNode(CCEBasicElement childElement)
 		{
 			try
 			{

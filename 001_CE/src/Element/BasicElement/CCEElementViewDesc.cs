@@ -17,7 +17,7 @@ namespace CE.Element.BasicElement
 		private string						m_sName = null;
 		private string						m_sLongname = null;
 		/// <summary>
-		/// When true, CMideVioPanel uses COwnerDrawElementControl.
+		/// When true, CCEBasicElementPanel uses COwnerDrawElementControl.
 		/// </summary>
 		private bool						m_bOwnerDraw = false;
 

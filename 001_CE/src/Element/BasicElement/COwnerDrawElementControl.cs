@@ -24,7 +24,7 @@ namespace CE.Element.BasicElement
 		/// <param name="basicElement">the basic element</param>
 		/// <param name="controlHandler">handler for all controls</param>
 		/// <param name="elemViewDesc">viewer description</param>
-		public COwnerDrawElementControl(CMideVio basicElement, IBasicElementControlHandler controlHandler, CCEElementViewDesc elemViewDesc) :
+		public COwnerDrawElementControl(CCEBasicElement basicElement, IBasicElementControlHandler controlHandler, CCEElementViewDesc elemViewDesc) :
 			base(basicElement, controlHandler, elemViewDesc)
 		{
 			// Controls must exist before SetPosControls places them and sizes this control.

@@ -8,6 +8,6 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// Returns whether an element was created for sClassName.
 		/// </summary>
-		bool CreateBasicElement(string sClassName, out CMideVio basicElement);
+		bool CreateBasicElement(string sClassName, out CCEBasicElement basicElement);
 	}
 }

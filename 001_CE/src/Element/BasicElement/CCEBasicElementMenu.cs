@@ -7,16 +7,16 @@ namespace CE.Element.BasicElement
 	/// <summary>
 	/// Holds the element a menu acts on; subclasses override OnMenuItemNew to react.
 	/// </summary>
-	public class CMideVioMenu
+	public class CCEBasicElementMenu
 	{
-		private CMideVio			m_basicElement = null;
+		private CCEBasicElement			m_basicElement = null;
 
-		public CMideVioMenu(CMideVio basicElement)
+		public CCEBasicElementMenu(CCEBasicElement basicElement)
 		{
 			m_basicElement = basicElement;
 		}
 
-		public CMideVio p_basicElement
+		public CCEBasicElement p_basicElement
 		{
 			get{return m_basicElement;}
 		}

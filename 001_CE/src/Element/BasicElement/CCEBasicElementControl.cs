@@ -9,10 +9,10 @@ using CE.Element.Attribute;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVioControl.
+	/// Summary description for CCEBasicElementControl.
 	/// </summary>
 
-	public class CMideVioControl : CBasicElementControl
+	public class CCEBasicElementControl : CBasicElementControl
 	{
 		/// <summary>
 		/// Columns for the name label, the data control and the unit label of each attribute control.
@@ -21,20 +21,20 @@ namespace CE.Element.BasicElement
 		private CBasicAttrControlList	m_attrCtrlList			= null;
 
 		// ctor & dtor
-		public CMideVioControl( CMideVio basicElement ) : base( basicElement )
+		public CCEBasicElementControl( CCEBasicElement basicElement ) : base( basicElement )
 		{
 			// The list must exist before Initialize, because AddControls fills it.
 			m_attrCtrlList = new CBasicAttrControlList();
 			Initialize();
 		}
 
-		public CMideVioControl( CMideVio basicElement, IBasicElementControlHandler controlHandler ) : base( basicElement, controlHandler )
+		public CCEBasicElementControl( CCEBasicElement basicElement, IBasicElementControlHandler controlHandler ) : base( basicElement, controlHandler )
 		{
 			m_attrCtrlList = new CBasicAttrControlList();
 			Initialize();
 		}
 
-		public CMideVioControl( CMideVio basicElement, IBasicElementControlHandler controlHandler, CCEElementViewDesc elemViewDesc ) : base( basicElement, controlHandler, elemViewDesc )
+		public CCEBasicElementControl( CCEBasicElement basicElement, IBasicElementControlHandler controlHandler, CCEElementViewDesc elemViewDesc ) : base( basicElement, controlHandler, elemViewDesc )
 		{
 			m_attrCtrlList = new CBasicAttrControlList();
 			Initialize();

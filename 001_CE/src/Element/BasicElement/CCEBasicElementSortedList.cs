@@ -1,14 +1,14 @@
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVioSortedList.
+	/// Summary description for CCEBasicElementSortedList.
 	/// </summary>
-	public class CMideVioSortedList : CE.PriroTec.List.CCESortedList
+	public class CCEBasicElementSortedList : CE.PriroTec.List.CCESortedList
 	{
 		/// <summary>
 		/// Sorted list for basic elements; all behaviour comes from CCESortedList.
 		/// </summary>
-		public CMideVioSortedList()
+		public CCEBasicElementSortedList()
 		{
 		}
 	}

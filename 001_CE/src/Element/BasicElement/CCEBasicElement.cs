@@ -9,15 +9,15 @@ using CE.Element.BasicElement;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVio.
+	/// Summary description for CCEBasicElement.
 	/// </summary>
 	/// 
 	
-	public class CMideVio
+	public class CCEBasicElement
 	{
 		protected CCEAttributeList			m_attrList          	= null;
-		protected CMideVio			m_parentElement     	= null;
-		protected CMideVioList		m_childElementList  	= null;
+		protected CCEBasicElement			m_parentElement     	= null;
+		protected CCEBasicElementList		m_childElementList  	= null;
 		private int							m_nId					= 0;
 		private string						m_sName					= "";
 		private bool						m_bChanged				= false;
@@ -26,7 +26,7 @@ namespace CE.Element.BasicElement
 		protected CCEElementDesc			m_elemDesc				= null;
 		
 		// ctor & dtor
-		public CMideVio( string sName )
+		public CCEBasicElement( string sName )
 		{
 			m_sName				= sName;
 			m_parentElement		= null;
@@ -37,7 +37,7 @@ namespace CE.Element.BasicElement
 		/// Assigns the parent field directly, which skips the child-name check in the
 		/// p_parentElement setter.
 		/// </summary>
-		public CMideVio( string sName, CMideVio parentElement )
+		public CCEBasicElement( string sName, CCEBasicElement parentElement )
 		{
 			m_sName				= sName;
 			m_parentElement		= parentElement;
@@ -47,12 +47,12 @@ namespace CE.Element.BasicElement
 		private void Initialize()
 		{
 			m_attrList         = new CCEAttributeList();
-			m_childElementList = new CMideVioList();
+			m_childElementList = new CCEBasicElementList();
 		}
 		/// <summary>
 		/// The finalizer only drops references to the two lists.
 		/// </summary>
-		~CMideVio()
+		~CCEBasicElement()
 		{
 			m_attrList = null;
 			m_childElementList = null;
@@ -82,11 +82,11 @@ namespace CE.Element.BasicElement
 		{
 			get{ return m_attrList; }
 		}
-		public CMideVioList p_childElementList
+		public CCEBasicElementList p_childElementList
 		{
 			get{ return m_childElementList; }
 		}
-		public CMideVio p_parentElement
+		public CCEBasicElement p_parentElement
 		{
 			get{ return m_parentElement; }
 			// A parent with a description and a child-name list accepts this element only if its
@@ -136,7 +136,7 @@ namespace CE.Element.BasicElement
 		/// Copies values by name. Source attributes with no match here are skipped, and the result
 		/// is still true.
 		/// </summary>
-		public virtual bool SetAttribute( CMideVio element )
+		public virtual bool SetAttribute( CCEBasicElement element )
 		{
 			if( element == null ) return false;
 			for( int i = 0; i < element.p_attrList.Count; i++ )
@@ -152,7 +152,7 @@ namespace CE.Element.BasicElement
 		/// source's B value into A here. With an odd length, the final read throws and is swallowed
 		/// after the earlier pairs are applied.
 		/// </summary>
-		public virtual bool SetAttribute( CMideVio element, string[] arrAttrPair )
+		public virtual bool SetAttribute( CCEBasicElement element, string[] arrAttrPair )
 		{
 			if( element == null || arrAttrPair == null ) return false;
 
@@ -180,7 +180,7 @@ namespace CE.Element.BasicElement
 		{
 			CCEAttribute attr = null;
 
-			CMideVio element = this;
+			CCEBasicElement element = this;
 			StringBuilder attrName = new StringBuilder();
 			for( int i = 0; i < sName.Length && element != null; i++ )
 			{
@@ -191,7 +191,7 @@ namespace CE.Element.BasicElement
 						attrName = new StringBuilder();
 						break;
 					case '>':
-						CMideVio childElement = element;
+						CCEBasicElement childElement = element;
 						element.m_childElementList.GetFirst( out childElement, attrName.ToString() );
 						element = childElement;
 						attrName = new StringBuilder();
@@ -219,7 +219,7 @@ namespace CE.Element.BasicElement
 		}
 
 		// Child
-		public virtual void AddChildElement( CMideVio childElement )
+		public virtual void AddChildElement( CCEBasicElement childElement )
 		{
 			try
 			{
@@ -237,7 +237,7 @@ namespace CE.Element.BasicElement
 			}
 		}
 
-		public virtual void DeleteChildElement( CMideVio childElement )
+		public virtual void DeleteChildElement( CCEBasicElement childElement )
 		{
 			try
 			{
@@ -270,11 +270,11 @@ namespace CE.Element.BasicElement
         }
 
         // Copy
-        public virtual CMideVio Copy()
+        public virtual CCEBasicElement Copy()
 		{
 			// Attributes are copied and the description is shared. Parent and children are not
 			// copied, and the id and changed flag start at their defaults.
-			CMideVio copy = new CMideVio( m_sName );
+			CCEBasicElement copy = new CCEBasicElement( m_sName );
 			copy.m_attrList = m_attrList.Copy();
             copy.p_elemDesc = p_elemDesc;
 

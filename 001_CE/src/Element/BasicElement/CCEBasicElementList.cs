@@ -3,19 +3,19 @@ using CE.Element.Attribute;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Typed list of CMideVio with an optional cursor filter by name or id; the filter set
+	/// Typed list of CCEBasicElement with an optional cursor filter by name or id; the filter set
 	/// by the last GetFirst overload drives every later GetNext.
 	/// </summary>
-	public class CMideVioList:CE.PriroTec.List.CCEArrayList
+	public class CCEBasicElementList:CE.PriroTec.List.CCEArrayList
 	{
 		private string			m_sFilterName = null;
 		private int				m_nFilterId = -1;
 
-		public CMideVioList():base("CE.BasicElement.CMideVio")
+		public CCEBasicElementList():base("CE.BasicElement.CCEBasicElement")
 		{
 		}
 
-		public bool GetFirst(out CMideVio element)
+		public bool GetFirst(out CCEBasicElement element)
 		{
 			object						searchElement = null;
 			bool						bOk;
@@ -25,12 +25,12 @@ namespace CE.Element.BasicElement
 			// GetFirst is called again.
 			m_sFilterName = null;
 			m_nFilterId = -1;
-			element = (CMideVio)searchElement;
+			element = (CCEBasicElement)searchElement;
 
 			return bOk;
 		}
 
-		public bool GetFirst(out CMideVio element, string sFilterName)
+		public bool GetFirst(out CCEBasicElement element, string sFilterName)
 		{
 			object						searchElement = null;
 			bool						bOk;
@@ -38,7 +38,7 @@ namespace CE.Element.BasicElement
 			m_sFilterName = sFilterName;
 			m_nFilterId = -1;
 			bOk = base.GetFirst(out searchElement);
-			element = (CMideVio)searchElement;
+			element = (CCEBasicElement)searchElement;
 			// When the filter name is null, the walk starts at the first element.
 			if (element != null)
 				if (m_sFilterName != null)
@@ -50,7 +50,7 @@ namespace CE.Element.BasicElement
 			return bOk;
 		}
 
-		public bool GetFirst(out CMideVio element, int nFilterId)
+		public bool GetFirst(out CCEBasicElement element, int nFilterId)
 		{
 			object						searchElement = null;
 			bool						bOk;
@@ -58,7 +58,7 @@ namespace CE.Element.BasicElement
 			m_sFilterName = null;
 			m_nFilterId = nFilterId;
 			bOk = base.GetFirst(out searchElement);
-			element = (CMideVio)searchElement;
+			element = (CCEBasicElement)searchElement;
 
 			// An id filter only takes effect when it is zero or more, because GetNext treats a
 			// negative id as no filter.
@@ -68,7 +68,7 @@ namespace CE.Element.BasicElement
 			return bOk;
 		}
 
-		public bool GetNext(out CMideVio element)
+		public bool GetNext(out CCEBasicElement element)
 		{
 			bool					bOk = false;
 
@@ -83,7 +83,7 @@ namespace CE.Element.BasicElement
 			return bOk;
 		}
 
-		protected bool GetNext(out CMideVio element, string sFilterName)
+		protected bool GetNext(out CCEBasicElement element, string sFilterName)
 		{
 			bool		bOk = GetNextElement(out element);
 
@@ -97,7 +97,7 @@ namespace CE.Element.BasicElement
 			return bOk;
 		}
 
-		protected bool GetNext(out CMideVio element, int nFilterId)
+		protected bool GetNext(out CCEBasicElement element, int nFilterId)
 		{
 			bool		bOk = GetNextElement(out element);
 
@@ -109,13 +109,13 @@ namespace CE.Element.BasicElement
 			return bOk;
 		}
 
-		protected bool GetNextElement(out CMideVio element)
+		protected bool GetNextElement(out CCEBasicElement element)
 		{
 			object						searchElement = null;
 			bool						bOk;
 
 			bOk = base.GetNext(out searchElement);
-			element = (CMideVio)searchElement;
+			element = (CCEBasicElement)searchElement;
 			return bOk;
 		}
 
@@ -124,13 +124,13 @@ namespace CE.Element.BasicElement
 		/// Returns the first element whose attribute of the same name has an equal string value, or
 		/// null. Elements lacking that attribute are skipped.
 		/// </summary>
-		public CMideVio SearchElementInList(CCEAttribute searchAttr)
+		public CCEBasicElement SearchElementInList(CCEAttribute searchAttr)
 		{
 			if (searchAttr == null)
 				return null;
 			
 			bool								bSearch = false;
-			CMideVio						searchElement = null;
+			CCEBasicElement						searchElement = null;
 
 			// This resets any filter left over from an earlier filtered walk.
 			this.GetFirst(out searchElement);

@@ -14,11 +14,11 @@ using CE.PriroTec.Logging;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVioXmlTree.
+	/// Summary description for CCEBasicElementXmlTree.
 	/// </summary>
-	[aClass("CMideVioXmlTree")]
+	[aClass("CCEBasicElementXmlTree")]
 	[aAuthor("Jan Sample")]
-	public class CMideVioXmlTree:CMideVioTree
+	public class CCEBasicElementXmlTree:CCEBasicElementTree
 	{
 		/// <summary>
 		/// Each saved element carries its own name in this XML attribute; on load, its presence
@@ -28,7 +28,7 @@ namespace CE.Element.BasicElement
 
 		private XmlDocument							m_doc = null;
 
-		public CMideVioXmlTree():base()
+		public CCEBasicElementXmlTree():base()
 		{
 		}
 
@@ -118,7 +118,7 @@ namespace CE.Element.BasicElement
 		/// Writes each attribute as a child element holding its ToFormal text, then recurses into
 		/// the child elements.
 		/// </summary>
-		private void SaveNodes(XmlElement parentXmlElement, CMideVio parentElement)
+		private void SaveNodes(XmlElement parentXmlElement, CCEBasicElement parentElement)
 		{
 			if (parentElement != null)
 			{
@@ -152,7 +152,7 @@ namespace CE.Element.BasicElement
 					parentElement.p_attrList.GetNext(out attr);
 				}
 
-				CMideVio 	childElem = null;
+				CCEBasicElement 	childElem = null;
 				parentElement.p_childElementList.GetFirst(out childElem);
 				while (childElem != null)
 				{
@@ -211,7 +211,7 @@ namespace CE.Element.BasicElement
 
 			if (bOk)
 			{
-				CMideVio			rootElement = null;
+				CCEBasicElement			rootElement = null;
 				LoadNodes(m_doc.DocumentElement, ref rootElement);
 
 				// Adds any required children missing from the root.
@@ -230,11 +230,11 @@ namespace CE.Element.BasicElement
 		/// otherwise as a child. Other nodes are set as attributes on basicElement from their
 		/// text.
 		/// </summary>
-		private void LoadNodes(XmlNode xmlNode, ref CMideVio basicElement)
+		private void LoadNodes(XmlNode xmlNode, ref CCEBasicElement basicElement)
 		{
 			if (xmlNode != null)
 			{
-				CMideVio			curBasicElem = null;
+				CCEBasicElement			curBasicElem = null;
 				XmlAttribute			classNameAttr = CCEXmlNodeHelper.GetAttributeNode(xmlNode, XMLATTR_CLASSNAME);
 
 				if (classNameAttr != null)
@@ -275,13 +275,13 @@ namespace CE.Element.BasicElement
 		/// When the description requires it, creates one child for each listed child name that is
 		/// missing. Errors, including a null element, are logged and ignored.
 		/// </summary>
-		private void ExistOneChild(ref CMideVio basicElement)
+		private void ExistOneChild(ref CCEBasicElement basicElement)
 		{
 			try
 			{
 				if (basicElement.p_elemDesc.p_bExistOneChild)
 				{
-					CMideVio		existChild = null;
+					CCEBasicElement		existChild = null;
 					System.Collections.ICollection		key = basicElement.p_elemDesc.p_elemChildNameList.Keys;
 					// Keys are copied to an array first, so the loop never enumerates the
 					// collection while adding children.

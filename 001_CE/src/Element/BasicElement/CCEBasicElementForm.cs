@@ -8,15 +8,15 @@ using CE.Form.ExtendedControl;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVioForm.
+	/// Summary description for CCEBasicElementForm.
 	/// </summary>
 	/// 
 
-	public class CMideVioForm : System.Windows.Forms.Form, ICEFormEvent
+	public class CCEBasicElementForm : System.Windows.Forms.Form, ICEFormEvent
 	{
-		private CMideVioControl m_elemCtrl = null;
+		private CCEBasicElementControl m_elemCtrl = null;
 
-		public CMideVioForm( CMideVio basicElement )
+		public CCEBasicElementForm( CCEBasicElement basicElement )
 		{
 			Initialize( basicElement );
 		}
@@ -24,7 +24,7 @@ namespace CE.Element.BasicElement
 		/// The steps run in this order so that each one can grow the width and height passed to the
 		/// next. The form size is set last.
 		/// </summary>
-		private void Initialize( CMideVio basicElement )
+		private void Initialize( CCEBasicElement basicElement )
 		{
 			int nWidth = 0;
 			int nHeight = 0;
@@ -36,9 +36,9 @@ namespace CE.Element.BasicElement
 		/// <summary>
 		/// The element's control sits 7 pixels in from the edges, the margin InitializeForm adds.
 		/// </summary>
-		private void InitializeElementControl( CMideVio basicElement, ref int nWidth, ref int nHeight )
+		private void InitializeElementControl( CCEBasicElement basicElement, ref int nWidth, ref int nHeight )
 		{
-			m_elemCtrl = new CMideVioControl( basicElement );
+			m_elemCtrl = new CCEBasicElementControl( basicElement );
 			m_elemCtrl.Location = new Point( 7, 7 );
 			Controls.Add( m_elemCtrl );
 			nWidth = Math.Max( nWidth, m_elemCtrl.Width );

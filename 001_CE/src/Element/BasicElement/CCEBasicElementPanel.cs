@@ -5,9 +5,9 @@ using CE.Form;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVioPanel.
+	/// Summary description for CCEBasicElementPanel.
 	/// </summary>
-	public class CMideVioPanel:CBasicViewForm
+	public class CCEBasicElementPanel:CBasicViewForm
 	{
 		/// <summary>
 		/// Must be set before Initialize runs, because the child control receives it at
@@ -16,18 +16,18 @@ namespace CE.Element.BasicElement
 		private IBasicElementControlHandler		m_controlHandler = null;
 		private CBasicElementControl			m_elemCtrl = null;
 
-		public CMideVioPanel(CMideVio basicElement)
+		public CCEBasicElementPanel(CCEBasicElement basicElement)
 		{
 			Initialize(basicElement);
 		}
 
-		public CMideVioPanel(CMideVio basicElement, IBasicElementControlHandler controlHandler)
+		public CCEBasicElementPanel(CCEBasicElement basicElement, IBasicElementControlHandler controlHandler)
 		{
 			m_controlHandler = controlHandler;
 			Initialize(basicElement);
 		}
 
-		public CMideVioPanel(CMideVio basicElement,
+		public CCEBasicElementPanel(CCEBasicElement basicElement,
 									CCEElementViewDesc elemViewDesc, 
 									IBasicElementControlHandler controlHandler)
 		{
@@ -63,11 +63,11 @@ namespace CE.Element.BasicElement
 			}
 		}
 
-		private void Initialize(CMideVio basicElement)
+		private void Initialize(CCEBasicElement basicElement)
 		{
 			if (basicElement != null)
 			{
-				m_elemCtrl = new CMideVioControl(basicElement, m_controlHandler);
+				m_elemCtrl = new CCEBasicElementControl(basicElement, m_controlHandler);
 				m_elemCtrl.Location = new Point(0, 0);
 				this.Controls.Add(m_elemCtrl);
 			}
@@ -78,14 +78,14 @@ namespace CE.Element.BasicElement
 		/// The panel stays empty when either argument is null. p_bOwnerDraw chooses which control
 		/// class draws the element.
 		/// </summary>
-		private void Initialize(CMideVio basicElement, CCEElementViewDesc elemViewDesc)
+		private void Initialize(CCEBasicElement basicElement, CCEElementViewDesc elemViewDesc)
 		{
 			if (basicElement != null && elemViewDesc != null)
 			{
 				if (elemViewDesc.p_bOwnerDraw)
 					m_elemCtrl = new COwnerDrawElementControl(basicElement, m_controlHandler, elemViewDesc);
 				else
-					m_elemCtrl = new CMideVioControl(basicElement, m_controlHandler, elemViewDesc);
+					m_elemCtrl = new CCEBasicElementControl(basicElement, m_controlHandler, elemViewDesc);
 				m_elemCtrl.Location = new Point(0, 0);
 				this.Controls.Add(m_elemCtrl);
 			}
@@ -103,7 +103,7 @@ namespace CE.Element.BasicElement
 				this.Size = new Size(0, 0);
 		}
 
-		public CMideVio p_basicElement
+		public CCEBasicElement p_basicElement
 		{
 			get
 			{

@@ -2,7 +2,7 @@ namespace CE.Element.BasicElement
 {
     using System;
 
-    public interface IMideVioMenuHandler
+    public interface ICEBasicElementMenuHandler
     {
         /// <summary>
         /// Signatures match EventHandler, so they can serve directly as menu handlers.

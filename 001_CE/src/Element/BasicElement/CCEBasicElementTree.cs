@@ -4,30 +4,30 @@ using CE.PriroTec.StringHelper;
 namespace CE.Element.BasicElement
 {
 	/// <summary>
-	/// Summary description for CMideVioTree.
+	/// Summary description for CCEBasicElementTree.
 	/// </summary>
-	public class CMideVioTree
+	public class CCEBasicElementTree
 	{
 		/// <summary>
 		/// Root of the element tree; null means an empty tree.
 		/// </summary>
-		private CMideVio						m_rootElement = null;
+		private CCEBasicElement						m_rootElement = null;
 		/// <summary>
-		/// Looks up element descriptions when a tree is loaded; CMideVioXmlTree needs it to
+		/// Looks up element descriptions when a tree is loaded; CCEBasicElementXmlTree needs it to
 		/// create elements.
 		/// </summary>
 		private CCEElementDescManager				m_elemDescManager = null;
 
-		public CMideVioTree()
+		public CCEBasicElementTree()
 		{
 		}
 
-		public CMideVioTree(CMideVio rootElement)
+		public CCEBasicElementTree(CCEBasicElement rootElement)
 		{
 			this.p_rootElement = rootElement;
 		}
 
-		public CMideVio p_rootElement
+		public CCEBasicElement p_rootElement
 		{
 			get
 			{
