@@ -282,18 +282,18 @@ namespace CE.Element.BasicElement
 				if (basicElement.p_elemDesc.p_bExistOneChild)
 				{
 					CCEBasicElement		existChild = null;
-					System.Collections.ICollection		key = basicElement.p_elemDesc.p_elemChildNameList.Keys;
+					System.Collections.ICollection		keys = basicElement.p_elemDesc.p_elemChildNameList.Keys;
 					// Keys are copied to an array first, so the loop never enumerates the
 					// collection while adding children.
-					Array										asample = new object[key.Count];
-					key.CopyTo(asample, 0);
-					for (int i=0; i<asample.Length; i++)
+					Array										arrChildNames = new object[keys.Count];
+					keys.CopyTo(arrChildNames, 0);
+					for (int i=0; i<arrChildNames.Length; i++)
 					{
-						object					namesobj = asample.GetValue(i);
-						basicElement.p_childElementList.GetFirst(out existChild, namesobj.ToString());
+						object					childName = arrChildNames.GetValue(i);
+						basicElement.p_childElementList.GetFirst(out existChild, childName.ToString());
 						if (existChild == null)
 						{
-							p_elemDescManager.CreateBasicElement(namesobj.ToString(), out existChild);
+							p_elemDescManager.CreateBasicElement(childName.ToString(), out existChild);
 							if (existChild != null)
 								basicElement.AddChildElement(existChild);
 						}

@@ -14,7 +14,7 @@ namespace CE.Form.ExtendedControl
 	[aClass("CImageButton")]
 	public class CImageButton : CBasicControl
 	{
-		#region public Grobal Variables
+		#region public Global Variables
 		/// <summary>
 		/// Shared by every image button; only buttons created after it changes use it.
 		/// </summary>

@@ -112,7 +112,7 @@ namespace CE.Form.ExtendedControl
                     else if (bNewLine)
                     {
                         //checks if next word can be put into line
-                        bLineLongEnough = !CkeckLineLength(sbNextLine.ToString() + sbNextWord.ToString(), size);
+                        bLineLongEnough = !CheckLineLength(sbNextLine.ToString() + sbNextWord.ToString(), size);
 
                         if (bLineLongEnough)
                         {
@@ -144,7 +144,7 @@ namespace CE.Form.ExtendedControl
                     {
                         // The final word is measured again because no following character
                         // triggered the check above.
-                        bLineLongEnough = !CkeckLineLength(sbNextLine.ToString() + sbNextWord.ToString(), size);
+                        bLineLongEnough = !CheckLineLength(sbNextLine.ToString() + sbNextWord.ToString(), size);
                         if (bLineLongEnough)
                             if (m_bDots
                                 && CheckForDots(nLineCounter + 1, size))
@@ -190,7 +190,7 @@ namespace CE.Form.ExtendedControl
         /// Returns true only when the text is strictly narrower than the width. A measuring error
         /// counts as not fitting.
         /// </summary>
-        private bool CkeckLineLength(string sLine, Size size)
+        private bool CheckLineLength(string sLine, Size size)
         {
             bool bValid = false;
             try

@@ -15,8 +15,8 @@ namespace CE.PriroTec.Format
         /// </summary>
         public CCEFormat()
         {
-            InitialiazeNumberFormatUI();
-            InitialiazeNumberFormatFormal();
+            InitializeNumberFormatUI();
+            InitializeNumberFormatFormal();
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace CE.PriroTec.Format
             set { m_numberFormatUI = value; }
         }
 
-        private void InitialiazeNumberFormatUI()
+        private void InitializeNumberFormatUI()
         {
             m_numberFormatUI = new NumberFormatInfo();
             if (m_numberFormatUI != null)
@@ -47,7 +47,7 @@ namespace CE.PriroTec.Format
             set { m_numberFormatFormal = value; }
         }
 
-        private void InitialiazeNumberFormatFormal()
+        private void InitializeNumberFormatFormal()
         {
             m_numberFormatFormal = new NumberFormatInfo();
             if (m_numberFormatFormal != null)

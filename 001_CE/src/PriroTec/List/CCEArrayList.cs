@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 
 /*
- * ArrayList Addapter
+ * ArrayList Adapter
  * 
  * Diese Klasse geht davon aus, dass alle Objekte, die in der
  * Liste hinzugefuegt werden, vom selben Typ sind.

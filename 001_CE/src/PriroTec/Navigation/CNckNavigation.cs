@@ -157,19 +157,19 @@ namespace CE.PriroTec.Navigation
                 bool bContinue = false;
                 bool bRun = false;
                 int nTickCountStart = System.Environment.TickCount;
-                int nTanceDiff = 0;
+                int nTickCountDiff = 0;
                 while (!bContinue && !bResult)
                 {
                     NckRegisterNavigation();
                     System.Threading.Thread.Sleep(1000);
-                    nTanceDiff = System.Environment.TickCount - nTickCountStart;
+                    nTickCountDiff = System.Environment.TickCount - nTickCountStart;
                     bResult = NckIsRegistered();
-                    if (nTanceDiff >= 10000 && !bRun)
+                    if (nTickCountDiff >= 10000 && !bRun)
                     {
                         bRun = true;
                         bContinue = !Run();
                     }
-                    else if (nTanceDiff >= 60000)
+                    else if (nTickCountDiff >= 60000)
                         bContinue = true;
                 }
             }

@@ -6,6 +6,6 @@ namespace CE.PriroTec.Navigation
     public interface ITracking
     {
         void StartTracking(CTrackingData trackingData);
-        void StoppTracking();
+        void StopTracking();
     }
 }
