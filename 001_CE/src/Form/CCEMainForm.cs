@@ -180,7 +180,6 @@ namespace CE.Form
 				
 				CBasicViewForm oldView, newView;
 				oldView = p_currentView;
-				newView = null;
 				newView = p_currentView.p_prevView;
 				
 				try

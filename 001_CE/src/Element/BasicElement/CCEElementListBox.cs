@@ -41,19 +41,16 @@ namespace CE.Element.BasicElement
 			{
 				string						sSpace = "";
 				CCEBasicElement				childElement = null;
-				object							childElementO = null;
 
 				CCEStringHelper.Fill(out sSpace, '-', rnLevel);
 				this.Items.Add(sSpace + " " + rootElement.p_sName);
 
-				rootElement.p_childElementList.GetFirst(out childElementO);
-				childElement = (CCEBasicElement)childElementO;
+				rootElement.p_childElementList.GetFirst(out childElement);
 				while (childElement != null)
 				{
 					rnLevel++;
 					Initialize(childElement, ref rnLevel);
-					rootElement.p_childElementList.GetNext(out childElementO);
-					childElement = (CCEBasicElement)childElementO;
+					rootElement.p_childElementList.GetNext(out childElement);
 					rnLevel--;
 				}
 			}

@@ -79,11 +79,11 @@ namespace CE.Form.ControlHelper
             Graphics   grfx   = ctrl.CreateGraphics();
             // Width of "A" stands in for every character, so proportional fonts may overflow or
             // leave a gap.
-            Size       size2  = grfx.MeasureString("A", ctrl.Font).ToSize();
+            Size       sizeChar = grfx.MeasureString("A", ctrl.Font).ToSize();
 
             // Size the client area to fit the given number of characters.
-            ctrl.ClientSize = new Size(size2.Width * nNumberChar + (2 * nTextPadding),
-                                        size2.Height + (2 * nTextPadding));
+            ctrl.ClientSize = new Size(sizeChar.Width * nNumberChar + (2 * nTextPadding),
+                                        sizeChar.Height + (2 * nTextPadding));
 
             grfx.Dispose();
         }

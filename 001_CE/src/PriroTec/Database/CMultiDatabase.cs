@@ -275,11 +275,8 @@ namespace CE.PriroTec.Database
 
 					il_trans.Commit();
 				}
-				catch(CCEDbException ex)
+				catch(CCEDbException)
 				{
-					string		sMsg = ex.Message;
-					CCEDbError	myErr = ex.DbError;
-
 					try
 					{	
 						il_trans.Rollback();

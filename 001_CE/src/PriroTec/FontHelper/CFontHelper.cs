@@ -44,7 +44,7 @@ namespace CE.PriroTec.FontHelper
 
             try
             {
-                string[] saInfo = sFont.Split((char)';');
+                string[] saInfo = sFont.Split(';');
                 for (int i = 0; i < saInfo.Length; i++)
                 {
                     if (i == 0)

@@ -43,7 +43,7 @@ namespace CE.PriroTec.GPS
                 dtTime = new DateTime(nYear, nMonth, nDay, nHour, nMinute, nSecond, nMillisecond);
             }catch(System.Exception e){
                 // On any failure the error is logged and DateTime.MinValue is returned.
-                CCEGlobLogging.p_logMan.Write((object)null, e);
+                CCEGlobLogging.p_logMan.Write(null, e);
             }
 			return dtTime;
         }

@@ -72,7 +72,7 @@ namespace CE.PriroTec.Mathematics
 		{
 			// Returns "" for 0, negatives and 20 or above. Index 2 also has an empty name, so ""
 			// alone does not mean the type was out of range.
-			if ((int) unitType <= 0 || (int) unitType >= 20) return "";
+			if (unitType <= ECEUnitType.UNIT_UNDEF_FIRST || unitType >= ECEUnitType.UNIT_UNDEF_LAST) return "";
 			
 			// Any system other than US falls back to the SI names.
 			switch (unitSystem) 

@@ -375,8 +375,7 @@ namespace CE.PriroTec.Navigation
         /// <returns>String, der den Laender Code enthaelt</returns>
         private string ConvertCountry(int nCountry)
         {
-            int nc = nCountry;
-            switch (nc)
+            switch (nCountry)
             {
                 // Deutschland
                 case (int)ECountryCode.GER:
