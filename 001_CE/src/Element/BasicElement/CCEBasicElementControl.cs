@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using CE.PriroTec.InfoAttribute;
 using CE.Element.BasicElement;
 using CE.Element.Attribute;
+using CE.Form.ControlHelper;
 
 namespace CE.Element.BasicElement
 {
@@ -171,7 +172,7 @@ namespace CE.Element.BasicElement
 			{
 				// The gap goes only between controls, never above the first one.
 				if( bTop == true ) bTop = false;
-				else nHeight += 5;
+				else nHeight += CCEControlHelper.CTRL_SPACE_VERT;
 				ctrl.Location = new Point( 0, nHeight );
 
 				int nX = 0, nCtrlHeight = 0;
@@ -180,7 +181,7 @@ namespace CE.Element.BasicElement
 					Control c = (Control)ctrl.p_ctrlList[i];
 					c.Location = new Point( nX, 0 );
 					ctrl.Controls.Add( c );
-					nX += arrCol[i] + 5;
+					nX += arrCol[i] + CCEControlHelper.CTRL_SPACE_HORZ;
 					nCtrlHeight = Math.Max( nCtrlHeight, c.Height );
 				}
 				ctrl.Size = new Size( nX, nCtrlHeight );

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using CE.Form.FormHelper;
 using CE.Form.ExtendedControl;
+using CE.Form.ControlHelper;
 
 namespace CE.Element.BasicElement
 {
@@ -39,7 +40,7 @@ namespace CE.Element.BasicElement
 		private void InitializeElementControl( CCEBasicElement basicElement, ref int nWidth, ref int nHeight )
 		{
 			m_elemCtrl = new CCEBasicElementControl( basicElement );
-			m_elemCtrl.Location = new Point( 7, 7 );
+			m_elemCtrl.Location = new Point( CCEControlHelper.FORM_FRAME_HORZ, CCEControlHelper.FORM_FRAME_VERT );
 			Controls.Add( m_elemCtrl );
 			nWidth = Math.Max( nWidth, m_elemCtrl.Width );
 			nHeight += m_elemCtrl.Height;
@@ -69,7 +70,7 @@ namespace CE.Element.BasicElement
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 
 			// Adds 14 pixels to each dimension, so content of 200x100 gives a 214x114 client area.
-			ClientSize = new Size( nWidth + 14, nHeight + 14 );
+			ClientSize = new Size( nWidth + 2 * CCEControlHelper.FORM_FRAME_HORZ, nHeight + 2 * CCEControlHelper.FORM_FRAME_VERT );
 		}
 
 		public void OnClickButton( CCEButton btn, EventArgs e )
