@@ -73,7 +73,7 @@ namespace POIManager
 		}
 		#endregion
 
-		private void IntializeNavigation()
+		private void InitializeNavigation()
 		{
 			m_nckNavigation = new CNckNavigation();
 			try
@@ -98,7 +98,7 @@ namespace POIManager
 				if( bAttr.p_bValue)
 				{
 					string sFilename = CFileHelper.MakePath( GetSetting( @"TRACKING>FOLDER").p_sValue, "myTrack.txt");
-					// This depends on IntializeNavigation having run. If navigation setup failed
+					// This depends on InitializeNavigation having run. If navigation setup failed
 					// partway, p_sGpsOutputFilename may be unset when it is passed here.
 					m_gpsTracking = new CGpsTracking( m_nckNavigation.p_sGpsOutputFilename, sFilename, true);
 					m_gpsTracking.Start();
@@ -315,7 +315,7 @@ namespace POIManager
 			// depends on its description manager. Navigation must come before tracking, since
 			// tracking reads the GPS output filename from m_nckNavigation.
 			LoadCurrentPoi();
-			IntializeNavigation();
+			InitializeNavigation();
 			InitializeTracking();
 		}
 

@@ -15,7 +15,7 @@ namespace POIManager
 	/// </summary>
 	public class CPMBasicView : CE.Form.CBasicViewForm, CE.Element.BasicElement.IBasicElementControlHandler
 	{
-		#region MyRegion
+		#region Member Variables
 		protected IMainMenuHandler			m_menuHandler		= null;
 		protected IMainSetting				m_mainSetting		= null;
 		

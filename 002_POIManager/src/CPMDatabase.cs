@@ -182,14 +182,14 @@ namespace POIManager
         Close();
       }
     }
-    public void InsertCategory(CCEBasicElement m_elemCategory)
+    public void InsertCategory(CCEBasicElement elemCategory)
     {
-      if(m_elemCategory==null)
+      if(elemCategory==null)
         return;
 
       try
       {
-        string sSql = m_elemDescManager.GetSqlInsert(m_elemCategory);
+        string sSql = m_elemDescManager.GetSqlInsert(elemCategory);
         Open();
         ExecuteNonQueryTrans(sSql, IsolationLevel.Serializable);
       }

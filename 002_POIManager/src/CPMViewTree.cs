@@ -7,7 +7,7 @@ using CE.PriroTec.InfoAttribute;
 
 namespace POIManager
 {
-  [aClass("CPMTree")]
+  [aClass("CPMViewTree")]
   [aAuthor("Jan Muster")]
   public class CPMViewTree : CCEBasicElementTree
   {
