@@ -262,8 +262,6 @@ namespace POIManager {
 					if (m_waveOut.Play(m_sFilename, p_nPlayBufferSize, m_nVolLeft, m_nVolRight) != CWave.MMSYSERR.NOERROR)
 						CCEGlobLogging.p_logMan.Write(this, (int)ELogFile.logFileDefault, "FAILURE: Failed to play sound [{0}]", m_sFilename);
 					UInt32 nMilliseconds = m_waveOut.Milliseconds();
-					// nTimer is computed but never read.
-					Int32 nTimer = (Int32)((float)nMilliseconds / 3.0f);
 					Invoke((MethodInvoker)delegate {
 						InitializeTimer(100);
 						// The bar counts in units of 10 ms. For example, a 3000 ms sound gives a
@@ -276,7 +274,7 @@ namespace POIManager {
 					// Upper bound on poll iterations at 5 ms each, e.g. 3000 ms / 5 = 600. The
 					// real loop is slower because of DoEvents, so the bound ends the wait if
 					// Done() never reports completion.
-					Int32 nAnzahl = (Int32)((UInt32)m_waveOut.Milliseconds() / nSleep);
+					Int32 nAnzahl = (Int32)(m_waveOut.Milliseconds() / nSleep);
 					CCEGlobLogging.p_logMan.Write(this, (int)ELogFile.logFileDefault, "milliseconds:{0}", m_waveOut.Milliseconds());
 					while (m_waveOut.Done() != true) {
 						Thread.Sleep(nSleep);
@@ -309,7 +307,7 @@ namespace POIManager {
 				m_waveIn = new CWaveIn();
 				// Record time is in seconds and is passed in milliseconds. The second argument is
 				// a 256 KiB buffer size.
-				if (m_waveIn.Preload((int)p_nRecordTime * 1000, 256 * 1024) != CWave.MMSYSERR.NOERROR)
+				if (m_waveIn.Preload(p_nRecordTime * 1000, 256 * 1024) != CWave.MMSYSERR.NOERROR)
 					CCEGlobLogging.p_logMan.Write(this, (int)ELogFile.logFileDefault, "FAILURE: Failed to preload buffers");
 
 				if (m_waveIn.Start() != CWave.MMSYSERR.NOERROR)
@@ -319,7 +317,7 @@ namespace POIManager {
 					InitializeTimer(100);
 					// Also in 10 ms units: p_nRecordTime seconds * 100, matching the 10-per-100 ms
 					// timer step.
-					m_progressBar.Maximum = (int)p_nRecordTime * 100;
+					m_progressBar.Maximum = p_nRecordTime * 100;
 				});
 
 				Int32 nSleep = 5;

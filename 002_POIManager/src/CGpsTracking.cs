@@ -37,7 +37,7 @@ namespace POIManager {
 			else
 				TrackDataSimple();
 
-			Thread.Sleep((int)1000);
+			Thread.Sleep(1000);
 		}
 
 		private void TrackDataExtended() {
@@ -89,9 +89,9 @@ namespace POIManager {
 				using (StreamReader sr = new StreamReader(m_sInputFilename, Encoding.GetEncoding(1252))) {
 					// The first line is skipped, and lines two and three are taken as date and
 					// time. A short file leaves them null, and empty fields are written.
-					String sFirst = (String)sr.ReadLine();
-					sDate = (String)sr.ReadLine();
-					sTime = (String)sr.ReadLine();
+					sr.ReadLine();
+					sDate = sr.ReadLine();
+					sTime = sr.ReadLine();
 				}
 
 				// Opened in append mode, so each pass adds a line instead of overwriting the log.

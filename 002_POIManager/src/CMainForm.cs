@@ -119,7 +119,7 @@ namespace POIManager
 			if(m_viewSplash == null)
 			{
 				string sFilename = System.IO.Path.Combine(p_sAppFolder_S, "PMSplash.jpg");
-				m_viewSplash = new CSplashForm( sFilename, 3000, (ISplashFormAgent)this);
+				m_viewSplash = new CSplashForm( sFilename, 3000, this);
 				m_viewSplash.Location = new Point(0,0);
 				m_viewSplash.Size = new Size( ClientSize.Width, ClientSize.Height);
 			}

@@ -41,7 +41,7 @@ namespace POIManager
         try
         {
           if (this.m_elemPoiViewDesc == null)
-            this.m_elemPoiViewDesc = (CCEElementViewDesc)((Hashtable)this.p_elemDescManager.p_elemDescList)["POI_VIEW"];
+            this.m_elemPoiViewDesc = (CCEElementViewDesc)this.p_elemDescManager.p_elemDescList["POI_VIEW"];
         }
         catch
         { }
@@ -56,7 +56,7 @@ namespace POIManager
         try
         {
           if (this.m_elemPoiSelectViewDesc == null)
-            this.m_elemPoiSelectViewDesc = (CCEElementViewDesc)((Hashtable)this.p_elemDescManager.p_elemDescList)["POI_SELECT_VIEW"];
+            this.m_elemPoiSelectViewDesc = (CCEElementViewDesc)this.p_elemDescManager.p_elemDescList["POI_SELECT_VIEW"];
         }
         catch
         { }
@@ -71,7 +71,7 @@ namespace POIManager
         try
         {
           if (this.m_elemPoiDetailViewDesc == null)
-            this.m_elemPoiDetailViewDesc = (CCEElementViewDesc)((Hashtable)this.p_elemDescManager.p_elemDescList)["POI_DETAIL_VIEW"];
+            this.m_elemPoiDetailViewDesc = (CCEElementViewDesc)this.p_elemDescManager.p_elemDescList["POI_DETAIL_VIEW"];
         }
         catch
         { }
@@ -86,7 +86,7 @@ namespace POIManager
         try
         {
           if (this.m_elemCatSelectViewDesc == null)
-            this.m_elemCatSelectViewDesc = (CCEElementViewDesc)((Hashtable)this.p_elemDescManager.p_elemDescList)["CAT_SELECT_VIEW"];
+            this.m_elemCatSelectViewDesc = (CCEElementViewDesc)this.p_elemDescManager.p_elemDescList["CAT_SELECT_VIEW"];
         }
         catch
         { }

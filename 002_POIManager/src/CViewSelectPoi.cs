@@ -130,7 +130,7 @@ namespace POIManager
             if (m_pmDatabase != null)
             {
                 CCEIntAttribute attrCatId = (CCEIntAttribute)p_element.p_attrList.GetAt("CATEGORY_ID");
-                CCEAttribute attrPoiName = (CCEAttribute)p_element.p_attrList.GetAt("NAME");
+                CCEAttribute attrPoiName = p_element.p_attrList.GetAt("NAME");
 
                 m_dataReader = m_pmDatabase.SearchPoi(attrCatId, attrPoiName);
                 if (nSel >= 0) m_lstPoi.p_nSelected = nSel;
