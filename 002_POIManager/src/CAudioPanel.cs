@@ -161,7 +161,7 @@ namespace POIManager {
 			m_btnPlay.p_image = (Bitmap)resMan.GetObject("AudioPlay.Image");
 			m_btnPlay.p_imageDisabled = (Bitmap)resMan.GetObject("AudioPlaySW.Image");
 			m_btnPlay.BackColor = Color.FromArgb(unchecked((int)0x78c29bd3));
-			m_btnPlay.Size = new Size(40, 30);
+			m_btnPlay.Size = new Size(CPMDefinition.c_nButtonWidth, CPMDefinition.c_nButtonHeight);
 			this.Controls.Add(m_btnPlay);
 
 			m_btnStop = new CImageButton();
@@ -169,7 +169,7 @@ namespace POIManager {
 			m_btnStop.p_image = (Bitmap)resMan.GetObject("AudioStop.Image");
 			m_btnStop.p_imageDisabled = (Bitmap)resMan.GetObject("AudioStopSW.Image");
 			m_btnStop.BackColor = Color.FromArgb(unchecked((int)0x78c29bd3));
-			m_btnStop.Size = new Size(40, 30);
+			m_btnStop.Size = new Size(CPMDefinition.c_nButtonWidth, CPMDefinition.c_nButtonHeight);
 			this.Controls.Add(m_btnStop);
 
 			m_btnRecord = new CImageButton();
@@ -177,26 +177,26 @@ namespace POIManager {
 			m_btnRecord.p_image = (Bitmap)resMan.GetObject("AudioRecord.Image");
 			m_btnRecord.p_imageDisabled = (Bitmap)resMan.GetObject("AudioRecordSW.Image");
 			m_btnRecord.BackColor = Color.FromArgb(unchecked((int)0x78c29bd3));
-			m_btnRecord.Size = new Size(40, 30);
+			m_btnRecord.Size = new Size(CPMDefinition.c_nButtonWidth, CPMDefinition.c_nButtonHeight);
 			this.Controls.Add(m_btnRecord);
 		}
 
 		protected virtual void UpdateControlPosition() {
-			int xPos = 5;
+			int xPos = CPMDefinition.c_nButtonXPos;
 			if (m_btnPlay != null) {
-				m_btnPlay.Location = new Point(xPos, 2);
-				xPos += m_btnPlay.Width + 5;
+				m_btnPlay.Location = new Point(xPos, CPMDefinition.c_nButtonYPos);
+				xPos += m_btnPlay.Width + CPMDefinition.c_nButtonHSpace;
 			}
 			if (m_btnStop != null) {
-				m_btnStop.Location = new Point(xPos, 2);
-				xPos += m_btnStop.Width + 5;
+				m_btnStop.Location = new Point(xPos, CPMDefinition.c_nButtonYPos);
+				xPos += m_btnStop.Width + CPMDefinition.c_nButtonHSpace;
 			}
 			if (m_btnRecord != null) {
-				m_btnRecord.Location = new Point(xPos, 2);
-				xPos += m_btnRecord.Width + 5;
+				m_btnRecord.Location = new Point(xPos, CPMDefinition.c_nButtonYPos);
+				xPos += m_btnRecord.Width + CPMDefinition.c_nButtonHSpace;
 			}
 			if (m_progressBar != null)
-				m_progressBar.Location = new Point(xPos, 2);
+				m_progressBar.Location = new Point(xPos, CPMDefinition.c_nButtonYPos);
 		}
 
 		#endregion create controls

@@ -46,7 +46,7 @@ namespace POIManager
 			// These static values are shared by all image buttons and view forms, so they must be
 			// set before any view is created. The bitmap load throws if PMBgImage.jpg is absent
 			// from the app folder.
-			CImageButton.p_bgColor_S		= Color.FromArgb(0x78BA83FA);
+			CImageButton.p_bgColor_S		= Color.FromArgb(CPMDefinition.c_rgbButton);
 			CBasicViewForm.m_bgImage_S		= new Bitmap(System.IO.Path.Combine(p_sAppFolder_S, "PMBgImage.jpg"));
 
 			CPMDefinition.Update(this);
@@ -68,7 +68,7 @@ namespace POIManager
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.Text = "mobilePOI";
+			this.Text = CPMDefinition.c_sAppTitle;
 			this.ClientSize = new Size(240, 268);
 		}
 		#endregion
@@ -119,7 +119,7 @@ namespace POIManager
 			if(m_viewSplash == null)
 			{
 				string sFilename = System.IO.Path.Combine(p_sAppFolder_S, "PMSplash.jpg");
-				m_viewSplash = new CSplashForm( sFilename, 3000, this);
+				m_viewSplash = new CSplashForm( sFilename, CPMDefinition.c_nSplashDuration, this);
 				m_viewSplash.Location = new Point(0,0);
 				m_viewSplash.Size = new Size( ClientSize.Width, ClientSize.Height);
 			}
@@ -142,7 +142,7 @@ namespace POIManager
 		{
 			// Created before the database and import paths under \Data are used. This does nothing
 			// if the folder already exists.
-			System.IO.Directory.CreateDirectory(p_sAppFolder_S+"\\Data");
+			System.IO.Directory.CreateDirectory(p_sAppFolder_S+CPMDefinition.c_sDataFolder);
 
 			#region Setting
 			#region Setting TreeDescription
@@ -303,7 +303,7 @@ namespace POIManager
 			try
 			{
 				// Datenbank öffnen
-				m_pmDatabase	= new CPMDatabase( p_sAppFolder_S+@"\Data\PMDB.sdf", m_pmTree.p_elemDescManager);
+				m_pmDatabase	= new CPMDatabase( p_sAppFolder_S+CPMDefinition.c_sDBFolderFilename, m_pmTree.p_elemDescManager);
 				ImportData();
 			}
 			catch(System.Exception ex)
@@ -329,9 +329,9 @@ namespace POIManager
 			{	// Import von POI
 				CPMXmlPoiImport poiImport = null;
 				poiImport = new CPMXmlPoiImport( m_pmTree.p_elemDescManager, m_pmDatabase);
-				poiImport.Import( p_sAppFolder_S+@"\Data\PoiImport.xml");
+				poiImport.Import( p_sAppFolder_S+CPMDefinition.c_sXmlImportPoiFolderFilename);
 				// Umbennenen
-				System.IO.FileInfo fi = new System.IO.FileInfo(p_sAppFolder_S+@"\Data\PoiImport.xml");
+				System.IO.FileInfo fi = new System.IO.FileInfo(p_sAppFolder_S+CPMDefinition.c_sXmlImportPoiFolderFilename);
 				// The processed file is renamed to name_ticks.ext so it is not imported again on
 				// the next start. For example, PoiImport.xml becomes PoiImport_<ticks>.xml. If the
 				// import throws, the rename is skipped and the file stays to be retried.
@@ -350,9 +350,9 @@ namespace POIManager
 			{	// Import von Kategorien
 				CPMXmlCategoryImport categoryImport = null;
 				categoryImport = new CPMXmlCategoryImport( m_pmTree.p_elemDescManager, m_pmDatabase);
-				categoryImport.Import( p_sAppFolder_S+@"\Data\CategoryImport.xml");
+				categoryImport.Import( p_sAppFolder_S+CPMDefinition.c_sXmlImportCategoryFolderFilename);
 				// Umbennenen
-				System.IO.FileInfo fi = new System.IO.FileInfo(p_sAppFolder_S+@"\Data\CategoryImport.xml");
+				System.IO.FileInfo fi = new System.IO.FileInfo(p_sAppFolder_S+CPMDefinition.c_sXmlImportCategoryFolderFilename);
 				string sNewFilename = string.Format( "{0}\\{1}_{2}{3}",
 					fi.DirectoryName, fi.Name.Substring( 0, fi.Name.Length-fi.Extension.Length),
 					sTicks, fi.Extension);
@@ -374,7 +374,7 @@ namespace POIManager
 				if( bAttr.p_bValue)
 				{
 					CPMExport pmExport = new CPMExport( m_pmDatabase, m_pmTree.p_elemDescManager);
-					pmExport.ToFile( p_sAppFolder_S+@"\Data\PoiExport.xml", p_sAppFolder_S+@"\Data\CategoryExport.xml");
+					pmExport.ToFile( p_sAppFolder_S+CPMDefinition.c_sXmlExportPoiFolderFilename, p_sAppFolder_S+CPMDefinition.c_sXmlExportCategoryFolderFilename);
 				}
 			}
 			catch
@@ -496,7 +496,7 @@ namespace POIManager
 			{
 				CCEBasicElementXmlTree settingXmlTree = new CCEBasicElementXmlTree();
 				settingXmlTree.p_elemDescManager = m_pmSettingTree.p_elemDescManager;
-				settingXmlTree.Load(p_sAppFolder_S+"\\mobilePOI.xml");
+				settingXmlTree.Load(p_sAppFolder_S+CPMDefinition.c_sSettingFilename);
 				m_elemSetting = settingXmlTree.p_rootElement;
 			}
 			catch
@@ -515,7 +515,7 @@ namespace POIManager
 			{
 				CCEBasicElementXmlTree basicElementXmlTree = new CCEBasicElementXmlTree();
 				basicElementXmlTree.p_elemDescManager = m_pmTree.p_elemDescManager;
-				basicElementXmlTree.Load( p_sAppFolder_S+@"\Data\CurPOI.xml");
+				basicElementXmlTree.Load( p_sAppFolder_S+CPMDefinition.c_sCurrentPoiFolderFilename);
 				m_elemCurrentPoi = basicElementXmlTree.p_rootElement;
 			}
 			catch
@@ -540,7 +540,7 @@ namespace POIManager
 			CCEBasicElementXmlTree basicElementXmlTree = new CCEBasicElementXmlTree();
 			basicElementXmlTree.p_elemDescManager = m_pmTree.p_elemDescManager;
 			basicElementXmlTree.p_rootElement = m_elemCurrentPoi;
-			basicElementXmlTree.Save( p_sAppFolder_S+@"\Data\CurPOI.xml");
+			basicElementXmlTree.Save( p_sAppFolder_S+CPMDefinition.c_sCurrentPoiFolderFilename);
 		}
 
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)

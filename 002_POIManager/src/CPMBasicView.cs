@@ -95,7 +95,7 @@ namespace POIManager
 		}
 		private void CreateButtonControls()
 		{
-			int x = 5;
+			int x = CPMDefinition.c_nButtonXPos;
 
 			// This also runs again from InitializeData, so the old bar is disposed first.
 			if(m_panelButtonBg!=null) m_panelButtonBg.Dispose();
@@ -103,7 +103,7 @@ namespace POIManager
 			m_panelButtonBg = new CPanelButtonBg();
 			// The 0x78 alpha byte gives a semi-transparent light grey; the buttons use the same
 			// colour so they blend into the bar.
-			m_panelButtonBg.BackColor = Color.FromArgb(0x78D3D3D3);
+			m_panelButtonBg.BackColor = Color.FromArgb(CPMDefinition.c_rgbButtonBg);
 			this.Controls.Add(m_panelButtonBg);
 
 
@@ -128,9 +128,9 @@ namespace POIManager
 				CImageButton btn = new CImageButton(m_arrBtnType[i]);
 				if(btn!=null)
 				{
-					btn.BackColor = Color.FromArgb(0x78D3D3D3);
-					btn.Location = new Point(x,2);
-					btn.Size = new Size(40, 30);
+					btn.BackColor = Color.FromArgb(CPMDefinition.c_rgbButtonBg);
+					btn.Location = new Point(x,CPMDefinition.c_nButtonYPos);
+					btn.Size = new Size(CPMDefinition.c_nButtonWidth, CPMDefinition.c_nButtonHeight);
 					m_panelButtonBg.Controls.Add(btn);
 
 					switch(m_arrBtnType[i])
@@ -260,13 +260,13 @@ namespace POIManager
 					// 45 = 180 apart (x = 5, 185), three are 90 apart (5, 95, 185), and four or
 					// more are packed 45 apart.
 					if(m_arrBtnType.Length==2)
-						x+=4*(btn.Width+5);
+						x+=4*(btn.Width+CPMDefinition.c_nButtonHSpace);
 					else
 					{
 						if(m_arrBtnType.Length==3)
-							x+=(int)(2.0f*(btn.Width+5));
+							x+=(int)(2.0f*(btn.Width+CPMDefinition.c_nButtonHSpace));
 						else // 4 or more
-							x+=btn.Width+5;
+							x+=btn.Width+CPMDefinition.c_nButtonHSpace;
 					}
 				}
 			}
@@ -289,7 +289,7 @@ namespace POIManager
         if(m_elemViewDesc != null && m_elemViewDesc.p_sLongname.Length > 0)
         {
           m_labTitle = new CE.Form.ExtendedControl.CBasicLabel();
-          m_labTitle.ForeColor = Color.FromArgb(0x78FFFDF4);
+          m_labTitle.ForeColor = Color.FromArgb(CPMDefinition.c_rgbText);
           m_labTitle.Font = CPMDefinition.c_fntTitle;
           // The "^" prefix is part of the key passed to the multi-language lookup.
           m_labTitle.Text = CE.PriroTec.Localization.CCEGlobMultiLanguage.p_ml.Text("^"+m_elemViewDesc.p_sLongname);
@@ -309,23 +309,23 @@ namespace POIManager
 		{
 			if(m_panelButtonBg!=null)
 			{
-				m_panelButtonBg.Location = new Point(0, CPMDefinition.c_nPanelButtonBgY);
-				m_panelButtonBg.Size = new Size(CPMDefinition.c_nPanelButtonBgWidth, 33);
+				m_panelButtonBg.Location = new Point(CPMDefinition.c_nPanelButtonBgX, CPMDefinition.c_nPanelButtonBgY);
+				m_panelButtonBg.Size = new Size(CPMDefinition.c_nPanelButtonBgWidth, CPMDefinition.c_nPanelButtonBgHeight);
 			}
 		}
 		protected virtual void SetPosPanelElement()
 		{
 			// The title goes at the top, and the panel sits below it with a 5-pixel gap, or at y =
 			// 5 when there is no title.
-			int y = 5;
+			int y = CPMDefinition.c_nMainCtrlTop;
 			if(m_labTitle!=null)
 			{
-				m_labTitle.Location = new System.Drawing.Point(5, y);
-				y+=m_labTitle.Height+5;
+				m_labTitle.Location = new System.Drawing.Point(CPMDefinition.c_nMainCtrlLeft, y);
+				y+=m_labTitle.Height+CPMDefinition.c_nCtrlVSpace;
 			}
 			if(m_panelElement!=null)
 			{
-				m_panelElement.Location = new Point(5, y);
+				m_panelElement.Location = new Point(CPMDefinition.c_nMainCtrlLeft, y);
 			}
 		}
 		protected virtual void OnBtnOk(Object sender, EventArgs evtArg)

@@ -42,7 +42,7 @@ namespace POIManager
 
             //Filter
             m_lstCat = new CPMListDbControl(this);
-            m_lstCat.p_nItemHeight = 36;
+            m_lstCat.p_nItemHeight = CPMDefinition.c_nItemHeightCatList;
             m_lstCat.EventClickSelItem += EventHandler_ClickSelItem;
             Controls.Add(m_lstCat);
         }
@@ -53,10 +53,10 @@ namespace POIManager
 
             if (m_lstCat != null)
             {
-                m_lstCat.Location = new Point(5, m_panelElement.Location.Y + m_panelElement.Size.Height + 3);
+                m_lstCat.Location = new Point(CPMDefinition.c_nMainCtrlLeft, m_panelElement.Location.Y + m_panelElement.Size.Height + 3);
                 // The list fills the space from just below the element panel down to y = 240; for
                 // example, a panel ending at y = 100 gives a height of 137.
-                m_lstCat.Size = new Size(230, 240 - m_lstCat.Location.Y);
+                m_lstCat.Size = new Size(CPMDefinition.c_nMainCtrlWidth, CPMDefinition.c_nMainCtrlHeight - m_lstCat.Location.Y);
             }
         }
 

@@ -51,7 +51,7 @@ namespace POIManager
 
                 //keine POI vorhanden
                 m_labNoData = new CMultiLineLabel();
-                m_labNoData.ForeColor = Color.FromArgb(120, 255, 253, 244);
+                m_labNoData.ForeColor = Color.FromArgb(CPMDefinition.c_rgbText);
                 m_labNoData.Font = CPMDefinition.c_fntTitle;
                 m_labNoData.Size = new Size(CPMDefinition.c_nMainCtrlWidth, 50);
                 m_labNoData.Text = CCEGlobMultiLanguage.p_ml.Text("^MOBPOI_NoData");
@@ -84,7 +84,7 @@ namespace POIManager
         {
             base.UpdateControlPosition();
 
-            if (m_labNoData != null) m_labNoData.Location = new Point(5, 5);
+            if (m_labNoData != null) m_labNoData.Location = new Point(CPMDefinition.c_nMainCtrlLeft, CPMDefinition.c_nMainCtrlTop);
         }
 
         #endregion

@@ -24,7 +24,7 @@ namespace POIManager
         protected CAudioPanel m_audioPanel = null;
 
         public CViewDetailPoi(IMainMenuHandler menuHandler, IMainSetting mainSetting, CCEBasicElement element, CPMDatabase pmDatabase, CCEElementViewDesc elemPoiViewDesc)
-            : base(menuHandler, mainSetting, element, pmDatabase, new EButtonType[] { EButtonType.BT_BACK }, elemPoiViewDesc, 2)
+            : base(menuHandler, mainSetting, element, pmDatabase, new EButtonType[] { EButtonType.BT_BACK }, elemPoiViewDesc, (int)EPMViewId.ViewDetailPoi)
         {
         }
 
@@ -39,9 +39,9 @@ namespace POIManager
             // This also runs again when the view gets another element, so the old panel goes first.
             if (m_audioPanel != null) m_audioPanel.Dispose();
             m_audioPanel = new CAudioPanel();
-            m_audioPanel.BackColor = Color.FromArgb(120, 211, 211, 211);
-            m_audioPanel.p_pointOrigin = new Point(0, CPMDefinition.c_nAudioPanelY);
-            m_audioPanel.p_sizeFull = new Size(CPMDefinition.c_nAudioPanelWidth, 33);
+            m_audioPanel.BackColor = Color.FromArgb(CPMDefinition.c_rgbButtonBg);
+            m_audioPanel.p_pointOrigin = new Point(CPMDefinition.c_nAudioPanelX, CPMDefinition.c_nAudioPanelY);
+            m_audioPanel.p_sizeFull = new Size(CPMDefinition.c_nAudioPanelWidth, CPMDefinition.c_nAudioPanelHeight);
             try
             {
                 // Any missing setting or failed cast aborts the remaining assignments, but the
@@ -77,8 +77,8 @@ namespace POIManager
         {
             if (this.m_audioPanel != null)
             {
-                m_audioPanel.Location = new Point(0, CPMDefinition.c_nAudioPanelY);
-                m_audioPanel.Size = new Size(CPMDefinition.c_nAudioPanelWidth, 33);
+                m_audioPanel.Location = new Point(CPMDefinition.c_nAudioPanelX, CPMDefinition.c_nAudioPanelY);
+                m_audioPanel.Size = new Size(CPMDefinition.c_nAudioPanelWidth, CPMDefinition.c_nAudioPanelHeight);
             }
         }
 
@@ -91,8 +91,8 @@ namespace POIManager
                 CCEAttribute attrNext = p_element.GetAttribute("ID");
 
                 //Media-Dir sicherstellen
-                string sMediaDir = String.Format("{0}\\{1}\\{2}", CCEMainForm.p_sAppFolder_S, "\\Data\\Audio", attrNext.p_sValue);
-                string sMediaFile = String.Format("{0}\\{1}", sMediaDir, "info.wav");
+                string sMediaDir = String.Format("{0}\\{1}\\{2}", CCEMainForm.p_sAppFolder_S, CPMDefinition.c_sAudioFolder, attrNext.p_sValue);
+                string sMediaFile = String.Format("{0}\\{1}", sMediaDir, CPMDefinition.c_sAudioDefaultFilename);
 
                 // Created before playback or recording, so recording can write the file.
                 if (!Directory.Exists(sMediaDir)) Directory.CreateDirectory(sMediaDir);

@@ -37,7 +37,7 @@ namespace POIManager
 
             //Item-List
             m_lstPoi = new CPMListDbControl(this);
-            m_lstPoi.p_nItemHeight = 36;
+            m_lstPoi.p_nItemHeight = CPMDefinition.c_nItemHeightPoiList;
             m_lstPoi.EventClickSelItem += EventHandler_ClickSelItem;
             Controls.Add(m_lstPoi);
         }
@@ -48,8 +48,8 @@ namespace POIManager
 
             if (m_lstPoi != null)
             {
-                m_lstPoi.Location = new Point(5, m_panelElement.Location.Y + m_panelElement.Size.Height + 3);
-                m_lstPoi.Size = new Size(230, 240 - m_lstPoi.Location.Y);
+                m_lstPoi.Location = new Point(CPMDefinition.c_nMainCtrlLeft, m_panelElement.Location.Y + m_panelElement.Size.Height + 3);
+                m_lstPoi.Size = new Size(CPMDefinition.c_nMainCtrlWidth, CPMDefinition.c_nMainCtrlHeight - m_lstPoi.Location.Y);
             }
         }
 
