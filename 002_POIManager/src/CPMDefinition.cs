@@ -81,17 +81,17 @@ namespace POIManager
     public const int c_rgbListSelItemBg       = 0x78EDE5B2;
 
     // Fonts
-    public static Font c_fntTitle             = new Font(c_sFntNameDefault, c_sFntSizeTitle, c_sFntStyleTitle);
-    public static Font c_fntListItem          = new Font(c_sFntNameDefault, c_sFntSizeListItem, c_sFntStyleListItem);
-    public static Font c_fntListItemSmall     = new Font(c_sFntNameDefault, c_sFntSizeListItemSmall, c_sFntStyleListItemSmall);
+    public static Font c_fntTitle             = new Font(c_sFntNameDefault, c_nFntSizeTitle, c_fontStyleTitle);
+    public static Font c_fntListItem          = new Font(c_sFntNameDefault, c_nFntSizeListItem, c_fontStyleListItem);
+    public static Font c_fntListItemSmall     = new Font(c_sFntNameDefault, c_nFntSizeListItemSmall, c_fontStyleListItemSmall);
 
     public const string c_sFntNameDefault     = "Tahoma";
-    public const int c_sFntSizeTitle          = 10;
-    public const FontStyle c_sFntStyleTitle   = FontStyle.Bold;
-    public const int c_sFntSizeListItem       = 10;
-    public const FontStyle c_sFntStyleListItem= FontStyle.Bold;
-    public const int c_sFntSizeListItemSmall  = 8;
-    public const FontStyle c_sFntStyleListItemSmall = FontStyle.Regular;
+    public const int c_nFntSizeTitle          = 10;
+    public const FontStyle c_fontStyleTitle   = FontStyle.Bold;
+    public const int c_nFntSizeListItem       = 10;
+    public const FontStyle c_fontStyleListItem= FontStyle.Bold;
+    public const int c_nFntSizeListItemSmall  = 8;
+    public const FontStyle c_fontStyleListItemSmall = FontStyle.Regular;
 
     // Main control
     public const int c_nMainCtrlTop           = 5;

@@ -146,10 +146,10 @@ namespace POIManager
       this.CreatePoiTree();
       if (this.m_elemPoiRoot != null)
       {
-        CCEBasicElementXmlTree element = new CCEBasicElementXmlTree();
-        element.p_elemDescManager = this.m_elemDescManager;
-        element.p_rootElement = this.m_elemPoiRoot;
-        element.Save(sPoiFilename);
+        CCEBasicElementXmlTree poiXmlTree = new CCEBasicElementXmlTree();
+        poiXmlTree.p_elemDescManager = this.m_elemDescManager;
+        poiXmlTree.p_rootElement = this.m_elemPoiRoot;
+        poiXmlTree.Save(sPoiFilename);
       }
     }
 

@@ -88,10 +88,10 @@ namespace POIManager
 
             if (m_audioPanel != null)
             {
-                CCEAttribute attrNext = p_element.GetAttribute("ID");
+                CCEAttribute attrId = p_element.GetAttribute("ID");
 
                 //Media-Dir sicherstellen
-                string sMediaDir = String.Format("{0}\\{1}\\{2}", CCEMainForm.p_sAppFolder_S, CPMDefinition.c_sAudioFolder, attrNext.p_sValue);
+                string sMediaDir = String.Format("{0}\\{1}\\{2}", CCEMainForm.p_sAppFolder_S, CPMDefinition.c_sAudioFolder, attrId.p_sValue);
                 string sMediaFile = String.Format("{0}\\{1}", sMediaDir, CPMDefinition.c_sAudioDefaultFilename);
 
                 // Created before playback or recording, so recording can write the file.
