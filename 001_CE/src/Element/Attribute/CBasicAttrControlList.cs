@@ -22,11 +22,11 @@ namespace CE.Element.Attribute
         /// </summary>
         public bool GetFirst(out CBasicAttrControl attrCtrl)
         {
-            Object sObject = null;
-            bool bRet = base.GetFirst(out sObject);
+            Object obj = null;
+            bool bRet = base.GetFirst(out obj);
             // The cast accepts null. A non-null entry that is not a CBasicAttrControl throws
             // InvalidCastException.
-            attrCtrl = (CBasicAttrControl)sObject;
+            attrCtrl = (CBasicAttrControl)obj;
             return bRet;
         }
 
@@ -35,9 +35,9 @@ namespace CE.Element.Attribute
         /// </summary>
         public bool GetNext(out CBasicAttrControl attrCtrl)
         {
-            Object sObject = null;
-            bool bRet = base.GetNext(out sObject);
-            attrCtrl = (CBasicAttrControl)sObject;
+            Object obj = null;
+            bool bRet = base.GetNext(out obj);
+            attrCtrl = (CBasicAttrControl)obj;
             return bRet;
         }
 

@@ -93,11 +93,11 @@ namespace CE.Form.ExtendedControl
                 RectangleF rect = new RectangleF();
                 SizeF sizeFont = new SizeF();
                 sizeFont = m_graphics.MeasureString(this.Text, this.Font);
-                float nHalfY = sizeFont.Height / 2;
-                float nHalfX = sizeFont.Width / 2;
+                float fHalfY = sizeFont.Height / 2;
+                float fHalfX = sizeFont.Width / 2;
                 int nCenterY = this.ClientSize.Height / 2;
                 int nCenterX = this.ClientSize.Width / 2;
-                rect = new RectangleF(nCenterX - nHalfX, nCenterY - nHalfY, sizeFont.Width, sizeFont.Height);
+                rect = new RectangleF(nCenterX - fHalfX, nCenterY - fHalfY, sizeFont.Width, sizeFont.Height);
                 m_graphics.DrawString(this.Text, this.Font, brush, rect);
             }
         }
