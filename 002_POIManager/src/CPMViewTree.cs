@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Windows.Forms;
 
 using CE.Element.Attribute;
